@@ -1,0 +1,129 @@
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+#pragma warning disable IDE1006
+
+/// <summary>
+/// 批量建表
+/// </summary>
+sealed class BatchRunner
+{
+    private UpdateManager settings;
+    private List<string> files;
+    private List<string> results;
+    public BatchRunner(UpdateManager settings, List<string> files)
+    {
+        this.settings = settings;
+        this.files = files;
+        this.results = new List<string>();
+    }
+    /// <summary>
+    /// 设置
+    /// </summary>
+    public UpdateManager Settings()
+    {
+        return settings;
+    }
+    /// <summary>
+    /// 设置
+    /// </summary>
+    public void Settings(UpdateManager value)
+    {
+        settings = value;
+    }
+    /// <summary>
+    /// 组GUID
+    /// </summary>
+    public List<string> Files()
+    {
+        return files;
+    }
+    /// <summary>
+    /// 组GUID
+    /// </summary>
+    public void Files(List<string> value)
+    {
+        files = value;
+    }
+    /// <summary>
+    /// 生成的表名集合
+    /// </summary>
+    public List<string> Results()
+    {
+        return results;
+    }
+    /// <summary>
+    /// 生成的表名集合
+    /// </summary>
+    public void Results(List<string> value)
+    {
+        results = value;
+    }
+    /// <summary>
+    /// 为每个组调用外部程序建表
+    /// </summary>
+    public bool RunAll()
+    {
+        object[] buffers;
+        string create;
+        System.Diagnostics.ProcessStartInfo p;
+        bool result = false;
+        System.Diagnostics.Process exeProcess;
+        // Groups run one after another. Each tool process is waited on before the next one starts,
+        // and the first start failure ends the loop with false.
+        foreach (string file in Files())
+        {
+            // Lets pending window messages run between groups, because this loop runs on the UI
+            // thread and blocks in WaitForExit.
+            System.Windows.Forms.Application.DoEvents();
+            create = string.Format("MN{0}BaseTableCreate", file);
+            // The name is recorded before the tool runs, so a group that fails still appears in
+            // Results and the log. For example, group abc gives MNabcBaseTableCreate.
+            Results().Add(create);
+            Settings().GetLogMessages().Add(create);
+            p = new System.Diagnostics.ProcessStartInfo();
+            p.FileName = Settings().GetSettings().yn() + "createtable.exe";
+            buffers = new object[5];
+            buffers[0] = QuoteArgument(create);
+            buffers[1] = QuoteArgument(Settings().GetSettings().yr());
+            buffers[2] = QuoteArgument(Settings().GetSettings().ys());
+            buffers[3] = QuoteArgument(Settings().GetSettings().yk());
+            buffers[4] = QuoteArgument(file);
+            // The group is quoted first and then bracketed, so a b becomes ["a b"].
+            p.Arguments = string.Format("{0} {1} {2} {3} [{4}]", buffers);
+            try
+            {
+                exeProcess = System.Diagnostics.Process.Start(p);
+                exeProcess.WaitForInputIdle();
+                exeProcess.WaitForExit();
+            }
+            catch (Exception e)
+            {
+                Settings().ShowError(string.Format("启动外部程序{0}失败。\r\n\r\n{1}", p.FileName, Environment.NewLine + Environment.NewLine + e.Message));
+                return result;
+            }
+        }
+        result = true;
+        return result;
+    }
+    /// <summary>
+    /// 为命令行参数加引号，仅在含空白或引号时
+    /// </summary>
+    private static string QuoteArgument(object value)
+    {
+        // Null becomes empty. Empty text, or text without blanks, tabs or quotes, is returned
+        // unquoted.
+        string text = Convert.ToString(value);
+        if (string.IsNullOrEmpty(text) || text.IndexOfAny(new[] { ' ', '\t', '"' }) < 0)
+        {
+            return text;
+        }
+        // Backslashes that precede a quote are doubled and the quote is escaped. Trailing
+        // backslashes are doubled so they cannot escape the closing quote. For example, a\"b
+        // becomes "a\\\"b" and a b\ becomes "a b\\".
+        string escaped = Regex.Replace(text, @"(\\*)""", @"$1$1\""");
+        escaped = Regex.Replace(escaped, @"(\\+)$", @"$1$1");
+        return "\"" + escaped + "\"";
+    }
+}

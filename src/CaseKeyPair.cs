@@ -1,0 +1,13 @@
+using System;
+
+public sealed class CaseKeyPair
+{
+	public readonly string name, lowerName, description;
+	public CaseKeyPair(string name, string description)
+	{
+		this.name = name;
+		// Lowercased once here. A null name throws.
+		this.lowerName = name.ToLower();
+		this.description = description;
+	}
+}

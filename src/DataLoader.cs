@@ -1,0 +1,296 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+
+internal static class DataLoader
+{
+    /// <summary>
+    /// LoadRecord(DatabaseConnection, Select, Conditions, ColumnsList, Order, Offset, Count)
+    /// </summary>
+    public static TableReader LoadRecord(RemoteClient databaseConnection, string selectCommand, ConditionList parameters, RecordList columns, PairList order, int offset, int count) 
+    {
+        // Null conditions and columns are replaced with an empty list and a one-item default list,
+        // so the query always receives both.
+        if (parameters == null)
+        {
+            parameters = new ConditionList();
+        }
+
+        if (columns == null)
+        {
+            columns = new RecordList();
+            columns.AddDefaultItem();
+        }
+
+        //vrat data
+        TableReader result = databaseConnection.Query(selectCommand, columns, parameters, order, offset, count);
+
+        //vylistuj data
+        if (result.RowCount > 0)
+        {
+            // On success the reader is already on its first row, so callers must use that row
+            // before calling Read again. Null means no rows or a failed first read.
+            if (result.Read())
+            {
+                return result;
+            }
+            else
+                return null;
+        }
+        else
+            return null;
+    }
+
+
+    /// <summary>
+    /// DataTable(DatabaseConnection, SELECT, Parameters, Columns, Order, Offset, Count, InsertRowData)
+    /// </summary>
+    public static DataTable LoadDataTable(RemoteClient databaseConnection, string selectCommand, ConditionList parameters, RecordList columns, PairList order, int offset, int count, bool insertRowData)
+    {
+        // The table is named after the select command. Columns are added in the order they are
+        // later filled.
+        DataTable result = new DataTable(selectCommand);
+
+        if (parameters == null)
+        {
+            parameters = new ConditionList();
+        }
+
+        if (columns == null)
+        {
+            columns = new RecordList();
+            columns.AddDefaultItem();
+        }
+
+        //pridej obraz radku
+        if (insertRowData == true)
+        {
+            // The empty caption keeps the fill loop from reading this column from the service. It
+            // gets a new Guid per row instead.
+            result.Columns.Add(StringResources.GetString(2062135072), typeof(Guid)).Caption = string.Empty;
+        }
+
+        string locallyColumnName;
+        string geaColumnname;
+
+        //pridej sloupce
+        NamedItemList geaColumnsList = databaseConnection.ReadText(selectCommand);
+        List<string> predefinedColumnList = new List<string>();
+
+        // A single column whose text equals this resource string stands for every field the
+        // service describes. Otherwise the caller's columns are used, in their order.
+        if (columns.Count == 1 && columns[0].Text == StringResources.GetString(2062137166))
+        {
+            foreach (FieldDescriptor data in geaColumnsList)
+            {
+                predefinedColumnList.Add(data.name);
+            }
+        }
+        else
+        {
+            foreach (TextHolder data in columns)
+            {
+                predefinedColumnList.Add(data.Text);
+            }
+        }
+
+
+        foreach (string operationName in predefinedColumnList)
+        {
+            FieldDescriptor nameRow = geaColumnsList.FindByName(operationName);
+
+            geaColumnname = nameRow.name;
+            locallyColumnName = nameRow.name;
+           
+
+            // A service field whose upper-cased name matches the row-id column gets another local
+            // name, so it does not clash with the Guid column added above. Its caption still names
+            // the field to read.
+            if (insertRowData == true && geaColumnname.ToUpper() == StringResources.GetString(2062135072))
+            {
+                locallyColumnName = StringResources.GetString(2062130412);
+                geaColumnname = StringResources.GetString(2062135072);
+            }
+
+
+            //zaloz sloupec
+            switch (nameRow.kind)  
+            {
+                case ColumnType.BooleanType:
+                        result.Columns.Add(locallyColumnName,   typeof(bool)).Caption = geaColumnname;
+                    break;
+
+                case ColumnType.DateTimeType:
+                case ColumnType.CustomDateType:
+                    result.Columns.Add(locallyColumnName, typeof(DateTime)).Caption = geaColumnname;
+                    break;
+
+                case ColumnType.TimeType:
+                    result.Columns.Add(locallyColumnName, typeof(TimeSpan)).Caption = geaColumnname;
+                    break;
+
+
+                case ColumnType.MoneyType:
+                    result.Columns.Add(locallyColumnName,  typeof(decimal)).Caption = geaColumnname;
+                    break;
+
+                case ColumnType.GuidType:
+                    result.Columns.Add(locallyColumnName,   typeof(Guid)).Caption = geaColumnname;
+                    break;
+
+                case ColumnType.BigIntType:
+                case ColumnType.RealType:
+                    result.Columns.Add(locallyColumnName,    typeof(long)).Caption = geaColumnname;
+                    break;
+
+                case ColumnType.IntegerType:
+                    result.Columns.Add(locallyColumnName,     typeof(int)).Caption = geaColumnname;
+                    break;
+
+                case ColumnType.StringType:
+                    result.Columns.Add(locallyColumnName,    typeof(string)).Caption = geaColumnname;
+                    break;
+
+                // Kinds not listed here fall back to string columns.
+                default:
+                    result.Columns.Add(locallyColumnName,    typeof(string)).Caption = geaColumnname;
+                    break;
+            }
+           
+        }
+       
+
+        //vrat prave ziskana data
+        TableReader enumeratorResult = LoadRecord(databaseConnection, selectCommand, parameters, columns, order, offset, count);
+
+        //pokud se porada podarilo ziskat data
+        if (enumeratorResult != null)
+        {
+            // This is a do-while because LoadRecord has already moved to the first row. A plain
+            // while loop would skip that row.
+            do
+            {
+                DataRow dataRow = result.NewRow();
+
+                if (insertRowData == true)
+                {
+                    dataRow[StringResources.GetString(2062135072)] = Guid.NewGuid();
+                }
+
+                foreach (DataColumn columnName in result.Columns)
+                {
+                    // Only columns with a caption are read from the service, using the caption as
+                    // the field name.
+                    if (!string.IsNullOrEmpty(columnName.Caption))
+                    {
+                        if (columnName.DataType == typeof(bool))
+                        {
+                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).toBool();
+                        }
+                        else if (columnName.DataType == typeof(DateTime))
+                        {
+                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).toDateTime();
+                        }
+                        else if (columnName.DataType == typeof(TimeSpan))
+                        {
+                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).toTimeSpan();
+                        }
+
+                        else if (columnName.DataType == typeof(decimal))
+                        {
+                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).toDecimal();
+                        }
+
+                        else if (columnName.DataType == typeof(Guid))
+                        {
+                            // The value is parsed from text, so text not in a Guid format throws
+                            // FormatException.
+                            dataRow[columnName.ColumnName] = new Guid(enumeratorResult.GetValue(columnName.Caption).toStr());
+                        }
+
+                        else if (columnName.DataType == typeof(long))
+                        {
+                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).toBigInt();
+                        }
+
+                        else if (columnName.DataType == typeof(int))
+                        {
+                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).toInt();
+                        }
+                        else
+                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).toStr();
+
+                    }
+                }
+
+                result.Rows.Add(dataRow);
+
+            } while (enumeratorResult.Read());
+
+        }
+
+        // With no data the table still has all its columns and no rows.
+        return result;
+    }
+
+    /// <summary>
+    /// Matches the description without regard to case. The first match wins, and the result is null
+    /// if none matches. Each call fetches the full list from the service.
+    /// </summary>
+    public static BookingInfo FindByName(SchemaReader reader, string description)
+    {
+        BookingInfo found = null;
+        foreach (BookingInfo item in reader.ReadColumns())
+        {
+            if (item.Description.ToLower() == description.ToLower())
+            {
+                found = item;
+                break;
+            }
+        }
+        return found;
+    }
+
+    /// <summary>
+    /// Returns the first entry with this id, or null. Each call fetches the full list from the
+    /// service.
+    /// </summary>
+    public static BookingInfo FindById(SchemaReader reader, int id)
+    {
+        BookingInfo found = null;
+        foreach (BookingInfo item in reader.ReadColumns())
+        {
+            if (item.Id == id)
+            {
+                found = item;
+                break;
+            }
+        }
+        return found;
+    }
+
+    /// <summary>
+    /// With onlyNotEnded false, every entry is returned. Otherwise entries ending before date are
+    /// dropped, and one ending exactly at date stays: EndDate 10:00 with date 10:00 is kept.
+    /// </summary>
+    public static List<BookingInfo> FilterByDate(SchemaReader reader, bool onlyNotEnded, DateTime date)
+    {
+        List<BookingInfo> result = new List<BookingInfo>();
+        foreach (BookingInfo item in reader.ReadColumns())
+        {
+            bool include = true;
+            if (onlyNotEnded)
+            {
+                if (item.EndDate < date)
+                {
+                    include = false;
+                }
+            }
+            if (include)
+            {
+                result.Add(item);
+            }
+        }
+        return result;
+    }
+}

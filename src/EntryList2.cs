@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+
+public sealed class EntryList2 : List<ColumnMetadata>
+{
+	public ColumnMetadata FindByName(string name)
+	{
+		// Only the argument is lowercased, so Tags must already be lowercase to match.
+		name = name.ToLower();
+		foreach (ColumnMetadata item in this)
+			if (item.Tag == name) return item;
+		return null;
+	}
+	/// <summary>
+	/// Returns the first non-hidden entry in list order, or null.
+	/// </summary>
+	public ColumnMetadata FindLastSelectable()
+	{
+		foreach (ColumnMetadata item in this)
+		{
+			if (item.IsHidden) continue;
+			return item;
+		}
+		return null;
+	}
+}

@@ -1,0 +1,257 @@
+using System.Data;
+using System.Windows.Forms;
+#pragma warning disable IDE1006
+
+/// <summary>
+/// 数据表中单一变量的读写
+/// </summary>
+sealed class FieldReader
+{
+    /// <summary>
+    /// Each setting is one row keyed by xmlnode and val, with its text in column t. A nonzero Limit
+    /// adds a helloinformation match, so one key can hold a separate value for each Limit.
+    /// </summary>
+    private RecordList fields;
+    private ConditionList conditions;
+    private ValueList values;
+    private RemoteClient connection;
+    private string tableName;
+    private int limit;
+    public FieldReader(RemoteClient connection, string tableName, int limit)
+    {
+        Connection(connection);
+        TableName(tableName);
+        Limit(limit);
+        fields = new RecordList();
+        fields.AddDefaultItem();
+        conditions = new ConditionList();
+        values = new ValueList();
+    }
+    /// <summary>
+    /// 数据库对象
+    /// </summary>
+    public RemoteClient Connection()
+    {
+        return connection;
+    }
+    /// <summary>
+    /// 数据库对象
+    /// </summary>
+    public void Connection(RemoteClient value)
+    {
+        connection = value;
+    }
+    /// <summary>
+    /// 数据表名
+    /// </summary>
+    public string TableName()
+    {
+        return tableName;
+    }
+    /// <summary>
+    /// 数据表名
+    /// </summary>
+    public void TableName(string value)
+    {
+        tableName = value;
+    }
+    /// <summary>
+    /// 附加筛选值，为0时不使用
+    /// </summary>
+    public int Limit()
+    {
+        return limit;
+    }
+    /// <summary>
+    /// 附加筛选值，为0时不使用
+    /// </summary>
+    public void Limit(int value)
+    {
+        limit = value;
+    }
+    /// <summary>
+    /// 读取数据表中的单一变量
+    /// </summary>
+    /// <param name="xmlnode">第一键头</param>
+    /// <param name="val">第二键头</param>
+    /// <param name="default">默认值</param>
+    public string ReadText(string xmlnode, string val, string @default)
+    {
+        string result = @default;
+        // The condition and value lists are shared fields reused by every call, so one instance
+        // must not be used by two callers at once.
+        conditions.Clear();
+        conditions.AddCondition("xmlnode", Edition.Equal, VariantValue.FromText(xmlnode));
+        conditions.AddCondition("val", Edition.Equal, VariantValue.FromText(val));
+        if (Limit() != 0)
+        {
+            conditions.AddCondition("helloinformation", Edition.Equal, VariantValue.FromInt(Limit()));
+        }
+        TableReader column = Connection().Query(TableName(), fields, conditions, null, 0, -1);
+        // When several rows match, only the first one returned is used.
+        if (column.RowCount > 0)
+        {
+            column.Read();
+            result = column.GetValue("t").GetText();
+        }
+        else
+        {
+            result = @default;
+        }
+        return result;
+    }
+    /// <summary>
+    /// 读取数据表中的单一变量
+    /// </summary>
+    /// <param name="xmlnode">第一键头</param>
+    /// <param name="val">第二键头</param>
+    /// <param name="default">默认值</param>
+    public int ReadInt(string xmlnode, string val, int @default)
+    {
+        int result = @default;
+        try
+        {
+            // An empty default makes a missing row and an empty stored value both fall back to the
+            // caller's default.
+            string ret = ReadText(xmlnode, val, string.Empty);
+            if (!string.IsNullOrEmpty(ret))
+            {
+                // TryParse sets 0 on failure, so stored text such as abc reads as 0, not as the
+                // default.
+                int.TryParse(ret, out result);
+            }
+        }
+        catch
+        {
+            result = @default;
+        }
+        return result;
+    }
+    /// <summary>
+    /// 读取数据表中的单一变量
+    /// </summary>
+    /// <param name="xmlnode">第一键头</param>
+    /// <param name="val">第二键头</param>
+    /// <param name="default">默认值</param>
+    public bool ReadBool(string xmlnode, string val, bool @default)
+    {
+        bool result = @default;
+        try
+        {
+            string ret = ReadText(xmlnode, val, string.Empty);
+            if (!string.IsNullOrEmpty(ret))
+            {
+                // Any non-empty text other than "0" counts as true. WriteBool stores "1" or "0".
+                result = ret != "0";
+            }
+        }
+        catch
+        {
+            result = @default;
+        }
+        return result;
+    }
+    /// <summary>
+    /// 读取数据表中的单一变量
+    /// </summary>
+    /// <param name="xmlnode">第一键头</param>
+    /// <param name="val">第二键头</param>
+    /// <param name="default">默认值</param>
+    public decimal ReadDecimal(string xmlnode, string val, decimal @default)
+    {
+        decimal result = @default;
+        try
+        {
+            string ret = ReadText(xmlnode, val, string.Empty);
+            if (!string.IsNullOrEmpty(ret))
+            {
+                // Parsing uses the current culture, as WriteDecimal's ToString does. The value
+                // therefore reads back only under the same culture. Unparsable text gives 0.
+                decimal.TryParse(ret, out result);
+            }
+        }
+        catch
+        {
+            result = @default;
+        }
+        return result;
+    }
+    /// <summary>
+    /// 写入数据表中的单一变量
+    /// </summary>
+    /// <param name="xmlnode">第一键头</param>
+    /// <param name="val">第二键头</param>
+    /// <param name="t">Text</param>
+    public bool WriteText(string xmlnode, string val, string t)
+    {
+        bool result = false;
+        try
+        {
+            conditions.Clear();
+            conditions.AddCondition("xmlnode", Edition.Equal, VariantValue.FromText(xmlnode));
+            conditions.AddCondition("val", Edition.Equal, VariantValue.FromText(val));
+            if (Limit() != 0)
+            {
+                conditions.AddCondition("helloinformation", Edition.Equal, VariantValue.FromInt(Limit()));
+            }
+            // If SendBool is true for the key, only t is updated on the matching rows. Otherwise a
+            // full row is inserted.
+            if (Connection().SendBool(TableName(), conditions))
+            {
+                values.Clear();
+                values.AddValue("t", VariantValue.FromText(t));
+                result = Connection().SendCountWith(TableName(), values, conditions) > 0;
+                return result;
+            }
+            values.Clear();
+            values.AddValue("xmlnode", VariantValue.FromText(xmlnode));
+            values.AddValue("val", VariantValue.FromText(val));
+            values.AddValue("t", VariantValue.FromText(t));
+            if (Limit() != 0)
+            {
+                // The insert must carry the same Limit column that reads filter on, or ReadText
+                // would never find the new row.
+                values.AddValue("helloinformation", VariantValue.FromInt(Limit()));
+            }
+            Connection().SendCount(TableName(), values);
+            result = true;
+        }
+        catch
+        {
+        }
+        // Any exception in the update or insert is swallowed and reported as false.
+        return result;
+    }
+    /// <summary>
+    /// 写入数据表中的单一变量
+    /// </summary>
+    /// <param name="xmlnode">第一键头</param>
+    /// <param name="val">第二键头</param>
+    /// <param name="t">Text</param>
+    public bool WriteInt(string xmlnode, string val, int t)
+    {
+        return WriteText(xmlnode, val, t.ToString());
+    }
+    /// <summary>
+    /// 写入数据表中的单一变量
+    /// </summary>
+    /// <param name="xmlnode">第一键头</param>
+    /// <param name="val">第二键头</param>
+    /// <param name="t">Text</param>
+    public bool WriteBool(string xmlnode, string val, bool t)
+    {
+        // Stored as "1" or "0" to match ReadBool, which treats everything except "0" as true.
+        return WriteText(xmlnode, val, (!t) ? "0" : "1");
+    }
+    /// <summary>
+    /// 写入数据表中的单一变量
+    /// </summary>
+    /// <param name="xmlnode">第一键头</param>
+    /// <param name="val">第二键头</param>
+    /// <param name="t">Text</param>
+    public bool WriteDecimal(string xmlnode, string val, decimal t)
+    {
+        // Uses the current culture. A comma decimal separator is written as it stands.
+        return WriteText(xmlnode, val, t.ToString());
+    }
+}

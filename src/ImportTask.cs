@@ -1,0 +1,158 @@
+using System;
+using System.Data;
+using System.Windows.Forms;
+#pragma warning disable IDE1006
+
+/// <summary>
+/// 选择数据源
+/// </summary>
+sealed class ImportTask
+{
+    /// <summary>
+    /// Holds the data source rows that SelectionForm receives through SetSelectedSource.
+    /// </summary>
+    private UpdateManager settings;
+    private DataTable table;
+    private bool hasChanges;
+    private DataRow currentRow;
+    private int selectedIndex;
+    public ImportTask(UpdateManager settings, bool hasChanges)
+    {
+        Settings(settings);
+        HasChanges(hasChanges);
+        // The column schema must exist before LoadRows adds rows.
+        New();
+    }
+    /// <summary>
+    /// 设置
+    /// </summary>
+    public UpdateManager Settings()
+    {
+        return settings;
+    }
+    /// <summary>
+    /// 设置
+    /// </summary>
+    public void Settings(UpdateManager value)
+    {
+        settings = value;
+    }
+    /// <summary>
+    /// 数据项列表
+    /// </summary>
+    public DataTable Table()
+    {
+        return table;
+    }
+    /// <summary>
+    /// 数据项列表
+    /// </summary>
+    public void Table(DataTable value)
+    {
+        table = value;
+    }
+    /// <summary>
+    /// 是否包含所有记录
+    /// </summary>
+    public bool HasChanges()
+    {
+        return hasChanges;
+    }
+    /// <summary>
+    /// 是否包含所有记录
+    /// </summary>
+    public void HasChanges(bool value)
+    {
+        hasChanges = value;
+    }
+    /// <summary>
+    /// 选中的行
+    /// </summary>
+    public DataRow CurrentRow()
+    {
+        return currentRow;
+    }
+    /// <summary>
+    /// 选中的行
+    /// </summary>
+    public void CurrentRow(DataRow value)
+    {
+        currentRow = value;
+    }
+    /// <summary>
+    /// 选中的索引
+    /// </summary>
+    public int SelectedIndex()
+    {
+        return selectedIndex;
+    }
+    /// <summary>
+    /// 选中的索引
+    /// </summary>
+    public void SelectedIndex(int value)
+    {
+        selectedIndex = value;
+    }
+    /// <summary>
+    /// 显示选择对话框
+    /// </summary>
+    /// <param name="owner">Owner</param>
+    public bool ShowEditor(Form owner)
+    {
+        bool result = false;
+        if (!LoadRows())
+        {
+            return result;
+        }
+        using (SelectionForm wcobSelectBase = new SelectionForm())
+        {
+            wcobSelectBase.SetSelectedSource(this);
+            // Only OK counts as success. Closing the dialog any other way returns false.
+            if (wcobSelectBase.ShowDialog(owner) == System.Windows.Forms.DialogResult.OK)
+            {
+                result = true;
+            }
+        }
+        return result;
+    }
+    /// <summary>
+    /// 获取数据项
+    /// </summary>
+    public bool LoadRows()
+    {
+        // Rows are appended to the existing table, which is not cleared first.
+        DataRow dr;
+        TableReader dataBases = DataLoader.LoadRecord(Settings().GetSettings().azg(), StringResources.GetString(2062128641), null, null, null, 0, -1);
+        if (dataBases != null)
+        {
+            // The first row is read before Read is called. A null reader leaves the table
+            // unchanged and the method still returns true.
+            do
+            {
+                // With HasChanges set, every source is listed. Otherwise only sources whose
+                // resource-named flag column is false are listed.
+                if (HasChanges() || !dataBases.GetValue(StringResources.GetString(2062143565)).GetBoolean())
+                {
+                    dr = Table().NewRow();
+                    // Each load assigns a new Guid, so an id identifies a row of this table, not
+                    // the source itself.
+                    dr["id"] = Guid.NewGuid();
+                    dr["name"] = dataBases.GetValue("name").GetText();
+                    dr["internal"] = dataBases.GetValue("internal").GetInt();
+                    Table().Rows.Add(dr);
+                }
+            } while (dataBases.Read());
+        }
+        return true;
+    }
+    /// <summary>
+    /// 创建数据表结构
+    /// </summary>
+    private void New()
+    {
+        Table(new DataTable());
+        Table().Columns.Add("id", typeof(Guid));
+        Table().Columns.Add("name", typeof(string));
+        Table().Columns.Add("internal", typeof(int));
+    }
+}

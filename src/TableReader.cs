@@ -1,0 +1,98 @@
+using System.Collections.Generic;
+
+ public sealed class TableReader
+ {
+  private readonly RemoteClient client;
+  private readonly EncryptedStreamWriter reader;
+  private int rowIndex;
+  private readonly List<string> columns = new List<string>();
+  public readonly int ColumnCount;
+  public readonly int RowCount;
+  private EntryList values = new EntryList();
+  public TableReader(RemoteClient app, EncryptedStreamWriter reader)
+  {
+   this.client = app;
+   this.reader = reader;
+   this.ColumnCount = 0;
+   this.rowIndex = -1;
+   this.RowCount = (int)reader.bcc();
+   if (this.RowCount != 0)
+   {
+    this.ColumnCount = (int)reader.bcc();
+    this.columns.Capacity = this.ColumnCount;
+    for (int i = 0; i < this.ColumnCount; i++)
+    {
+     this.columns.Add(reader.bby());
+    }
+   }
+  }
+  public string GetColumnName(int index)
+  {
+   if (index >= 0 && index < this.ColumnCount)
+   {
+    return this.columns[index];
+   }
+   return string.Empty;
+  }
+  public bool Read()
+  {
+   this.values.Clear();
+   this.rowIndex++;
+   if (this.rowIndex >= this.RowCount)
+   {
+    return false;
+   }
+   for (int i = 0; i < this.columns.Count; i++)
+   {
+    VariantValue value = new VariantValue();
+    switch ((EncryptedStreamWriter.FieldType)this.reader.bcf())
+    {
+    case EncryptedStreamWriter.FieldType.Int64:
+     value.SetLong(this.reader.bcg());
+     break;
+    case EncryptedStreamWriter.FieldType.Decimal:
+     value.SetDecimal(this.reader.bch());
+     break;
+    case EncryptedStreamWriter.FieldType.String:
+     value.SetText(this.reader.bci());
+     break;
+    case EncryptedStreamWriter.FieldType.Boolean:
+     value.SetBoolean(this.reader.bcj());
+     break;
+    case EncryptedStreamWriter.FieldType.Integer:
+     value.SetInt(this.reader.bcd());
+     break;
+    case EncryptedStreamWriter.FieldType.Date:
+     value.SetDate(this.reader.akw());
+     break;
+    case EncryptedStreamWriter.FieldType.Time:
+     value.SetTime(this.reader.akx().TimeOfDay);
+     break;
+    case EncryptedStreamWriter.FieldType.DateTime:
+     value.SetDateTime(this.reader.aky());
+     break;
+    case EncryptedStreamWriter.FieldType.Blob:
+     value.SetBytes(this.reader.bck());
+     break;
+    }
+    this.values.Add(value);
+   }
+   return true;
+  }
+  public VariantValue GetValue(string value)
+  {
+   value = value.ToLower();
+   for (int i = 0; i < this.columns.Count; i++)
+   {
+    if (this.columns[i] == value)
+    {
+     return this.values[i];
+    }
+   }
+   if (this.client.isOpen)
+   {
+    throw new AppErrorException(ErrorCode.ColumnNotFound, string.Empty);
+   }
+   return new VariantValue();
+  }
+ }

@@ -1,0 +1,8 @@
+public sealed class TextHolder
+{
+    public readonly string Text;
+    public TextHolder(string text)
+    {
+        Text = text;
+    }
+}

@@ -1,0 +1,31 @@
+using System;
+
+#pragma warning disable IDE1006
+
+/// <summary>
+/// 数据库专项方法
+/// </summary>
+public sealed class ValueSetter : RemoteClient
+{
+    /// <summary>
+    /// 发送文本值。
+    /// </summary>
+    /// <param name="name">值</param>
+    public void SetText(string name)
+    {
+        EncryptedStreamWriter q = iv("settinginternalerrors", false);
+        q.akt(name);
+        q.bcl();
+    }
+    /// <summary>
+    /// 发送GUID值。
+    /// </summary>
+    public void SetId(Guid name)
+    {
+        EncryptedStreamWriter q = iv(StringResources.GetString(2062137834), false);
+        // The D format gives 36 characters with hyphens and no braces, such as
+        // xxxxxxxx-xxxx-xxxx-xxxx-xxxxxxxxxxxx.
+        q.akt(name.ToString("D"));
+        q.bcl();
+    }
+}

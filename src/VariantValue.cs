@@ -1,0 +1,340 @@
+using System;
+using System.Globalization;
+using System.Windows.Forms;
+
+/// <summary>
+/// Holds one value at a time, and the kind set last decides which getter returns it. Integer, Long,
+/// Decimal and Boolean share one decimal field; Date and DateTime share one date field. A getter
+/// asked for another kind returns a default instead of throwing.
+/// </summary>
+public sealed class VariantValue
+{
+    #region "Private fields"
+
+    private EncryptedStreamWriter.FieldType _fieldType = EncryptedStreamWriter.FieldType.Null;
+    private decimal _aliasedNumberValue;
+    private string _aliasedStringValue;
+    private DateTime _aliasedDateValue;
+    private TimeSpan _aliasedTimeSpanValue;
+    private byte[] _aliasedImageValue;
+
+    #endregion
+
+    public VariantValue() { }
+
+    /// <summary>
+    /// Only the kind is cleared; earlier values stay in the fields, but no getter returns them.
+    /// </summary>
+    public void Reset() => this._fieldType = EncryptedStreamWriter.FieldType.Null;
+
+    public EncryptedStreamWriter.FieldType GetKind() => this._fieldType;
+
+    /// <summary>
+    /// The cast truncates toward zero: 2.9 gives 2 and -2.9 gives -2. A value outside the int
+    /// range, such as 3000000000, overflows and yields 0. A Boolean kind also yields 0, since it is
+    /// not in the list.
+    /// </summary>
+    public int GetInt()
+    {
+        var result = default(int);
+        try
+        {
+            switch (this._fieldType)
+            {
+                case EncryptedStreamWriter.FieldType.Integer:
+                case EncryptedStreamWriter.FieldType.Long:
+                case EncryptedStreamWriter.FieldType.Decimal:
+                    var value1 = (int)this._aliasedNumberValue;
+                    result = value1;
+                    return result;
+                default:
+                    break;
+            }
+        }
+        catch (Exception)
+        {
+        }
+        return 0;
+    }
+    public void SetInt(int value)
+    {
+        this._fieldType = EncryptedStreamWriter.FieldType.Integer;
+        this._aliasedNumberValue = value;
+    }
+
+    /// <summary>
+    /// Same rules as GetInt but with the long range, so 3000000000 comes back whole here.
+    /// </summary>
+    public long GetLong()
+    {
+        var result = default(long);
+        try
+        {
+            switch (this._fieldType)
+            {
+                case EncryptedStreamWriter.FieldType.Integer:
+                case EncryptedStreamWriter.FieldType.Long:
+                case EncryptedStreamWriter.FieldType.Decimal:
+                    var value1 = (long)this._aliasedNumberValue;
+                    result = value1;
+                    return result;
+                default:
+                    break;
+            }
+        }
+        catch (Exception)
+        {
+        }
+        return 0L;
+    }
+    public void SetLong(long value)
+    {
+        this._fieldType = EncryptedStreamWriter.FieldType.Long;
+        this._aliasedNumberValue = value;
+    }
+
+    /// <summary>
+    /// No conversion happens here, so nothing can throw.
+    /// </summary>
+    public decimal GetDecimal()
+    {
+        switch (this._fieldType)
+        {
+            case EncryptedStreamWriter.FieldType.Integer:
+            case EncryptedStreamWriter.FieldType.Long:
+            case EncryptedStreamWriter.FieldType.Decimal:
+                var value1 = this._aliasedNumberValue;
+                return value1;
+            default:
+                return new decimal(0);
+        }
+    }
+    public void SetDecimal(decimal value)
+    {
+        this._fieldType = EncryptedStreamWriter.FieldType.Decimal;
+        this._aliasedNumberValue = value;
+    }
+
+    public string GetText()
+    {
+        if (this._fieldType == EncryptedStreamWriter.FieldType.String)
+        {
+            var @string = this._aliasedStringValue;
+            return @string;
+        }
+        return string.Empty;
+    }
+    public void SetText(string value)
+    {
+        this._fieldType = EncryptedStreamWriter.FieldType.String;
+        this._aliasedStringValue = value;
+    }
+
+    /// <summary>
+    /// Any non-zero stored number reads as true, but only when the kind is Boolean.
+    /// </summary>
+    public bool GetBoolean()
+    {
+        if (this._fieldType == EncryptedStreamWriter.FieldType.Boolean)
+        {
+            var bool1 = this._aliasedNumberValue != new decimal();
+            return bool1;
+        }
+        return false;
+    }
+    public void SetBoolean(bool value)
+    {
+        this._fieldType = EncryptedStreamWriter.FieldType.Boolean;
+        if (value)
+        {
+            this._aliasedNumberValue = 1;
+            return;
+        }
+        this._aliasedNumberValue = 0;
+    }
+
+    /// <summary>
+    /// The time part is dropped, also for a DateTime kind.
+    /// </summary>
+    public DateTime GetDate()
+    {
+        switch (this._fieldType)
+        {
+            case EncryptedStreamWriter.FieldType.Date:
+            case EncryptedStreamWriter.FieldType.DateTime:
+                var date = this._aliasedDateValue.Date;
+                return date;
+            default:
+                return default(DateTime);
+        }
+    }
+    /// <summary>
+    /// Stores midnight of the given day, so GetDateTime on a Date kind has no time part.
+    /// </summary>
+    public void SetDate(DateTime value)
+    {
+        this._fieldType = EncryptedStreamWriter.FieldType.Date;
+        this._aliasedDateValue = value.Date;
+    }
+
+    /// <summary>
+    /// A Date kind returns a zero TimeSpan; a DateTime kind returns its time of day.
+    /// </summary>
+    public TimeSpan GetTime()
+    {
+        switch (this._fieldType)
+        {
+            case EncryptedStreamWriter.FieldType.Time:
+                var timeOfDay = this._aliasedTimeSpanValue;
+                return timeOfDay;
+            case EncryptedStreamWriter.FieldType.DateTime:
+                timeOfDay = this._aliasedDateValue.TimeOfDay;
+                return timeOfDay;
+            default:
+                break;
+        }
+        return default(TimeSpan);
+    }
+    public void SetTime(TimeSpan value)
+    {
+        this._fieldType = EncryptedStreamWriter.FieldType.Time;
+        this._aliasedTimeSpanValue = value;
+    }
+
+    public DateTime GetDateTime()
+    {
+        switch (this._fieldType)
+        {
+            case EncryptedStreamWriter.FieldType.Date:
+                var date = this._aliasedDateValue.Date;
+                return date;
+            case EncryptedStreamWriter.FieldType.DateTime:
+                date = this._aliasedDateValue;
+                return date;
+            default:
+                return default(DateTime);
+        }
+    }
+    public void SetDateTime(DateTime value)
+    {
+        this._fieldType = EncryptedStreamWriter.FieldType.DateTime;
+        this._aliasedDateValue = value;
+    }
+
+    /// <summary>
+    /// The stored array itself is returned, so changes made by the caller reach this value, and a
+    /// null set through SetBytes comes back as null. Other kinds get a new empty array.
+    /// </summary>
+    public byte[] GetBytes()
+    {
+        if (this._fieldType == EncryptedStreamWriter.FieldType.Image)
+        {
+            var aliasedImageValue = this._aliasedImageValue;
+            return aliasedImageValue;
+        }
+        return new byte[0];
+    }
+    public void SetBytes(byte[] value)
+    {
+        this._fieldType = EncryptedStreamWriter.FieldType.Image;
+        this._aliasedImageValue = value;
+    }
+
+    public static VariantValue CreateEmpty() => new VariantValue();
+
+    public static VariantValue FromInt(int value)
+    {
+        var result = new VariantValue();
+        result.SetInt(value);
+        return result;
+    }
+    public static VariantValue FromLong(long value)
+    {
+        var result = new VariantValue();
+        result.SetLong(value);
+        return result;
+    }
+    public static VariantValue FromDecimal(decimal value)
+    {
+        var result = new VariantValue();
+        result.SetDecimal(value);
+        return result;
+    }
+    public static VariantValue FromText(string value)
+    {
+        var result = new VariantValue();
+        result.SetText(value);
+        return result;
+    }
+    public static VariantValue FromBoolean(bool value)
+    {
+        var result = new VariantValue();
+        result.SetBoolean(value);
+        return result;
+    }
+    public static VariantValue FromDate(DateTime value)
+    {
+        var result = new VariantValue();
+        result.SetDate(value);
+        return result;
+    }
+    public static VariantValue FromTime(TimeSpan value)
+    {
+        var result = new VariantValue();
+        result.SetTime(value);
+        return result;
+    }
+    public static VariantValue FromDateTime(DateTime value)
+    {
+        var result = new VariantValue();
+        result.SetDateTime(value);
+        return result;
+    }
+    public static VariantValue FromBytes(byte[] value)
+    {
+        var result = new VariantValue();
+        result.SetBytes(value);
+        return result;
+    }
+    /// <summary>
+    /// Decimals are written with a culture built from the invariant one, using the fixed separator
+    /// and no group separator, so the text does not depend on the machine's locale.
+    /// </summary>
+    public string ToDisplayString()
+    {
+        switch (this._fieldType)
+        {
+            case EncryptedStreamWriter.FieldType.Integer:
+                return this.GetInt().ToString();
+            case EncryptedStreamWriter.FieldType.Long:
+                return this.GetLong().ToString();
+            case EncryptedStreamWriter.FieldType.Decimal:
+                // A new instance is needed because CultureInfo.InvariantCulture is read-only.
+                var currentCulture = new CultureInfo(CultureInfo.InvariantCulture.Name);
+                currentCulture.NumberFormat.CurrencyDecimalDigits = 4;
+                currentCulture.NumberFormat.CurrencyDecimalSeparator = StringResources.ani(2062125494);
+                currentCulture.NumberFormat.CurrencyGroupSeparator = string.Empty;
+                currentCulture.NumberFormat.CurrencySymbol = string.Empty;
+                currentCulture.NumberFormat.NumberDecimalDigits = 4;
+                currentCulture.NumberFormat.NumberDecimalSeparator = StringResources.ani(2062125494);
+                currentCulture.NumberFormat.NumberGroupSeparator = string.Empty;
+                return this.GetDecimal().ToString(currentCulture);
+            case EncryptedStreamWriter.FieldType.String:
+                return StringResources.ani(2062125486) + this.GetText() + StringResources.ani(2062125486);
+            case EncryptedStreamWriter.FieldType.Boolean:
+                if (this.GetBoolean())
+                {
+                    return StringResources.ani(2062137794);
+                }
+                return StringResources.ani(2062134563);
+            case EncryptedStreamWriter.FieldType.Date:
+                return StringResources.ani(2062125478) + this.GetDate().ToString(StringResources.ani(2062125146)) + StringResources.ani(2062125131);
+            case EncryptedStreamWriter.FieldType.Time:
+                return StringResources.ani(2062125123) + this.GetTime().ToString(StringResources.ani(2062125175)) + StringResources.ani(2062125131);
+            case EncryptedStreamWriter.FieldType.DateTime:
+                return StringResources.ani(2062125153) + this.GetDateTime().ToString(StringResources.ani(2062125073)) + StringResources.ani(2062125131);
+        }
+        // Null and Image kinds both end here.
+        return StringResources.ani(2062125107);
+    }
+}

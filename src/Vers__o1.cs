@@ -1,0 +1,4 @@
+    /// <summary>
+    /// A callback with no arguments and no return value.
+    /// </summary>
+    public delegate void ActionCallback();

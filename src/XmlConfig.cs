@@ -1,0 +1,299 @@
+using System;
+using System.IO;
+using System.Xml;
+#pragma warning disable IDE1006
+
+/// <summary>
+/// XML文件读取和写入
+/// </summary>
+sealed class XmlConfig
+{
+    /// <summary>
+    /// Two modes. In file mode, Save writes back to the file. In string mode, Save fills Content
+    /// and fn keeps the original string.
+    /// </summary>
+    private string fn;//!< 文件完全路径或XML字符串
+    private bool lf;//!< 是否为文件
+    private bool fcl;//!< 是否已经就绪
+    private System.Xml.XmlDocument xd;//!< XML文档对象
+    private XmlElement r;//!< XML文档根元素
+    /// <summary>
+    /// Overwritten by every read and write, so an instance must not be shared between concurrent
+    /// callers.
+    /// </summary>
+    private XmlNode n;//!< 历史性变量
+    private XmlNode n1;//!< 历史性变量
+    private string wr;//!< 默认根节点名
+    /// <summary>
+    /// When true, the default root and every node name passed in are lower-cased. Writers and
+    /// readers must use the same setting to reach the same nodes.
+    /// </summary>
+    private bool ci;//!< 是否将节点名转为小写
+    private string ere;//!< 字符串模式下保存的XML内容
+    /// <summary>
+    /// 构造函数
+    /// </summary>
+    /// <param name="thefullname">XML文件完全路径，如果不是文件则为完整的XML字符串</param>
+    /// <param name="defaultroot">XML文档创建时候的默认根节点名</param>
+    /// <param name="case_sensitive">是否将节点名转为小写</param>
+    /// <param name="is_file">thefullname是文件完全路径还是字符串</param>
+    public XmlConfig(string thefullname, string defaultroot, bool case_sensitive, bool is_file)
+    {
+        if (string.IsNullOrEmpty(defaultroot))
+        {
+            this.wr = "documentset";
+        }
+        else
+        {
+            this.wr = defaultroot;
+        }
+        this.ci = case_sensitive;
+        if (this.ci)
+        {
+            this.wr = this.wr.ToLower();
+        }
+        Content(string.Empty);
+        fn = thefullname; //如果不是文件则为完整的XML字符串
+        lf = is_file;        //是否为文件
+        Initialize(); //初始化
+    }
+    /// <summary>
+    /// 字符串模式下保存的XML内容
+    /// </summary>
+    public string Content()
+    {
+        return ere;
+    }
+    /// <summary>
+    /// 字符串模式下保存的XML内容
+    /// </summary>
+    private void Content(string value)
+    {
+        this.ere = value;
+    }
+    /// <summary>
+    /// 读取XML文档节点内容。
+    /// </summary>
+    /// <param name="rootnode">XML文档上头的节点</param>
+    /// <param name="firstkey">第二层节点</param>
+    /// <param name="defaultValue">不符合情况下的默认值</param>
+    public string GetText(string rootnode, string firstkey, string defaultValue)
+    {
+        string ret = defaultValue;
+        // Until a document is loaded or created, every read returns the default.
+        if (!fcl)
+        {
+            return ret;
+        }
+        if (this.ci)
+        {
+            rootnode = rootnode.ToLower();
+            firstkey = firstkey.ToLower();
+        }
+        // Names are evaluated as XPath relative to the root, and only the first match is used. A
+        // name such as a/b therefore reaches a nested node.
+        n = r.SelectSingleNode(rootnode);
+        if (n == null)
+        {
+            return ret;
+        }
+        n1 = n.SelectSingleNode(firstkey);
+        if (n1 == null)
+        {
+            return ret;
+        }
+        // InnerText joins the text of all descendants.
+        ret = n1.InnerText;
+        return ret;
+    }
+    /// <summary>
+    /// 读取XML文档节点内容并转换为bool型，节点为空时返回缺省数据。
+    /// </summary>
+    /// <param name="rootnode">XML文档上头的节点</param>
+    /// <param name="firstkey">节点</param>
+    /// <param name="defaultValue">不符合情况下的默认值</param>
+    public bool GetBool(string rootnode, string firstkey, bool defaultValue)
+    {
+        bool ret = defaultValue;
+        string result = GetText(rootnode, firstkey, System.String.Empty);
+        // An empty node gives the default. Other text must be True or False in any case, or
+        // Convert.ToBoolean throws. For example, "1" throws.
+        if (result != System.String.Empty)
+        {
+            ret = System.Convert.ToBoolean(result);
+        }
+        return ret;
+    }
+    /// <summary>
+    /// 读取XML文档节点内容并转换为Int型，节点为空时返回缺省数据。
+    /// </summary>
+    /// <param name="rootnode">XML文档上头的节点</param>
+    /// <param name="firstkey">节点</param>
+    /// <param name="defaultValue">不符合情况下的默认值</param>
+    public int GetInt(string rootnode, string firstkey, int defaultValue)
+    {
+        int ret = defaultValue;
+        string result = GetText(rootnode, firstkey, System.String.Empty);
+        if (result != System.String.Empty)
+        {
+            // Non-numeric or out-of-range text throws here instead of returning the default.
+            ret = System.Convert.ToInt32(result);
+        }
+        return ret;
+    }
+    /// <summary>
+    /// 写XML文档节点内容。
+    /// </summary>
+    /// <param name="rootnode">XML文档上头的节点</param>
+    /// <param name="firstkey">第二层节点</param>
+    /// <param name="val">用来替换文档内容的新值</param>
+    /// <param name="saveafterchange">写入后保存</param>
+    public void SetText(string rootnode, string firstkey, string val, bool saveafterchange)
+    {
+        if (!fcl)
+        {
+            // A missing or unparsable source starts a new document. In file mode, the next Save
+            // replaces the file with that document.
+            CreateEmpty();
+        }
+        if (this.ci)
+        {
+            rootnode = rootnode.ToLower();
+            firstkey = firstkey.ToLower();
+        }
+        n = r.SelectSingleNode(rootnode);
+        if (n == null)
+        {
+            // Created without a namespace so that the unprefixed XPath above finds it next time.
+            XmlNode ln = this.xd.CreateNode(System.Xml.XmlNodeType.Element, rootnode, System.String.Empty);
+            r.AppendChild(ln);
+            n = ln;
+        }
+        n1 = n.SelectSingleNode(firstkey);
+        if (n1 == null)
+        {
+            XmlNode ln = this.xd.CreateNode(System.Xml.XmlNodeType.Element, firstkey, System.String.Empty);
+            n.AppendChild(ln);
+            n1 = ln;
+        }
+        n1.InnerText = val;
+        if (saveafterchange)
+        {
+            Save();
+        }
+    }
+    /// <summary>
+    /// 写XML文档节点内容。
+    /// </summary>
+    /// <param name="rootnode">XML文档上头的节点</param>
+    /// <param name="firstkey">第二层节点</param>
+    /// <param name="val">用来替换文档内容的新值</param>
+    /// <param name="saveafterchange">写入后保存</param>
+    public void SetBool(string rootnode, string firstkey, bool val, bool saveafterchange)
+    {
+        // Convert.ToString writes True or False, which GetBool reads back.
+        SetText(rootnode, firstkey, System.Convert.ToString(val), saveafterchange);
+    }
+    /// <summary>
+    /// 写XML文档节点内容。
+    /// </summary>
+    /// <param name="rootnode">XML文档上头的节点</param>
+    /// <param name="firstkey">第二层节点</param>
+    /// <param name="val">用来替换文档内容的新值</param>
+    /// <param name="saveafterchange">写入后保存</param>
+    public void SetInt(string rootnode, string firstkey, int val, bool saveafterchange)
+    {
+        SetText(rootnode, firstkey, System.Convert.ToString(val), saveafterchange);
+    }
+    /// <summary>
+    /// 保存XML文档到文件或字符串。
+    /// </summary>
+    public void Save()
+    {
+        if (!fcl)
+        {
+            CreateEmpty();
+        }
+        if (lf)
+        {
+            xd.Save(fn); //保存到硬盘文件
+        }
+        else
+        {
+            System.IO.StringWriter sw = new System.IO.StringWriter();
+            xd.Save(sw); //输出到字符串
+            Content(sw.ToString());
+        }
+    }
+    /// <summary>
+    /// 释放XML文档对象。
+    /// </summary>
+    public void Close()
+    {
+        xd = null;
+    }
+    /// <summary>
+    /// 初始化函数，构造函数直接调用
+    /// </summary>
+    private void Initialize()
+    {
+        StringReader sr = default;
+        fcl = false;
+        if (lf)
+        {
+            if (!System.IO.File.Exists(fn))
+            {
+                // A missing file leaves fcl false. Reads return defaults, and the first write
+                // creates a new document.
+                return; //文件不存在就不再初始化了
+            }
+        }
+        else
+        {
+            if (System.String.IsNullOrEmpty(fn))
+            {
+                return; //没有内容
+            }
+        }
+        xd = new System.Xml.XmlDocument();
+        // With no resolver, external DTDs and entities are not fetched during Load.
+        xd.XmlResolver = null;
+        try
+        {
+            if (lf)
+            {
+                xd.Load(fn);//来自文件
+            }
+            else
+            {
+                using (sr = new System.IO.StringReader(fn)) //fn为xml字符串
+                {
+                    xd.Load(sr); //来自字符串
+                }
+            }
+        }
+        catch
+        {
+            // Malformed XML is treated like a missing source, and fcl stays false.
+            return;
+        }
+        r = xd.DocumentElement; //获取根元素
+        fcl = true;
+    }
+    /// <summary>
+    /// 创建只含默认根节点的新文档
+    /// </summary>
+    private void CreateEmpty()
+    {
+        xd = new System.Xml.XmlDocument();
+        // The declaration must be appended before the root element, because XmlDocument rejects
+        // one placed after it.
+        XmlNode xn = xd.CreateNode(System.Xml.XmlNodeType.XmlDeclaration, System.String.Empty, System.String.Empty);
+        xd.AppendChild(xn);
+        // wr is already lower-cased by the constructor when ci is set.
+        XmlElement rm = xd.CreateElement(string.Empty, this.wr, System.String.Empty);
+        xd.AppendChild(rm);
+        r = rm;
+        fcl = true;
+    }
+}
