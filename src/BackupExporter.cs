@@ -26,7 +26,7 @@ internal sealed class BackupExporter
         SetDatabase(database);
         // Settings are keyed per profile, so each profile keeps its own note and export choice.
         // This must be set before LoadSettings or SaveSettings run.
-        section = StringResources.Get(2062146918) + GetContext().GetSettings().GetProfileName();
+        section = StringResources.Get(2062146918) + GetContext().GetSettings().yp();
         // The result table must exist before WriteExportFile adds rows to it.
         CreateTable();
     }
@@ -145,9 +145,9 @@ internal sealed class BackupExporter
 	}
         // The runner may return no results; the last file then keeps its previous value, which is
         // null on a first run.
-        if (runner.Results.Count > 0)
+        if (runner.Results().Count > 0)
         {
-            SetLastFile(runner.Results[0]);
+            SetLastFile(runner.Results()[0]);
         }
         result = true;
         // Marking needs the stored results, so it runs only after the batch transfer has
@@ -195,13 +195,13 @@ internal sealed class BackupExporter
 	{
 		continue;
 	}
-            SchemaReader connection = GetContext().GetSettings().GetConnection();
+            SchemaReader connection = GetContext().GetSettings().azg();
             String tableName = StringResources.Get(2062146996);
             String[] conditions = new String[3];
-            conditions[0] = string.Format(StringResources.Get(2062146983), GetContext().GetSettings().GetCompany().Code);
+            conditions[0] = string.Format(StringResources.Get(2062146983), GetContext().GetSettings().azh().Id);
             conditions[1] = StringResources.Get(2062146644);
             conditions[2] = string.Format(StringResources.Get(2062146625), row[StringResources.Get(2062146662)].ToString());
-            TableReader record = DataLoader.LoadRecord((RemoteClient)connection, tableName, DataLoader.Conditions.Join(conditions), null, null, 0, -1);
+            TableReader record = DataLoader.LoadRecord((RemoteClient)connection, tableName, DataLoader.Conditions.Create(conditions), null, null, 0, -1);
             if(record == null)
 	{
 		continue;

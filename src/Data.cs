@@ -24,18 +24,22 @@ public sealed class ColumnKey
 
 public sealed class SchemaReader : RemoteClient
 {
+    public SchemaReader(NativeMethods native, byte[] token) : base(native, token)
+    {
+    }
+
     public void SendText(string key) 
     {
-        EncryptedStreamWriter _gedapMemory = prepare(StringResources.GetString(2062137850), false);
-        _gedapMemory.append(key);
-        _gedapMemory.execute();
+        EncryptedStreamWriter _gedapMemory = CreateCommand(StringResources.GetString(2062137850), false);
+        _gedapMemory.akt(key);
+        _gedapMemory.bcl();
     }
 
     public void SendGuid(Guid key) 
     {
-        EncryptedStreamWriter _gedapMemory = prepare(StringResources.GetString(2062137834), false);
-        _gedapMemory.append(key.ToString(StringResources.GetString(2062137748)));
-        _gedapMemory.execute();
+        EncryptedStreamWriter _gedapMemory = CreateCommand(StringResources.GetString(2062137834), false);
+        _gedapMemory.akt(key.ToString(StringResources.GetString(2062137748)));
+        _gedapMemory.bcl();
     }
 
     /// <summary>
@@ -43,29 +47,29 @@ public sealed class SchemaReader : RemoteClient
     /// </summary>
     public ColumnMetadata Execute()
     {
-        EncryptedStreamWriter _gedapMemory = prepare(StringResources.GetString(2062137740), false);
-        _gedapMemory.execute();
+        EncryptedStreamWriter _gedapMemory = CreateCommand(StringResources.GetString(2062137740), false);
+        _gedapMemory.bcl();
         return ReadRecord(_gedapMemory);
     }
 
     public DateRangeList ReadColumns()
     {
-        EncryptedStreamWriter _gedapMemory = prepare(StringResources.GetString(2062137777), false);
-        _gedapMemory.execute();
+        EncryptedStreamWriter _gedapMemory = CreateCommand(StringResources.GetString(2062137777), false);
+        _gedapMemory.bcl();
 
         // The reply is an unsigned count, then for each entry its id, start, end, kind and
         // description. The reads must follow that order.
-        uint count = _gedapMemory.readUInt();
+        uint count = _gedapMemory.bcc();
         DateRangeList result = new DateRangeList();
         result.Capacity = (int)count;
 
         for (int i = 0; i < count; i++)
         {
-            int id = _gedapMemory.readInt();
-            DateTime startDate = _gedapMemory.readDateTime();
-            DateTime endDate = _gedapMemory.readDateTime();
-            Category2 category = (Category2)_gedapMemory.readKind();
-            string description = _gedapMemory.readString();
+            int id = _gedapMemory.bbu();
+            DateTime startDate = _gedapMemory.aky();
+            DateTime endDate = _gedapMemory.aky();
+            Category2 category = (Category2)_gedapMemory.bbs();
+            string description = _gedapMemory.bby();
 
             BookingInfo info = new BookingInfo(id, startDate, endDate, category, description);
             result.Add(info);

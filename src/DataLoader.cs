@@ -185,40 +185,40 @@ internal static class DataLoader
                     {
                         if (columnName.DataType == typeof(bool))
                         {
-                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).toBool();
+                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).GetBoolean();
                         }
                         else if (columnName.DataType == typeof(DateTime))
                         {
-                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).toDateTime();
+                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).GetDateTime();
                         }
                         else if (columnName.DataType == typeof(TimeSpan))
                         {
-                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).toTimeSpan();
+                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).GetTime();
                         }
 
                         else if (columnName.DataType == typeof(decimal))
                         {
-                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).toDecimal();
+                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).GetDecimal();
                         }
 
                         else if (columnName.DataType == typeof(Guid))
                         {
                             // The value is parsed from text, so text not in a Guid format throws
                             // FormatException.
-                            dataRow[columnName.ColumnName] = new Guid(enumeratorResult.GetValue(columnName.Caption).toStr());
+                            dataRow[columnName.ColumnName] = new Guid(enumeratorResult.GetValue(columnName.Caption).GetText());
                         }
 
                         else if (columnName.DataType == typeof(long))
                         {
-                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).toBigInt();
+                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).GetLong();
                         }
 
                         else if (columnName.DataType == typeof(int))
                         {
-                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).toInt();
+                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).GetInt();
                         }
                         else
-                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).toStr();
+                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).GetText();
 
                     }
                 }
@@ -292,5 +292,61 @@ internal static class DataLoader
             }
         }
         return result;
+    }
+
+    public static class Conditions
+    {
+        private static readonly string[] Operators = { "<>", ">=", "<=", "=", ">", "<" };
+        private static readonly Edition[] Comparisons = { Edition.NotEqual, Edition.GreaterOrEqual, Edition.LessOrEqual, Edition.Equal, Edition.Greater, Edition.Less };
+
+        /// <summary>
+        /// Turns text conditions such as "val_Concurso=5" or "val_data='01.02'" into one list joined
+        /// by And. The value is a whole number, a decimal or quoted text (doubled quotes stand for
+        /// one); a condition without an operator is a flag column that must be true.
+        /// </summary>
+        public static ConditionList Create(string[] conditions)
+        {
+            ConditionList result = new ConditionList();
+            foreach (string condition in conditions)
+            {
+                if (result.Count > 0)
+                {
+                    result.AddAnd();
+                }
+                int index = -1;
+                int op = 0;
+                while (op < Operators.Length && (index = condition.IndexOf(Operators[op])) < 0)
+                {
+                    op++;
+                }
+                if (index < 0)
+                {
+                    result.AddCondition(condition.Trim(), Edition.Equal, VariantValue.FromBoolean(true));
+                    continue;
+                }
+                string value = condition.Substring(index + Operators[op].Length).Trim();
+                result.AddCondition(condition.Substring(0, index).Trim(), Comparisons[op], ParseValue(value));
+            }
+            return result;
+        }
+
+        private static VariantValue ParseValue(string value)
+        {
+            if (value.Length > 1 && value.StartsWith("'") && value.EndsWith("'"))
+            {
+                return VariantValue.FromText(value.Substring(1, value.Length - 2).Replace("''", "'"));
+            }
+            int number;
+            if (int.TryParse(value, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out number))
+            {
+                return VariantValue.FromInt(number);
+            }
+            decimal amount;
+            if (decimal.TryParse(value, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out amount))
+            {
+                return VariantValue.FromDecimal(amount);
+            }
+            return VariantValue.FromText(value);
+        }
     }
 }

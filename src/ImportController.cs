@@ -219,13 +219,13 @@ internal sealed class ImportController
 	private void ImportRecord(TableReader record)
 	{
 
-		decimal value = record.GetValue("val_guardaVolume").azn();
+		decimal value = record.GetValue("val_guardaVolume").GetDecimal();
 
 		if (GetSettings().AutoSave())
-			value -= record.GetValue("val_guardaGratis").azn();
+			value -= record.GetValue("val_guardaGratis").GetDecimal();
 
 		if (GetSettings().ShowTooltips())
-			value += record.GetValue("val_bonusPrevisao").azn();
+			value += record.GetValue("val_bonusPrevisao").GetDecimal();
 
 		decimal limiteVendaMinima = 0;
 
@@ -238,19 +238,19 @@ internal sealed class ImportController
 				break;
 			case CalcMode.Insured:
 
-				if (!record.GetValue("val_Seguro").azp())
+				if (!record.GetValue("val_Seguro").GetBoolean())
 					return;
 
-                limiteVendaMinima = record.GetValue("val_SeguroValorLimite").azn();
+                limiteVendaMinima = record.GetValue("val_SeguroValorLimite").GetDecimal();
 
                 break;
 
 			case CalcMode.PreSale:
 
-				if (!record.GetValue("val_preVenda").azp())
+				if (!record.GetValue("val_preVenda").GetBoolean())
 					return;
                     //Reducao
-                limiteVendaMinima= record.GetValue("val_ReducaoGravarMinimo").azn();
+                limiteVendaMinima= record.GetValue("val_ReducaoGravarMinimo").GetDecimal();
 
                 break;
 		}
@@ -263,18 +263,18 @@ internal sealed class ImportController
 		SchemaReader userSource = GetHost().GetSettings().azg();
 
 		string[] userConditions = new string[2];
-		userConditions[0] = string.Format(StringResources.ani(2062128767), record.GetValue("val_prontuarioL").azl());
-		userConditions[1] = string.Format("val_Concurso={0}", record.GetValue("P").azl());
+		userConditions[0] = string.Format(StringResources.ani(2062128767), record.GetValue("val_prontuarioL").GetInt());
+		userConditions[1] = string.Format("val_Concurso={0}", record.GetValue("P").GetInt());
 
-		TableReader userRecord = DataLoader.LoadRecord((RemoteClient)userSource, "Select * From sec_Usuario Where val_prontuarioApostador={0}", DataLoader.bg.ze(userConditions), null, null, 0, -1);
+		TableReader userRecord = DataLoader.LoadRecord((RemoteClient)userSource, "Select * From sec_Usuario Where val_prontuarioApostador={0}", DataLoader.Conditions.Create(userConditions), null, null, 0, -1);
 
 		// Any lookup that returns null abandons the record without adding a row.
 		if (userRecord == null)
 			return;
 			SchemaReader pdvSource = GetHost().GetSettings().azg();
 		string[] pdvConditions = new string[1];
-		pdvConditions[0] = string.Format("val_Concurso={0}", record.GetValue("val_prontuarioL").azl());
-		TableReader pdvRecord = DataLoader.LoadRecord((RemoteClient)pdvSource, "Select IdPDV,val_Prontuario From PDV Where val_Situacao=1 And val_prontuarioL={0}", DataLoader.bg.ze(pdvConditions), null, null, 0, -1);
+		pdvConditions[0] = string.Format("val_Concurso={0}", record.GetValue("val_prontuarioL").GetInt());
+		TableReader pdvRecord = DataLoader.LoadRecord((RemoteClient)pdvSource, "Select IdPDV,val_Prontuario From PDV Where val_Situacao=1 And val_prontuarioL={0}", DataLoader.Conditions.Create(pdvConditions), null, null, 0, -1);
 
 		if (pdvRecord == null)
 			return;
@@ -282,8 +282,8 @@ internal sealed class ImportController
 		SchemaReader cardSource = GetHost().GetSettings().azg();
 
 		string[] cardConditions = new string[1];
-		cardConditions[0] = string.Format("val_Concurso={0}", record.GetValue("val_Concurso").azl());
-		TableReader cardRecord = DataLoader.LoadRecord((RemoteClient)cardSource, "Select a.IdUserCartaoAssinante From UserCartaoAssinante a Where a.IdDesabilitarUserCartaoAssinante Is Null And a.IdDraw Is Not Null And a.val_numerocartao={0}", DataLoader.bg.ze(cardConditions), null, null, 0, -1);
+		cardConditions[0] = string.Format("val_Concurso={0}", record.GetValue("val_Concurso").GetInt());
+		TableReader cardRecord = DataLoader.LoadRecord((RemoteClient)cardSource, "Select a.IdUserCartaoAssinante From UserCartaoAssinante a Where a.IdDesabilitarUserCartaoAssinante Is Null And a.IdDraw Is Not Null And a.val_numerocartao={0}", DataLoader.Conditions.Create(cardConditions), null, null, 0, -1);
 
 		if (cardRecord == null)
 			return;
@@ -308,31 +308,31 @@ internal sealed class ImportController
 
 				dr["idVendedor"] = (Guid)GetOrAddParentRow(id, record, userRecord)["IdUserCartaoAssinante"];
 
-				dr["val_pdvvendedor"] = record.GetValue("val_prontuarioL").azl();
-				dr["val_prontuarioPDV"] = pdvRecord.GetValue("val_Prontuario").azo();
-				dr["val_prontuario"] = record.GetValue("val_Concurso").azl();
-				dr["val_idPDV"] = cardRecord.GetValue("val_Prontuario").azo();
-				dr["val_loc"] = record.GetValue("P").azl();
-				dr["val_tipoCartaoAssinante"] = record.GetValue("val_tipoCartaoAssinante").azo();
-				dr["val_Nome"] = record.GetValue("val_Nome").azo();
-				dr["val_Telefone"] = record.GetValue("val_Telefone").azo();
-				dr["val_Endereco"] = record.GetValue("val_Endereco").azo();
-				dr["val_Numero"] = record.GetValue("val_Numero").azo();
-				dr["val_Complemento"] = record.GetValue("val_Complemento").azo();
-				dr["val_guardaVolume"] = record.GetValue("val_guardaVolume").azn();
-				dr["val_bonusPrevisao"] = record.GetValue("val_bonusPrevisao").azn();
-				dr["val_guardaGratis"] = record.GetValue("val_guardaGratis").azn();
+				dr["val_pdvvendedor"] = record.GetValue("val_prontuarioL").GetInt();
+				dr["val_prontuarioPDV"] = pdvRecord.GetValue("val_Prontuario").GetText();
+				dr["val_prontuario"] = record.GetValue("val_Concurso").GetInt();
+				dr["val_idPDV"] = cardRecord.GetValue("val_Prontuario").GetText();
+				dr["val_loc"] = record.GetValue("P").GetInt();
+				dr["val_tipoCartaoAssinante"] = record.GetValue("val_tipoCartaoAssinante").GetText();
+				dr["val_Nome"] = record.GetValue("val_Nome").GetText();
+				dr["val_Telefone"] = record.GetValue("val_Telefone").GetText();
+				dr["val_Endereco"] = record.GetValue("val_Endereco").GetText();
+				dr["val_Numero"] = record.GetValue("val_Numero").GetText();
+				dr["val_Complemento"] = record.GetValue("val_Complemento").GetText();
+				dr["val_guardaVolume"] = record.GetValue("val_guardaVolume").GetDecimal();
+				dr["val_bonusPrevisao"] = record.GetValue("val_bonusPrevisao").GetDecimal();
+				dr["val_guardaGratis"] = record.GetValue("val_guardaGratis").GetDecimal();
 				dr["val_registrado"] = value;
 				dr["val_Seguro"] = limiteVendaMinima;
 				// Both thresholds start equal. The Verbose branch can only raise val_SeguroValor.
 				dr["val_SeguroValor"] = limiteVendaMinima;
 
                 //PreVenda e Seguro
-                if (GetSettings().Verbose() && record.GetValue("val_preVenda").azp())
+                if (GetSettings().Verbose() && record.GetValue("val_preVenda").GetBoolean())
                 {
                     // With Verbose and pre-sale, the reduction minimum is used unless it is lower
                     // than the threshold.
-                    dr["val_SeguroValor"] = record.GetValue("val_ReducaoGravarMinimo").azn();
+                    dr["val_SeguroValor"] = record.GetValue("val_ReducaoGravarMinimo").GetDecimal();
                     if ((decimal)dr["val_SeguroValor"] < limiteVendaMinima)
                     {
                         dr["val_SeguroValor"] = limiteVendaMinima;
@@ -365,10 +365,10 @@ internal sealed class ImportController
 
 		SyncStatus result = SyncStatus.NewRegistration;
 
-		bool flag1 = record.GetValue("NCartaoAnterior").azp();
-		bool flag2 = record.GetValue("NovoCadastro").azp();
-		bool flag3 = record.GetValue("AlteraCadastro").azp();
-		bool flag4 = record.GetValue("CancelarAssinatura").azp();
+		bool flag1 = record.GetValue("NCartaoAnterior").GetBoolean();
+		bool flag2 = record.GetValue("NovoCadastro").GetBoolean();
+		bool flag3 = record.GetValue("AlteraCadastro").GetBoolean();
+		bool flag4 = record.GetValue("CancelarAssinatura").GetBoolean();
 
 
 		if (!flag1 && flag2 && !flag3 && !flag4)
@@ -421,8 +421,8 @@ internal sealed class ImportController
 
 		string query = "val_Cartao={0} AND val_prontuario={1} AND IdUserCartaoAssinante='{2}'";
 
-		int cartao = record.GetValue("P").azl();
-		int prontuario = record.GetValue("val_prontuarioL").azl();
+		int cartao = record.GetValue("P").GetInt();
+		int prontuario = record.GetValue("val_prontuarioL").GetInt();
 
 		DataRow[] found = table.Select(string.Format(query, cartao.ToString(), prontuario.ToString(), id.ToString()));
 
@@ -434,9 +434,9 @@ internal sealed class ImportController
 		DataRow dr = GetDataSet().Tables["P"].NewRow();
 		dr["IdUserCartaoAssinante"] = Guid.NewGuid();
 		dr["IdUserJogo"] = id;
-		dr["val_Concurso"] = record.GetValue("P").azl();
-		dr["val_prontuarioL"] = record.GetValue("val_prontuarioL").azl();
-		dr["val_Tipo"] = userRecord.GetValue("val_Tipo").azo();
+		dr["val_Concurso"] = record.GetValue("P").GetInt();
+		dr["val_prontuarioL"] = record.GetValue("val_prontuarioL").GetInt();
+		dr["val_Tipo"] = userRecord.GetValue("val_Tipo").GetText();
 		GetDataSet().Tables["P"].Rows.Add(dr);
 
 		return dr;
@@ -460,7 +460,7 @@ internal sealed class ImportController
 				break;
 			case LookupMode.ByContest:
 
-				concurso = record.GetValue("val_concurso").azl();
+				concurso = record.GetValue("val_concurso").GetInt();
 
 				if (concurso != 0)
 				{
@@ -468,7 +468,7 @@ internal sealed class ImportController
 					SchemaReader source = GetHost().GetSettings().azg();
 					string locks = "Select * From Draw Where val_Concurso={0}";
 					string[] conditions = new string[] { string.Format("val_Concurso={0}", concurso) };
-					drawRecord = DataLoader.LoadRecord((RemoteClient)source, locks, DataLoader.bg.ze(conditions), null, null, 0, -1);
+					drawRecord = DataLoader.LoadRecord((RemoteClient)source, locks, DataLoader.Conditions.Create(conditions), null, null, 0, -1);
 
 					if (drawRecord == null)
 						concurso = 0;
@@ -488,12 +488,12 @@ internal sealed class ImportController
 					string locks = "Select * From Draw Where val_Concurso={0}";
 					// Single quotes are doubled before the value is placed into the condition.
 					string[] conditions = new string[] { string.Format(StringResources.ani(2062127139), val_data.Replace("'", "''")) };
-					drawRecord = DataLoader.LoadRecord((RemoteClient)source, locks, DataLoader.bg.ze(conditions), null, null, 0, -1);
+					drawRecord = DataLoader.LoadRecord((RemoteClient)source, locks, DataLoader.Conditions.Create(conditions), null, null, 0, -1);
 
 					if (drawRecord == null)
 						concurso = 0;
 					else
-						concurso = drawRecord.GetValue("val_Concurso").azl();
+						concurso = drawRecord.GetValue("val_Concurso").GetInt();
 				}
 				break;
 		}
@@ -514,8 +514,8 @@ internal sealed class ImportController
 		// drawRecord is non-null here, because every failed lookup resets concurso to 0.
 		if (concurso != 0)
 		{
-			_val_data = drawRecord.GetValue("val_dataSorteio").azo();
-			dr["val_dataLimite"] = drawRecord.GetValue("val_Prontuario").azo();
+			_val_data = drawRecord.GetValue("val_dataSorteio").GetText();
+			dr["val_dataLimite"] = drawRecord.GetValue("val_Prontuario").GetText();
 		}
 		dr["val_Tipo"] = _val_data;
 		GetDataSet().Tables["Draw"].Rows.Add(dr);
@@ -535,26 +535,26 @@ internal sealed class ImportController
 		switch (GetSettings().ExportFormat())
 		{
 			case ExportFormat.Address:
-                result = record.GetValue("val_Endereco").azo();
+                result = record.GetValue("val_Endereco").GetText();
                 break;
 			case ExportFormat.FirstEntry:
-                result = GetFirstToken(record.GetValue("val_data").azo());
+                result = GetFirstToken(record.GetValue("val_data").GetText());
 				break;
 			case ExportFormat.Phone:
-                result = record.GetValue("val_Telefone").azo();
+                result = record.GetValue("val_Telefone").GetText();
                 break;
 			case ExportFormat.Notes:
-                result = record.GetValue("val_obs").azo();
+                result = record.GetValue("val_obs").GetText();
                 break;
 			case ExportFormat.Name:
-                result = record.GetValue("val_Nome").azo();
+                result = record.GetValue("val_Nome").GetText();
                 break;
 			case ExportFormat.UserType:
-                result = userRecord.GetValue("val_Tipo").azo();
+                result = userRecord.GetValue("val_Tipo").GetText();
 
                 break;
 			case ExportFormat.UserName:
-                result = userRecord.GetValue("val_Nome").azo();
+                result = userRecord.GetValue("val_Nome").GetText();
 
                 break;
 		}
@@ -640,7 +640,7 @@ internal sealed class ImportController
 		int type = default;
 		bool result = false;
 
-        if (record.GetValue("P").azl() == -1)
+        if (record.GetValue("P").GetInt() == -1)
 			return result;
 
 		bool exists = false;
@@ -648,7 +648,7 @@ internal sealed class ImportController
 		if (GetSettings().ShowHeader())
 		{
 
-			exists = typeKeys.ContainsKey((type = record.GetValue("val_prontuarioL").azl()).ToString());
+			exists = typeKeys.ContainsKey((type = record.GetValue("val_prontuarioL").GetInt()).ToString());
 
 			if (GetSettings().UseSsl() == exists)
 				return result;
@@ -658,7 +658,7 @@ internal sealed class ImportController
 		{
 
 			// The pair key is P and val_prontuarioL joined by '|', for example "12|345".
-			exists = pairKeys.ContainsKey(string.Format("{0}|{1}", record.GetValue("P").azl().ToString(), record.GetValue("val_prontuarioL").azl().ToString()));
+			exists = pairKeys.ContainsKey(string.Format("{0}|{1}", record.GetValue("P").GetInt().ToString(), record.GetValue("val_prontuarioL").GetInt().ToString()));
 
 			if (GetSettings().RememberLogin() == exists)
 				return result;

@@ -125,7 +125,7 @@ internal sealed class ItemSelector {
       SchemaReader schema = this.GetContext().GetSettings().azg();
       string source = StringResources.ani(2062128716);
       string[] conditions = new string[]{StringResources.ani(2062143583)};
-      TableReader reader = DataLoader.LoadRecord((RemoteClient)schema, source, DataLoader.bg.ze(conditions), null, null, 0, -1);
+      TableReader reader = DataLoader.LoadRecord((RemoteClient)schema, source, DataLoader.Conditions.Create(conditions), null, null, 0, -1);
       if(reader != null) {
          // The do-while processes the row the reader is already on before calling Read, so the
          // first record is not skipped.
@@ -137,7 +137,7 @@ internal sealed class ItemSelector {
                string[] detailConditions = new string[]{System.String.Format(StringResources.ani(2062128737), id)};
                // One detail record is fetched per accepted id. Ids with no detail record add no
                // row.
-               TableReader detail = DataLoader.LoadRecord((RemoteClient)detailSchema, detailSource, DataLoader.bg.ze(detailConditions), null, null, 0, -1);
+               TableReader detail = DataLoader.LoadRecord((RemoteClient)detailSchema, detailSource, DataLoader.Conditions.Create(detailConditions), null, null, 0, -1);
                if(detail != null) {
                   // When forceInsert is false, a record whose detail flag is true is left out.
                   if(this.GetForceInsert() || !detail.GetValue(StringResources.ani(2062143565)).GetBoolean()) {

@@ -99,7 +99,7 @@ internal sealed class DataImporter
 
 	public bool LoadRows()
 	{
-		TableReader reader = DataLoader.LoadRecord(GetContext().GetSettings().GetConnection(), StringResources.GetString(2062145221), DataLoader.Conditions.Create(new string[1]
+		TableReader reader = DataLoader.LoadRecord(GetContext().GetSettings().azg(), StringResources.GetString(2062145221), DataLoader.Conditions.Create(new string[1]
 		{
 			string.Format(StringResources.GetString(2062145271), GetStatusCondition())
 		}), null, null, 0, -1);
@@ -489,7 +489,7 @@ internal sealed class ConfigWriter
 			text = StringResources.GetString(2062102188);
 			text2 = StringResources.GetString(2062100829);
 		}
-		SchemaReader connection = GetHost().GetSettings().GetConnection();
+		SchemaReader connection = GetHost().GetSettings().azg();
 		string text3 = StringResources.GetString(2062100821);
 		TableReader reader = DataLoader.LoadRecord(connection, text3, DataLoader.Conditions.Create(new string[2]
 		{
@@ -512,7 +512,7 @@ internal sealed class ConfigWriter
 			values.AddValue(StringResources.GetString(2062127430), VariantValue.FromText(text));
 			try
 			{
-				GetHost().GetSettings().GetConnection().SendCount(StringResources.GetString(2062100821), values);
+				GetHost().GetSettings().azg().SendCount(StringResources.GetString(2062100821), values);
 			}
 			catch
 			{
@@ -538,7 +538,7 @@ internal sealed class ConfigWriter
 		pairs.AddPair(StringResources.GetString(2062128675), QueryValue.Descending);
 		// Sorting descending and taking one row yields the highest id. No rows leaves the result
 		// at 0.
-		TableReader reader = DataLoader.LoadRecord(GetHost().GetSettings().GetConnection(), StringResources.GetString(2062100821), null, null, pairs, 0, 1);
+		TableReader reader = DataLoader.LoadRecord(GetHost().GetSettings().azg(), StringResources.GetString(2062100821), null, null, pairs, 0, 1);
 		if (reader != null)
 		{
 			result = reader.GetValue(StringResources.GetString(2062128675)).GetInt();
@@ -551,7 +551,7 @@ internal sealed class ConfigWriter
 		ValueList values = null;
 		bool result = false;
 		string text = GetHost().GetLocalConfigPath() + StringResources.GetString(2062100895);
-		string text2 = GetHost().GetSettings().GetDataPath() + StringResources.GetString(2062100873);
+		string text2 = GetHost().GetSettings().yj() + StringResources.GetString(2062100873);
 		// The file is copied first and may overwrite an existing one. If the copy fails, the
 		// record is left unchanged.
 		try
@@ -584,7 +584,7 @@ internal sealed class ConfigWriter
 		try
 		{
 			// The update is limited to the record with the given id.
-			GetHost().GetSettings().GetConnection().SendCountWith(StringResources.GetString(2062100821), values, DataLoader.Conditions.Create(new string[1]
+			GetHost().GetSettings().azg().SendCountWith(StringResources.GetString(2062100821), values, DataLoader.Conditions.Create(new string[1]
 			{
 				string.Format(StringResources.GetString(2062128737), id)
 			}));
@@ -752,11 +752,15 @@ public sealed class NamedItemList : System.Collections.Generic.List<FieldDescrip
 }
 public sealed class NativeWrapper : RemoteClient
 {
+	public NativeWrapper(NativeMethods native, byte[] token) : base(native, token)
+	{
+	}
+
 	public NativeStatus ReadStatus()
 	{
 		EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062136327), false);
-		command.Send();
-		return (NativeStatus)command.ReadCode();
+		command.bcl();
+		return (NativeStatus)command.bbs();
 	}
 
 	public string ReadStringFromPointer(System.IntPtr pointer)
@@ -765,56 +769,56 @@ public sealed class NativeWrapper : RemoteClient
 		// The pointer is sent as 8 bytes in a 64-bit process and as 4 bytes in a 32-bit one.
 		if (System.Environment.Is64BitProcess)
 		{
-			command.Write(pointer.ToInt64());
+			command.akt(pointer.ToInt64());
 		}
 		else
 		{
-			command.Write(pointer.ToInt32());
+			command.akt(pointer.ToInt32());
 		}
-		command.Send();
-		return command.ReadString();
+		command.bcl();
+		return command.bby();
 	}
 
 	public string ReadStringByName(string name)
 	{
 		EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062136539), false);
-		command.Write(name);
-		command.Send();
-		return command.ReadString();
+		command.akt(name);
+		command.bcl();
+		return command.bby();
 	}
 
 	public bool CheckExists(string name)
 	{
 		EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062136515), false);
-		command.Write(name);
-		command.Send();
-		return command.ReadBoolean();
+		command.akt(name);
+		command.bcl();
+		return command.akt();
 	}
 
 	public void Reset2()
 	{
 		EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062136567), false);
-		command.Send();
+		command.bcl();
 	}
 
 	public ColumnInfo ReadInfo()
 	{
 		EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062136552), false);
-		command.Send();
+		command.bcl();
 		// The reply fields must be read in this exact order: string, Int32, then three strings.
-		string value = command.ReadString();
-		int number = command.ReadInt32();
-		string value2 = command.ReadString();
-		string value3 = command.ReadString();
-		string value4 = command.ReadString();
+		string value = command.bby();
+		int number = command.bbu();
+		string value2 = command.bby();
+		string value3 = command.bby();
+		string value4 = command.bby();
 		return new ColumnInfo(value, number, value2, value3, value4);
 	}
 
 	public EntryList3 ReadPairs()
 	{
 		EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062136470), false);
-		command.Send();
-		uint num = command.ReadUInt32();
+		command.bcl();
+		uint num = command.bcc();
 		EntryList3 list = new EntryList3();
 		// The count arrives unsigned. A value above int.MaxValue becomes negative here and makes
 		// the Capacity assignment throw.
@@ -823,8 +827,8 @@ public sealed class NativeWrapper : RemoteClient
 		{
 			// Each pair is read as two strings in sequence, so the loop must consume exactly the
 			// announced count.
-			string value = command.ReadString();
-			string value2 = command.ReadString();
+			string value = command.bby();
+			string value2 = command.bby();
 			CaseKeyPair pair = new CaseKeyPair(value, value2);
 			list.Add(pair);
 		}
@@ -834,8 +838,8 @@ public sealed class NativeWrapper : RemoteClient
 	public EntryList2 ReadItems()
 	{
 		EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062136450), false);
-		command.Send();
-		uint num = command.ReadUInt32();
+		command.bcl();
+		uint num = command.bcc();
 		EntryList2 list = new EntryList2();
 		list.Capacity = (int)num;
 		for (int i = 0; i < num; i++)
@@ -849,8 +853,8 @@ public sealed class NativeWrapper : RemoteClient
 	public ColumnMetadata ReadItemByName(string name)
 	{
 		EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062136492), false);
-		command.Write(name);
-		command.Send();
+		command.akt(name);
+		command.bcl();
 		return ReadRecord(command);
 	}
 }

@@ -197,7 +197,7 @@ internal sealed class MainForm : Form
         this.rightGrid.ScrollDataChanged += new EventHandler(this.RightGridScrollDataChanged);
         this.rightGrid.dgwMain.CellMouseDoubleClick += new DataGridViewCellMouseEventHandler(this.RightGridCellMouseDoubleClick);
         this.rightGrid.dgwMain.KeyPress += new KeyPressEventHandler(this.RightGridKeyPress);
-        XmlConfig config = new XmlConfig(this.GetContext().GetHost().xh(), true);
+        XmlConfig config = new XmlConfig(this.GetContext().GetHost().GetSettingsPath(), true);
         // Order matters: SetLeftPanelVisible overwrites the middle setting, so the middle value is
         // restored after it.
         this.SetLeftPanelVisible(config.GetBool(StringResources.ani(2062148049), StringResources.ani(2062148092), true));
@@ -446,13 +446,13 @@ internal sealed class MainForm : Form
 
     private void RunBackup()
     {
-        this.GetContext().GetHost().ayi().azj();
+        this.GetContext().GetHost().GetSettings().azj();
         if (new BackupExporter(this.GetContext().GetHost(), this.GetContext()).RunBackup(this))
         {
-            this.GetContext().GetHost().ayi().azi();
-            this.GetContext().GetHost().xd()();
+            this.GetContext().GetHost().GetSettings().azi();
+            this.GetContext().GetHost().GetLogger()();
         }
-        this.GetContext().GetHost().ayi().azi();
+        this.GetContext().GetHost().GetSettings().azi();
     }
 
     private void MainFormShown(object sender, EventArgs e)
@@ -471,7 +471,7 @@ internal sealed class MainForm : Form
     /// </summary>
     private void SaveSettings()
     {
-        XmlConfig config = new XmlConfig(this.GetContext().GetHost().xh(), true);
+        XmlConfig config = new XmlConfig(this.GetContext().GetHost().GetSettingsPath(), true);
         config.SetBool(StringResources.ani(2062148049), StringResources.ani(2062148092), this.GetLeftPanelVisible(), false);
         config.SetBool(StringResources.ani(2062148049), StringResources.ani(2062148075), this.GetMiddlePanelVisible(), false);
         config.SetText(StringResources.ani(2062148049), StringResources.ani(2062147988), this.rightSortColumn, false);
@@ -551,16 +551,16 @@ internal sealed class MainForm : Form
         dataSet.Relations.Add(dataRelation1);
         DataRelation dataRelation2 = new DataRelation(StringResources.ani(2062148468), dataTable1.Columns[StringResources.ani(2062135072)], dataTable2.Columns[StringResources.ani(2062128855)]);
         dataSet.Relations.Add(dataRelation2);
-        ReportRepository report = new ReportRepository((int)mode, dataSet, this.GetContext().GetHost().ayf(), this.GetContext().GetHost().xg(), true);
+        ReportRepository report = new ReportRepository((int)mode, dataSet, this.GetContext().GetHost().GetAppDirectory(), this.GetContext().GetHost().GetDownloadUrl(), true);
         // One host flag switches between two modes: print, export and the save dialog are allowed
         // exactly when design is not.
-        report.SetAllowPrint(!this.GetContext().GetHost().ayg());
-        report.SetAllowExport(!this.GetContext().GetHost().ayg());
-        report.SetShowSaveDialog(!this.GetContext().GetHost().ayg());
+        report.SetAllowPrint(!this.GetContext().GetHost().IsSilent());
+        report.SetAllowExport(!this.GetContext().GetHost().IsSilent());
+        report.SetShowSaveDialog(!this.GetContext().GetHost().IsSilent());
         report.SetReportsEnabled(true);
         report.SetIsDirty(true);
         report.SetIsLoaded(true);
-        report.SetAllowDesign(this.GetContext().GetHost().ayg());
+        report.SetAllowDesign(this.GetContext().GetHost().IsSilent());
         report.EditReport();
         this.Cursor = Cursors.Default;
     }

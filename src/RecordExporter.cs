@@ -38,7 +38,7 @@ internal sealed class RecordExporter
         DataRow dr = dt.NewRow();
         dr[StringResources.ani(2062143744)] = GetSource().GetSettings().yu();
         dr[StringResources.ani(2062143790)] = GetSource().GetSettings().yt();
-        dr[StringResources.ani(2062143966)] = GetSource().GetSettings().azh().ul;
+        dr[StringResources.ani(2062143966)] = GetSource().GetSettings().azh().Id;
         dt.Rows.Add(dr);
         return ds;
     }

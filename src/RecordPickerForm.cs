@@ -106,7 +106,7 @@ internal sealed class RecordPickerForm : Form
 
         Context.SetAnnotation(recordInputBox.GetText());
         Context.SetExportAll(exportAllCheckBox.Checked);
-        if (!Context.GetDatabase().Backup(exportAllCheckBox.Checked))
+        if (!Context.GetDatabase().HasActiveRows(exportAllCheckBox.Checked))
         {
             Context.GetContext().ShowWarning(StringResources.Get(2062146515));
             return result;
@@ -229,7 +229,7 @@ internal sealed class RecordPickerForm : Form
         recordInputBox.Size = new Size(111, 23);
         recordInputBox.TabIndex = 7;
         recordInputBox.SetTooltipText(null);
-        recordInputBox.AddValueChanged(new EventHandler(RecordInputButtonClick));
+        recordInputBox.AddButtonClick(new EventHandler(RecordInputButtonClick));
         recordLabel.AutoSize = true;
         recordLabel.Location = new Point(217, 159);
         recordLabel.Name = StringResources.Get(2062127764);

@@ -251,7 +251,7 @@ public class RemoteClient
 		foreach (NamedReference pair in pairs)
 		{
 			writer.akt(pair.key);
-			writer.akt((byte)pair.aoi);
+			writer.akt((byte)pair.value);
 		}
 	}
 

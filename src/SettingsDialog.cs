@@ -231,18 +231,18 @@ internal sealed class SettingsDialog : System.Windows.Forms.Form
         {
             string error = System.String.Empty;
             // If this check fails, the dialog stays open and no message is shown from here.
-            if (!this.GetSettings().Context().xd(false, true))
+            if (!this.GetSettings().Context().TryLoadRelease(false, true))
             {
                 return;
             }
             // Both version checks run only when ayo() returns 2. The second is also skipped when
             // ayv() is true. Each failure shows its own message and keeps the dialog open.
-            if (this.GetSettings().Context().ayo() == 2 && !Validation.ValidateFileVersion(this.GetSettings().Context().ayt(), this.GetSettings().Context().ayh(), out error))
+            if (this.GetSettings().Context().GetProgressValue() == 2 && !Validation.ValidateFileVersion(this.GetSettings().Context().GetStatusText(), this.GetSettings().Context().GetVersionShort(), out error))
             {
                 System.Windows.Forms.MessageBox.Show(error, StringResources.ani(2062134704), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                 return;
             }
-            if (this.GetSettings().Context().ayo() == 2 && !this.GetSettings().Context().ayv() && !Validation.ValidateFileVersion(StringResources.ani(2062127698) + this.GetSettings().Context().xp(), this.GetSettings().Context().ayi().yt(), out error))
+            if (this.GetSettings().Context().GetProgressValue() == 2 && !this.GetSettings().Context().IsCancelled() && !Validation.ValidateFileVersion(StringResources.ani(2062127698) + this.GetSettings().Context().GetProductVersion(), this.GetSettings().Context().GetSettings().yt(), out error))
             {
                 System.Windows.Forms.MessageBox.Show(error, StringResources.ani(2062134704), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                 return;
@@ -454,7 +454,7 @@ internal sealed class SettingsDialog : System.Windows.Forms.Form
     }
     private void ShowHelpTopic()
     {
-        System.Windows.Forms.Help.ShowHelp(this, this.GetSettings().Context().xk(), StringResources.ani(2062127689));
+        System.Windows.Forms.Help.ShowHelp(this, this.GetSettings().Context().GetUpdateFilePath(), StringResources.ani(2062127689));
     }
     private void previewButton_Click(object sender, System.EventArgs e)
     {
@@ -465,7 +465,7 @@ internal sealed class SettingsDialog : System.Windows.Forms.Form
         this.StopActivateTimer();
         // Preview calls the same context method as Accept, with a different first argument, and
         // ignores its result.
-        this.GetSettings().Context().xd(true, true);
+        this.GetSettings().Context().TryLoadRelease(true, true);
     }
     protected override void Dispose(bool disposing)
     {

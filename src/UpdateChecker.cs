@@ -30,6 +30,7 @@ using System.Windows.Forms;
   {
    this.SetProductKey(productKey);
    this.SetUserName(userName);
+   this.SetCurrentVersion(userName);
    this.SetLastCheckDate(lastCheckDate);
    this.SetDataFilePath(dataFilePath);
    this.SetRemoteVersion(remoteVersion);
@@ -281,7 +282,7 @@ using System.Windows.Forms;
       UpdateChecker.certificateValidationCallback = new RemoteCertificateValidationCallback(UpdateChecker.ValidateServerCertificate);
      }
      ServicePointManager.ServerCertificateValidationCallback = UpdateChecker.certificateValidationCallback;
-     webClient.DownloadFile("https://www.obvelin.hu/Download/Date.txt", tempFile);
+     webClient.DownloadFile(obvelin.Properties.Settings.GetInstance().UpdateUrl, tempFile);
     }
    }
    catch

@@ -214,6 +214,7 @@ internal sealed partial class UpdateManager
 
     public DialogResult ShowInfo(string text) => this.ShowMessage(text, StringResources.ani(2062134244), MessageBoxButtons.OK, MessageBoxIcon.Information);
     public DialogResult ShowError(string text) => this.ShowMessage(text, StringResources.ani(2062134704), MessageBoxButtons.OK, MessageBoxIcon.Error);
+    public DialogResult ShowWarning(string text) => this.ShowMessage(text, this.GetProductName(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
 
     /// <summary>
     /// True when the folder already exists or was created, including any missing parent folders. On
@@ -652,5 +653,51 @@ internal sealed partial class UpdateManager
         private NativeWrapper _currentMnUser;
         private SchemaReader _currentMnEnv;
         private BookingInfo _runtimeSettings;
+
+        public string yi() => this._mnFolder;
+        public void yi(string value) => this._mnFolder = value;
+        public string yj() => this._mnPath;
+        public void yj(string value) => this._mnPath = value;
+        public string yk() => this._mnCx;
+        public void yk(string value) => this._mnCx = value;
+        public string yl() => this._mnMn;
+        public void yl(string value) => this._mnMn = value;
+        public string ym() => this._mnLossText;
+        public void ym(string value) => this._mnLossText = value;
+        public string yn() => this._mnOutputPath;
+        public void yn(string value) => this._mnOutputPath = value;
+        public string yo() => this._mnRootFolder;
+        public void yo(string value) => this._mnRootFolder = value;
+        public string yp() => this._mnEncodedName;
+        public void yp(string value) => this._mnEncodedName = value;
+        public string yq() => this._mnSafeName;
+        public void yq(string value) => this._mnSafeName = value;
+        public string yr() => this._mnFolderKey;
+        public void yr(string value) => this._mnFolderKey = value;
+        public string ys() => this._mnPathKey;
+        public void ys(string value) => this._mnPathKey = value;
+        public string yt() => this._queryParm;
+        public void yt(string value) => this._queryParm = value;
+        public string yu() => this._mnGenMod;
+        public void yu(string value) => this._mnGenMod = value;
+        public void yi(decimal value) => this._mnLoss = value;
+        public void yi(NativeMethods value) => this._currentCipher = value;
+        public void yi(NativeWrapper value) => this._currentMnUser = value;
+        public void yi(SchemaReader value) => this._currentMnEnv = value;
+        public void yi(BookingInfo value) => this._runtimeSettings = value;
+        public NativeMethods aze() => this._currentCipher;
+        public NativeWrapper azf() => this._currentMnUser;
+        public SchemaReader azg() => this._currentMnEnv;
+        public BookingInfo azh() => this._runtimeSettings;
+
+        /// <summary>
+        /// Opens a unit of work on the engine before modal work; azi commits it after.
+        /// </summary>
+        public void azj() => this.azg().Begin();
+
+        /// <summary>
+        /// Commits the open unit of work; without one it does nothing.
+        /// </summary>
+        public void azi() => this.azg().Flush();
     }
 }

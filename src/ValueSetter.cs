@@ -7,13 +7,17 @@ using System;
 /// </summary>
 public sealed class ValueSetter : RemoteClient
 {
+    public ValueSetter(NativeMethods native, byte[] token) : base(native, token)
+    {
+    }
+
     /// <summary>
     /// 发送文本值。
     /// </summary>
     /// <param name="name">值</param>
     public void SetText(string name)
     {
-        EncryptedStreamWriter q = iv("settinginternalerrors", false);
+        EncryptedStreamWriter q = CreateCommand("settinginternalerrors", false);
         q.akt(name);
         q.bcl();
     }
@@ -22,7 +26,7 @@ public sealed class ValueSetter : RemoteClient
     /// </summary>
     public void SetId(Guid name)
     {
-        EncryptedStreamWriter q = iv(StringResources.GetString(2062137834), false);
+        EncryptedStreamWriter q = CreateCommand(StringResources.GetString(2062137834), false);
         // The D format gives 36 characters with hyphens and no braces, such as
         // xxxxxxxx-xxxx-xxxx-xxxx-xxxxxxxxxxxx.
         q.akt(name.ToString("D"));

@@ -37,6 +37,12 @@ sealed class XmlConfig
     /// <param name="defaultroot">XML文档创建时候的默认根节点名</param>
     /// <param name="case_sensitive">是否将节点名转为小写</param>
     /// <param name="is_file">thefullname是文件完全路径还是字符串</param>
+    /// <summary>
+    /// The default root, compared with case.
+    /// </summary>
+    public XmlConfig(string thefullname, bool is_file) : this(thefullname, null, false, is_file)
+    {
+    }
     public XmlConfig(string thefullname, string defaultroot, bool case_sensitive, bool is_file)
     {
         if (string.IsNullOrEmpty(defaultroot))

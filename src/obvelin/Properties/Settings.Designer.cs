@@ -12,5 +12,18 @@ namespace obvelin.Properties
         {
             return defaultInstance;
         }
+
+        /// <summary>
+        /// Where the update check downloads the version file from.
+        /// </summary>
+        [global::System.Configuration.ApplicationScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("https://www.obvelin.hu/Download/Date.txt")]
+        public string UpdateUrl
+        {
+            get
+            {
+                return ((string)(this["UpdateUrl"]));
+            }
+        }
     }
 }

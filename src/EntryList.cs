@@ -1,0 +1,5 @@
+using System.Collections.Generic;
+
+public sealed class EntryList : List<VariantValue>
+{
+}
