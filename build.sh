@@ -7,6 +7,9 @@ cd "$(dirname "$0")"
 mkdir -p build
 gcc -shared -fPIC -O2 -o build/libkernel32.so stubs/native/kernel32.c -ldl
 gcc -shared -fPIC -O2 -o build/libhostengine.so stubs/native/engine.c -lsqlite3
+# createtable.exe goes where BatchRunner looks: the output path "1/" of the start, in the run folder.
+mkdir -p stubs/run/1
+mcs -nologo -out:stubs/run/1/createtable.exe stubs/createtable/createtable.cs
 rm -f stubs/run/_2062101619
 sqlite3 stubs/run/_2062101619 < stubs/engine.sql
 dotnet build tests/Tests.csproj -nologo -v q

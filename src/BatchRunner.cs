@@ -108,14 +108,14 @@ sealed class BatchRunner
         return result;
     }
     /// <summary>
-    /// 为命令行参数加引号，仅在含空白或引号时
+    /// 为命令行参数加引号，仅在为空或含空白或引号时
     /// </summary>
     private static string QuoteArgument(object value)
     {
-        // Null becomes empty. Empty text, or text without blanks, tabs or quotes, is returned
-        // unquoted.
+        // Null becomes empty. Text without blanks, tabs or quotes is returned unquoted; empty
+        // text is quoted, so it still takes its place in the argument list.
         string text = Convert.ToString(value);
-        if (string.IsNullOrEmpty(text) || text.IndexOfAny(new[] { ' ', '\t', '"' }) < 0)
+        if (text.Length > 0 && text.IndexOfAny(new[] { ' ', '\t', '"' }) < 0)
         {
             return text;
         }

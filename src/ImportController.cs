@@ -289,7 +289,7 @@ internal sealed class ImportController
 			return;
 
 		// Only NewRegistration, Reregistered, Cancelled and All add a row.
-		switch (GetSyncStatus(cardRecord))
+		switch (GetSyncStatus(record))
 		{
 			case SyncStatus.NoChange:
 			case SyncStatus.PreviousCard:
@@ -311,7 +311,7 @@ internal sealed class ImportController
 				dr["val_pdvvendedor"] = record.GetValue("val_prontuarioL").GetInt();
 				dr["val_prontuarioPDV"] = pdvRecord.GetValue("val_Prontuario").GetText();
 				dr["val_prontuario"] = record.GetValue("val_Concurso").GetInt();
-				dr["val_idPDV"] = cardRecord.GetValue("val_Prontuario").GetText();
+				dr["val_idPDV"] = pdvRecord.GetValue("IdPDV").GetText();
 				dr["val_loc"] = record.GetValue("P").GetInt();
 				dr["val_tipoCartaoAssinante"] = record.GetValue("val_tipoCartaoAssinante").GetText();
 				dr["val_Nome"] = record.GetValue("val_Nome").GetText();
@@ -419,7 +419,7 @@ internal sealed class ImportController
 
 		DataTable table = GetDataSet().Tables["P"];
 
-		string query = "val_Cartao={0} AND val_prontuario={1} AND IdUserCartaoAssinante='{2}'";
+		string query = "val_Concurso={0} AND val_prontuarioL={1} AND IdUserJogo='{2}'";
 
 		int cartao = record.GetValue("P").GetInt();
 		int prontuario = record.GetValue("val_prontuarioL").GetInt();
@@ -657,8 +657,8 @@ internal sealed class ImportController
 		if (GetSettings().Compress())
 		{
 
-			// The pair key is P and val_prontuarioL joined by '|', for example "12|345".
-			exists = pairKeys.ContainsKey(string.Format("{0}|{1}", record.GetValue("P").GetInt().ToString(), record.GetValue("val_prontuarioL").GetInt().ToString()));
+			// The pair key is P and val_prontuarioL in ItemSelector's path form, for example "12/345".
+			exists = pairKeys.ContainsKey(string.Format("{0}/{1}", record.GetValue("P").GetInt().ToString(), record.GetValue("val_prontuarioL").GetInt().ToString()));
 
 			if (GetSettings().RememberLogin() == exists)
 				return result;

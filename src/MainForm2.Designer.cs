@@ -200,11 +200,13 @@ internal sealed class MainForm2 : Form
     if (!settings.ShowSettingsDialog(this))
     {
       CloseApplication();
+      return;
     }
     importController = new ImportController(Session, settings);
     if (!importController.ShowProgress(pnlForm))
     {
       CloseApplication();
+      return;
     }
     SetToolbarEnabled(true);
     UpdateStatusBar();

@@ -87,7 +87,7 @@ internal sealed class RecordSelectionForm : Form
   private void tsbApply_Click()
   {
     Presenter.SetSelectedRow(((DataRowView)this.BindingSourceMain.Current).Row);
-    Presenter.SetPath(string.Format("{0}-{1}", Presenter.GetSelectedRow()["Cutl_Country"].ToString(), Presenter.GetSelectedRow()["SYS_DA$VARCULTURENAME"].ToString()));
+    Presenter.SetPath(string.Format("{0}/{1}", Presenter.GetSelectedRow()["Cutl_Country"].ToString(), Presenter.GetSelectedRow()["SYS_DA$VARCULTURENAME"].ToString()));
     this.DialogResult = DialogResult.OK;
   }
 

@@ -93,12 +93,7 @@ internal sealed class bj : Form
 	private void RefreshList(Guid reportid)
 	{
 		this.bindingSource.DataSource = this.kod_repository.GetReportList();
-		if (reportid == Guid.Empty || !QueryContainer.RecordQueries.wc(this.bindingSource, StringResources.ani(2062135072), reportid))
-		{
-			// Mono can leave the position at -1 when a list replaces an empty one.
-			if (this.bindingSource.Count > 0 && this.bindingSource.Position < 0)
-				this.bindingSource.Position = 0;
-		}
+		QueryContainer.RecordQueries.wc(this.bindingSource, StringResources.ani(2062135072), reportid);
 		this.UpdateButtons();
 	}
 	
@@ -135,16 +130,6 @@ internal sealed class bj : Form
 	}
 	
 	/// <summary>
-	/// The ID column only identifies the row and is hidden after every rebinding.
-	/// </summary>
-	private void grid_DataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)
-	{
-		DataGridViewColumn id_column = this.grid.Columns[StringResources.ani(2062135072)];
-		if (id_column != null)
-			id_column.Visible = false;
-	}
-	
-	/// <summary>
 	/// リポジトリのエラーメッセージを表示
 	/// </summary>
 	private void ShowRepositoryError()
@@ -172,9 +157,6 @@ internal sealed class bj : Form
 	private void copyButton_Click(object sender, EventArgs e)
 	{
 		Guid source_id = this.GetCurrentReportId();
-		if (source_id == Guid.Empty)
-			return;
-		
 		string reportname;
 		if (!bj.AskName(this, this.copyButton.Text, out reportname))
 			return;
@@ -190,9 +172,6 @@ internal sealed class bj : Form
 	private void deleteButton_Click(object sender, EventArgs e)
 	{
 		Guid reportid = this.GetCurrentReportId();
-		if (reportid == Guid.Empty)
-			return;
-		
 		if (!this.kod_repository.DeleteReport(reportid))
 			this.ShowRepositoryError();
 		this.RefreshList(Guid.Empty);
@@ -201,9 +180,6 @@ internal sealed class bj : Form
 	private void previewButton_Click(object sender, EventArgs e)
 	{
 		Guid reportid = this.GetCurrentReportId();
-		if (reportid == Guid.Empty)
-			return;
-		
 		if (!this.kod_repository.PreviewReport(reportid, string.Empty, 1))
 			this.ShowRepositoryError();
 	}
@@ -211,9 +187,6 @@ internal sealed class bj : Form
 	private void printButton_Click(object sender, EventArgs e)
 	{
 		Guid reportid = this.GetCurrentReportId();
-		if (reportid == Guid.Empty)
-			return;
-		
 		if (!this.kod_repository.PrintReport(reportid, string.Empty, 1))
 			this.ShowRepositoryError();
 	}
@@ -221,9 +194,6 @@ internal sealed class bj : Form
 	private void designButton_Click(object sender, EventArgs e)
 	{
 		Guid reportid = this.GetCurrentReportId();
-		if (reportid == Guid.Empty)
-			return;
-		
 		if (!this.kod_repository.DesignReport(reportid, string.Empty, 1))
 			this.ShowRepositoryError();
 		// Saves made in the designer go into the table, so the listed attributes may have changed.
@@ -233,9 +203,6 @@ internal sealed class bj : Form
 	private void pdfButton_Click(object sender, EventArgs e)
 	{
 		Guid reportid = this.GetCurrentReportId();
-		if (reportid == Guid.Empty)
-			return;
-		
 		string filename;
 		if (!bj.AskSavePath(this, "pdf", "PDF (*.pdf)|*.pdf", out filename))
 			return;
@@ -254,9 +221,6 @@ internal sealed class bj : Form
 	private void excelButton_Click(object sender, EventArgs e)
 	{
 		Guid reportid = this.GetCurrentReportId();
-		if (reportid == Guid.Empty)
-			return;
-		
 		string filename;
 		if (!bj.AskSavePath(this, "xlsx", "Excel (*.xlsx)|*.xlsx", out filename))
 			return;
@@ -290,9 +254,6 @@ internal sealed class bj : Form
 	private void exportButton_Click(object sender, EventArgs e)
 	{
 		Guid reportid = this.GetCurrentReportId();
-		if (reportid == Guid.Empty)
-			return;
-		
 		string targetpath;
 		if (!bj.AskSavePath(this, "xml", "XML (*.xml)|*.xml", out targetpath))
 			return;
@@ -310,24 +271,6 @@ internal sealed class bj : Form
 	private void cancelButton_Click(object sender, EventArgs e)
 	{
 		this.DialogResult = DialogResult.Cancel;
-	}
-	
-	/// <summary>
-	/// Enter and Escape are taken before the grid would use Enter to move down a row.
-	/// </summary>
-	protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
-	{
-		if (keyData == Keys.Enter)
-		{
-			this.okButton.PerformClick();
-			return true;
-		}
-		if (keyData == Keys.Escape)
-		{
-			this.cancelButton.PerformClick();
-			return true;
-		}
-		return base.ProcessCmdKey(ref msg, keyData);
 	}
 
 	#endregion
@@ -493,7 +436,6 @@ internal sealed class bj : Form
 		this.grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
 		this.grid.Size = new Size(640, 335);
 		this.grid.TabIndex = 1;
-		this.grid.DataBindingComplete += new DataGridViewBindingCompleteEventHandler(this.grid_DataBindingComplete);
 		this.AutoScaleDimensions = new SizeF(7f, 15f);
 		this.AutoScaleMode = AutoScaleMode.Font;
 		this.ClientSize = new Size(640, 360);

@@ -48,50 +48,56 @@ INSERT INTO _2062101682 VALUES
     ('_2062101671', '_2062102385', '1', 0);
 
 -- Import (ImportController.LoadRecords): the records, queried under the empty name the code
--- gives (ImportController.cs:180).
+-- gives (ImportController.cs:180), with the card flags that GetSyncStatus reads from each.
+-- val_prontuarioL is a page of the options dialog (_2062128641) and P with it an option pair
+-- (_2062128716). Under the options' defaults (Insured mode, no page or option filter) rows 1, 2
+-- and 5 are imported (5 shares the Draw and P rows of 1), 3 has no insurance, 4 is P = -1 and 6
+-- is NoChange.
 CREATE TABLE "" (P INTEGER, val_prontuarioL INTEGER, val_Concurso INTEGER,
     val_guardaVolume MONEY, val_guardaGratis MONEY, val_bonusPrevisao MONEY,
     val_Seguro BOOLEAN, val_SeguroValorLimite MONEY, val_preVenda BOOLEAN,
     val_ReducaoGravarMinimo MONEY, val_tipoCartaoAssinante TEXT, val_Nome TEXT,
     val_Telefone TEXT, val_Endereco TEXT, val_Numero TEXT, val_Complemento TEXT,
-    val_data TEXT, val_obs TEXT);
+    val_data TEXT, val_obs TEXT, NCartaoAnterior BOOLEAN, NovoCadastro BOOLEAN,
+    AlteraCadastro BOOLEAN, CancelarAssinatura BOOLEAN);
 INSERT INTO "" VALUES
-    (10, 101, 2501, -15.50, 0, 0, 1, 60, 0, 0, 'A', 'Ana Souza', '11 5555-0101',
-        'Rua das Flores', '12', 'ap 3', '2024-03-02;noite', 'first'),
-    (10, 102, 2502, 45, 10, 5, 1, 60, 1, 80, 'B', 'Bruno Lima', '11 5555-0102',
-        'Av. Central', '400', '', '2024-03-09', ''),
-    (11, 101, 2501, 120, 0, 0, 0, 0, 0, 0, 'A', 'Ana Souza', '11 5555-0101',
-        'Rua das Flores', '12', 'ap 3', '2024-03-02', ''),
-    (-1, 103, 2503, -5, 0, 0, 0, 0, 0, 0, 'C', 'Carla Dias', '11 5555-0103',
-        'Rua Sete', '7', '', '2024-03-16', 'withdrawn');
+    (1, 1, 2501, -15.50, 0, 0, 1, 60, 0, 0, 'A', 'Ana Souza', '11 5555-0101',
+        'Rua das Flores', '12', 'ap 3', '2024-03-02;noite', 'first', 0, 1, 0, 0),
+    (2, 2, 2502, 45, 10, 5, 1, 60, 1, 80, 'B', 'Bruno Lima', '11 5555-0102',
+        'Av. Central', '400', '', '2024-03-09', '', 1, 1, 1, 0),
+    (2, 1, 2501, 120, 0, 0, 0, 0, 0, 0, 'A', 'Ana Souza', '11 5555-0101',
+        'Rua das Flores', '12', 'ap 3', '2024-03-02', '', 0, 1, 0, 0),
+    (-1, 3, 2503, -5, 0, 0, 0, 0, 0, 0, 'C', 'Carla Dias', '11 5555-0103',
+        'Rua Sete', '7', '', '2024-03-16', 'withdrawn', 0, 1, 0, 0),
+    (1, 1, 2501, 20, 0, 0, 1, 60, 0, 0, 'A', 'Davi Rocha', '11 5555-0104',
+        'Rua das Flores', '30', '', '2024-03-02', '', 0, 1, 0, 1),
+    (2, 2, 2502, 10, 0, 0, 1, 60, 0, 0, 'B', 'Elisa Prado', '11 5555-0105',
+        'Av. Central', '410', '', '2024-03-09', '', 0, 0, 0, 0);
 
 -- The SQL texts of ImportController.ImportRecord and GetOrAddDrawRow; each {0} is bound to the
 -- first condition's value. For sec_Usuario that is the hidden condition _2062128767 (true = 1),
 -- so user 1 is the one found.
 CREATE TABLE sec_Usuario (val_prontuarioApostador INTEGER PRIMARY KEY, val_Nome TEXT, val_Tipo TEXT);
-INSERT INTO sec_Usuario VALUES (1, 'Operador', 'A'), (101, 'Ana Souza', 'A'), (102, 'Bruno Lima', 'B');
+INSERT INTO sec_Usuario VALUES (1, 'Operador', 'A'), (2, 'Caixa', 'B');
 
 CREATE TABLE PDV (IdPDV GUID PRIMARY KEY, val_Prontuario TEXT, val_Situacao INTEGER, val_prontuarioL INTEGER);
 INSERT INTO PDV VALUES
-    ('3f2504e0-4f89-11d3-9a0c-0305e82c3301', 'PDV-101', 1, 101),
-    ('3f2504e0-4f89-11d3-9a0c-0305e82c3302', 'PDV-102', 1, 102),
-    ('3f2504e0-4f89-11d3-9a0c-0305e82c3303', 'PDV-103', 0, 103);
+    ('3f2504e0-4f89-11d3-9a0c-0305e82c3301', 'PDV-1', 1, 1),
+    ('3f2504e0-4f89-11d3-9a0c-0305e82c3302', 'PDV-2', 1, 2),
+    ('3f2504e0-4f89-11d3-9a0c-0305e82c3303', 'PDV-3', 0, 3);
 
 CREATE TABLE Draw (IdDraw GUID PRIMARY KEY, val_Concurso INTEGER, val_dataSorteio TEXT, val_Prontuario TEXT);
 INSERT INTO Draw VALUES
     ('7c9e6679-7425-40de-944b-e07fc1f90a01', 2501, '2024-03-02', 'D-2501'),
     ('7c9e6679-7425-40de-944b-e07fc1f90a02', 2502, '2024-03-09', 'D-2502');
 
--- Only IdUserCartaoAssinante is selected by the caller's SQL (ImportController.cs:286); the flag
--- columns are here for the reads that follow it.
+-- The caller's SQL (ImportController.cs:286) only asks whether an enabled card with a draw exists.
 CREATE TABLE UserCartaoAssinante (IdUserCartaoAssinante GUID PRIMARY KEY,
-    IdDesabilitarUserCartaoAssinante GUID, IdDraw GUID, val_numerocartao INTEGER,
-    val_Prontuario TEXT, NCartaoAnterior BOOLEAN, NovoCadastro BOOLEAN,
-    AlteraCadastro BOOLEAN, CancelarAssinatura BOOLEAN);
+    IdDesabilitarUserCartaoAssinante GUID, IdDraw GUID, val_numerocartao INTEGER);
 INSERT INTO UserCartaoAssinante VALUES
-    ('9a1b2c3d-0000-4000-8000-000000002501', NULL, '7c9e6679-7425-40de-944b-e07fc1f90a01', 2501, 'C-2501', 0, 1, 0, 0),
-    ('9a1b2c3d-0000-4000-8000-000000002502', NULL, '7c9e6679-7425-40de-944b-e07fc1f90a02', 2502, 'C-2502', 1, 1, 1, 0),
-    ('9a1b2c3d-0000-4000-8000-000000002503', '9a1b2c3d-0000-4000-8000-000000002501', NULL, 2503, 'C-2503', 0, 0, 0, 1);
+    ('9a1b2c3d-0000-4000-8000-000000002501', NULL, '7c9e6679-7425-40de-944b-e07fc1f90a01', 2501),
+    ('9a1b2c3d-0000-4000-8000-000000002502', NULL, '7c9e6679-7425-40de-944b-e07fc1f90a02', 2502),
+    ('9a1b2c3d-0000-4000-8000-000000002503', '9a1b2c3d-0000-4000-8000-000000002501', NULL, 2503);
 
 -- Options dialog lists (ItemSelector.LoadData) and the sources of ImportTask.LoadRows.
 CREATE TABLE _2062128716 (_2062128749 INTEGER, _2062128675 INTEGER, _2062127114 TEXT,

@@ -15,24 +15,14 @@ namespace FastReport.Design
 
 		public event EventHandler<OpenSaveReportEventArgs> CustomSaveReport;
 
-		/// <summary>
-		/// Raises CustomSaveDialog; false when no handler is attached.
-		/// </summary>
-		internal bool OnCustomSaveDialog(object sender, OpenSaveDialogEventArgs e)
+		internal void OnCustomSaveDialog(object sender, OpenSaveDialogEventArgs e)
 		{
-			EventHandler<OpenSaveDialogEventArgs> handler = this.CustomSaveDialog;
-			handler?.Invoke(sender, e);
-			return handler != null;
+			this.CustomSaveDialog?.Invoke(sender, e);
 		}
 
-		/// <summary>
-		/// Raises CustomSaveReport; false when no handler is attached.
-		/// </summary>
-		internal bool OnCustomSaveReport(object sender, OpenSaveReportEventArgs e)
+		internal void OnCustomSaveReport(object sender, OpenSaveReportEventArgs e)
 		{
-			EventHandler<OpenSaveReportEventArgs> handler = this.CustomSaveReport;
-			handler?.Invoke(sender, e);
-			return handler != null;
+			this.CustomSaveReport?.Invoke(sender, e);
 		}
 	}
 
@@ -47,27 +37,17 @@ namespace FastReport.Design
 
 	public class OpenSaveDialogEventArgs : EventArgs
 	{
-		public OpenSaveDialogEventArgs(string fileName)
-		{
-			this.FileName = fileName;
-		}
-
-		public string FileName { get; set; }
-
 		public bool Cancel { get; set; }
 	}
 
 	public class OpenSaveReportEventArgs : EventArgs
 	{
-		public OpenSaveReportEventArgs(Report report, string fileName)
+		public OpenSaveReportEventArgs(Report report)
 		{
 			this.Report = report;
-			this.FileName = fileName;
 		}
 
 		public Report Report { get; }
-
-		public string FileName { get; }
 	}
 }
 

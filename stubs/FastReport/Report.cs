@@ -1,6 +1,7 @@
 // Plain stand-in for the FastReport reporting library, written from the program's callers
 // (src/ReportRepository.cs). It has no renderer: a Report keeps its definition text and its
-// registered data; preview and design show a plain window, exports write the data as text.
+// registered data; preview and design show a plain window naming the report, exports write the
+// data as text.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -18,11 +19,11 @@ namespace FastReport
 	/// <summary>
 	/// A report: its definition text, its name and the data registered for it.
 	/// </summary>
-	public class Report : IDisposable
+	public class Report
 	{
 		private const string NameAttribute = "ReportInfo.Name";
 
-		private readonly List<DataTable> tables = new List<DataTable>();
+		private DataSet data;
 		private string definition = string.Empty;
 		private string loadedName = string.Empty;
 
@@ -84,20 +85,9 @@ namespace FastReport
 			return doc.OuterXml;
 		}
 
-		/// <summary>
-		/// Keeps every table of the data set under its table name.
-		/// </summary>
 		public void RegisterData(DataSet data)
 		{
-			if (data == null)
-			{
-				return;
-			}
-			foreach (DataTable table in data.Tables)
-			{
-				this.tables.RemoveAll(t => t.TableName == table.TableName);
-				this.tables.Add(table);
-			}
+			this.data = data;
 		}
 
 		public bool Prepare()
@@ -107,7 +97,7 @@ namespace FastReport
 
 		public void ShowPrepared()
 		{
-			using (Form form = this.CreateWindow(this.ReportInfo.Name))
+			using (Form form = CreateWindow(this.ReportInfo.Name))
 			{
 				form.ShowDialog();
 			}
@@ -121,13 +111,14 @@ namespace FastReport
 		}
 
 		/// <summary>
-		/// Opens the plain designer window; its Save buttons raise the designer settings' events.
+		/// Opens the plain designer window; Save raises CustomSaveReport, Save As first raises
+		/// CustomSaveDialog.
 		/// </summary>
 		public void Design()
 		{
-			string prefix = Config.DesignerSettings.Text;
-			string title = string.IsNullOrEmpty(prefix) ? this.ReportInfo.Name : prefix + " - " + this.ReportInfo.Name;
-			using (Form form = this.CreateWindow(title))
+			DesignerSettings settings = Config.DesignerSettings;
+			string title = string.IsNullOrEmpty(settings.Text) ? this.ReportInfo.Name : settings.Text + " - " + this.ReportInfo.Name;
+			using (Form form = CreateWindow(title))
 			{
 				FlowLayoutPanel buttons = new FlowLayoutPanel();
 				buttons.Dock = DockStyle.Bottom;
@@ -138,10 +129,18 @@ namespace FastReport
 				close.DialogResult = DialogResult.Cancel;
 				Button saveAs = new Button();
 				saveAs.Text = "Save As...";
-				saveAs.Click += (sender, e) => this.SaveFromDesigner(true);
+				saveAs.Click += (sender, e) =>
+				{
+					OpenSaveDialogEventArgs dialog = new OpenSaveDialogEventArgs();
+					settings.OnCustomSaveDialog(this, dialog);
+					if (!dialog.Cancel)
+					{
+						settings.OnCustomSaveReport(this, new OpenSaveReportEventArgs(this));
+					}
+				};
 				Button save = new Button();
 				save.Text = "Save";
-				save.Click += (sender, e) => this.SaveFromDesigner(false);
+				save.Click += (sender, e) => settings.OnCustomSaveReport(this, new OpenSaveReportEventArgs(this));
 				buttons.Controls.AddRange(new Control[] { close, saveAs, save });
 				form.Controls.Add(buttons);
 				form.CancelButton = close;
@@ -154,25 +153,21 @@ namespace FastReport
 		/// </summary>
 		public void Export(ExportBase export, string fileName)
 		{
-			if (export == null)
-			{
-				throw new ArgumentNullException(nameof(export));
-			}
 			StringBuilder text = new StringBuilder();
 			text.AppendLine(this.ReportInfo.Name);
-			foreach (DataTable table in this.tables)
+			if (this.data != null)
 			{
-				text.AppendLine();
-				text.AppendLine(table.TableName);
-				List<string> cells = new List<string>();
-				foreach (DataColumn column in table.Columns)
+				foreach (DataTable table in this.data.Tables)
 				{
-					cells.Add(column.ColumnName);
-				}
-				text.AppendLine(string.Join("\t", cells));
-				foreach (DataRow row in table.Rows)
-				{
-					if (row.RowState != DataRowState.Deleted)
+					text.AppendLine();
+					text.AppendLine(table.TableName);
+					List<string> cells = new List<string>();
+					foreach (DataColumn column in table.Columns)
+					{
+						cells.Add(column.ColumnName);
+					}
+					text.AppendLine(string.Join("\t", cells));
+					foreach (DataRow row in table.Rows)
 					{
 						text.AppendLine(string.Join("\t", row.ItemArray));
 					}
@@ -181,55 +176,12 @@ namespace FastReport
 			File.WriteAllText(fileName, text.ToString(), Encoding.UTF8);
 		}
 
-		public void Dispose()
-		{
-		}
-
-		/// <summary>
-		/// Asks for a file name when needed (CustomSaveDialog), then saves (CustomSaveReport).
-		/// </summary>
-		private void SaveFromDesigner(bool askName)
-		{
-			DesignerSettings settings = Config.DesignerSettings;
-			string fileName = this.FileName;
-			if (askName || string.IsNullOrEmpty(fileName))
-			{
-				OpenSaveDialogEventArgs dialog = new OpenSaveDialogEventArgs(fileName);
-				if (!settings.OnCustomSaveDialog(this, dialog))
-				{
-					using (SaveFileDialog box = new SaveFileDialog())
-					{
-						box.FileName = fileName;
-						dialog.Cancel = box.ShowDialog() != DialogResult.OK;
-						dialog.FileName = box.FileName;
-					}
-				}
-				if (dialog.Cancel)
-				{
-					return;
-				}
-				fileName = dialog.FileName;
-				this.FileName = fileName;
-			}
-			if (!settings.OnCustomSaveReport(this, new OpenSaveReportEventArgs(this, fileName)))
-			{
-				File.WriteAllText(fileName, this.SaveToString(), Encoding.UTF8);
-			}
-		}
-
-		private Form CreateWindow(string title)
+		private static Form CreateWindow(string title)
 		{
 			Form form = new Form();
 			form.Text = title;
 			form.Size = new Size(480, 360);
 			form.StartPosition = FormStartPosition.CenterParent;
-			ListBox list = new ListBox();
-			list.Dock = DockStyle.Fill;
-			foreach (DataTable table in this.tables)
-			{
-				list.Items.Add(table.TableName + " (" + table.Rows.Count + " rows)");
-			}
-			form.Controls.Add(list);
 			return form;
 		}
 	}
