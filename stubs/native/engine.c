@@ -479,18 +479,18 @@ static void put_cell(buf *b, sqlite3_stmt *st, int i)
     int64_t n = sqlite3_column_int64(st, i), ticks;
     int numeric = type == SQLITE_INTEGER || type == SQLITE_FLOAT;
     if (type == SQLITE_NULL) { put_u8(b, T_NULL); return; }
-    if (kind == K_BOOL && numeric) { put_u8(b, T_BOOL); put_u8(b, sqlite3_column_double(st, i) != 0); return; }
+    if (kind == K_BOOL && numeric) { put_u8(b, T_BOOL); w_bool(b, sqlite3_column_double(st, i) != 0); return; }
     if ((kind == K_DATETIME || kind == K_DATE || kind == K_TIME) && type == SQLITE_TEXT && parse_ticks(text, kind, &ticks)) {
         put_u8(b, kind == K_DATE ? T_DATE : kind == K_TIME ? T_TIME : T_DATETIME);
-        put_le(b, (uint64_t)ticks, 8);
+        w_ticks(b, ticks);
         return;
     }
     if (type == SQLITE_FLOAT || (numeric && (kind == K_MONEY || kind == K_REAL))) {
         put_u8(b, T_DEC); put_decimal(b, text); return;
     }
     if (type == SQLITE_INTEGER) {
-        if (kind != K_BIGINT && n == (int32_t)n) { put_u8(b, T_INT); put_le(b, (uint32_t)n, 4); }
-        else { put_u8(b, T_LONG); put_le(b, (uint64_t)n, 8); }
+        if (kind != K_BIGINT && n == (int32_t)n) { put_u8(b, T_INT); w_int(b, (int32_t)n); }
+        else { put_u8(b, T_LONG); w_long(b, n); }
         return;
     }
     if (type == SQLITE_BLOB) {
