@@ -4,8 +4,8 @@ using System.Data;
 using System.Windows.Forms;
 
 /// <summary>
-/// Imports remote records into three in-memory tables: Draw (one row per contest), P (one row per
-/// draw and source pair) and val_guardaVolume (one row per subscriber needing a top-up).
+/// Imports remote records into three in-memory tables: the draws (one row per contest), the pages
+/// (one row per draw and source pair) and the items (one row per subscriber needing a top-up).
 /// </summary>
 internal sealed class ImportController
 {
@@ -134,15 +134,15 @@ internal sealed class ImportController
 
 		bool result = default;
 
-		DataRow[] rows = GetDataSet().Tables["Draw"].Select("Simples = True");
+		DataRow[] rows = GetDataSet().Tables[StringResources.ani(2062128958)].Select("Simples = True");
         // Stays Guid.Empty when no Draw row matches, so skipOwnDraw then compares against the
         // empty Guid.
         Guid myUserJ = new Guid();
 
 		if (rows.Length > 0)
-            myUserJ = (Guid)rows[0]["IdUserCartaoAssinante"];
+            myUserJ = (Guid)rows[0][StringResources.ani(2062135072)];
 
-        foreach (DataRow row in GetDataSet().Tables["val_guardaVolume"].Select("IdDraw Is Null"))
+        foreach (DataRow row in GetDataSet().Tables[StringResources.ani(2062128930)].Select("IdDraw Is Null"))
 		{
 
 			if (row.RowState != DataRowState.Deleted)
@@ -151,7 +151,7 @@ internal sealed class ImportController
 				// are passed over.
 				if (skipOwnDraw)
 				{
-					if ((Guid)row["IdUserJogo"] == myUserJ)
+					if ((Guid)row[StringResources.ani(2062129090)] == myUserJ)
                         continue;
 					result = true;
 					break;
@@ -298,15 +298,15 @@ internal sealed class ImportController
 			default:
 			{
 
-				DataRow dr = GetDataSet().Tables["val_guardaVolume"].NewRow();
+				DataRow dr = GetDataSet().Tables[StringResources.ani(2062128930)].NewRow();
 
-				dr["IdUserCartaoAssinante"] = Guid.NewGuid();
+				dr[StringResources.ani(2062135072)] = Guid.NewGuid();
 				// The draw row is resolved first, because the P row is keyed by the draw id.
-				Guid id = (Guid)GetOrAddDrawRow(record, userRecord)["IdUserCartaoAssinante"];
+				Guid id = (Guid)GetOrAddDrawRow(record, userRecord)[StringResources.ani(2062135072)];
 
-				dr["IdUserJogo"] = id;
+				dr[StringResources.ani(2062129090)] = id;
 
-				dr["idVendedor"] = (Guid)GetOrAddParentRow(id, record, userRecord)["IdUserCartaoAssinante"];
+				dr[StringResources.ani(2062128855)] = (Guid)GetOrAddParentRow(id, record, userRecord)[StringResources.ani(2062135072)];
 
 				dr["val_pdvvendedor"] = record.GetValue("val_prontuarioL").GetInt();
 				dr["val_prontuarioPDV"] = pdvRecord.GetValue("val_Prontuario").GetText();
@@ -350,7 +350,7 @@ internal sealed class ImportController
 					dr["val_valorTicket"] = limiteVendaMinima - value;
 				}
 
-                GetDataSet().Tables["val_guardaVolume"].Rows.Add(dr);
+                GetDataSet().Tables[StringResources.ani(2062128930)].Rows.Add(dr);
 				break;
 			}
 		}
@@ -417,27 +417,27 @@ internal sealed class ImportController
 	private DataRow GetOrAddParentRow(Guid id, TableReader record, TableReader userRecord)
 	{
 
-		DataTable table = GetDataSet().Tables["P"];
+		DataTable table = GetDataSet().Tables[StringResources.ani(2062128655)];
 
-		string query = "val_Concurso={0} AND val_prontuarioL={1} AND IdUserJogo='{2}'";
+		string query = "val_Concurso={0} AND val_prontuarioL={1} AND {3}='{2}'";
 
 		int cartao = record.GetValue("P").GetInt();
 		int prontuario = record.GetValue("val_prontuarioL").GetInt();
 
-		DataRow[] found = table.Select(string.Format(query, cartao.ToString(), prontuario.ToString(), id.ToString()));
+		DataRow[] found = table.Select(string.Format(query, cartao.ToString(), prontuario.ToString(), id.ToString(), StringResources.ani(2062129090)));
 
 		if (found.Length > 0)
 		{
 			return found[0];
 		}
 
-		DataRow dr = GetDataSet().Tables["P"].NewRow();
-		dr["IdUserCartaoAssinante"] = Guid.NewGuid();
-		dr["IdUserJogo"] = id;
+		DataRow dr = GetDataSet().Tables[StringResources.ani(2062128655)].NewRow();
+		dr[StringResources.ani(2062135072)] = Guid.NewGuid();
+		dr[StringResources.ani(2062129090)] = id;
 		dr["val_Concurso"] = record.GetValue("P").GetInt();
 		dr["val_prontuarioL"] = record.GetValue("val_prontuarioL").GetInt();
-		dr["val_Tipo"] = userRecord.GetValue("val_Tipo").GetText();
-		GetDataSet().Tables["P"].Rows.Add(dr);
+		dr[StringResources.ani(2062127114)] = userRecord.GetValue("val_Tipo").GetText();
+		GetDataSet().Tables[StringResources.ani(2062128655)].Rows.Add(dr);
 
 		return dr;
 	}
@@ -498,15 +498,15 @@ internal sealed class ImportController
 				break;
 		}
 
-		DataRow[] ds = GetDataSet().Tables["Draw"].Select(string.Format("val_Concurso={0}", concurso.ToString()));
+		DataRow[] ds = GetDataSet().Tables[StringResources.ani(2062128958)].Select(string.Format("val_Concurso={0}", concurso.ToString()));
 
 		if (ds.Length > 0)
 		{
 			return ds[0];
 		}
 
-		DataRow dr = GetDataSet().Tables["Draw"].NewRow();
-		dr["IdUserCartaoAssinante"] = Guid.NewGuid();
+		DataRow dr = GetDataSet().Tables[StringResources.ani(2062128958)].NewRow();
+		dr[StringResources.ani(2062135072)] = Guid.NewGuid();
 		dr["val_Concurso"] = concurso;
 
 		// Contest-0 rows get this fixed date. Other rows take the draw's val_dataSorteio.
@@ -517,8 +517,8 @@ internal sealed class ImportController
 			_val_data = drawRecord.GetValue("val_dataSorteio").GetText();
 			dr["val_dataLimite"] = drawRecord.GetValue("val_Prontuario").GetText();
 		}
-		dr["val_Tipo"] = _val_data;
-		GetDataSet().Tables["Draw"].Rows.Add(dr);
+		dr[StringResources.ani(2062127114)] = _val_data;
+		GetDataSet().Tables[StringResources.ani(2062128958)].Rows.Add(dr);
 
 		return dr;
 	}
@@ -586,8 +586,9 @@ internal sealed class ImportController
 	}
 
 	/// <summary>
-	/// Both key sets are rebuilt on each load from ';'-separated settings. Only the keys matter and
-	/// duplicates are ignored. An empty entry such as ";;" adds an empty key.
+	/// Both key sets are rebuilt on each load from the settings, split on the separator that
+	/// SettingsDialog joins them with. Only the keys matter and duplicates are ignored. An empty
+	/// entry between two separators adds an empty key.
 	/// </summary>
 	private bool LoadKeyFilters()
 	{
@@ -599,7 +600,7 @@ internal sealed class ImportController
 
 			string typeList = GetSettings().ServerName();
 
-            string[] types = typeList.Split(';');
+            string[] types = typeList.Split(new string[] { StringResources.ani(2062127706) }, StringSplitOptions.None);
 
 			foreach (string key in types)
 			{
@@ -615,7 +616,7 @@ internal sealed class ImportController
 
 		if (!string.IsNullOrEmpty(GetSettings().UserName()))
 		{
-            string[] pairs = GetSettings().UserName().Split(';');
+            string[] pairs = GetSettings().UserName().Split(new string[] { StringResources.ani(2062127706) }, StringSplitOptions.None);
 
 			foreach (string key in pairs)
 			{
@@ -687,25 +688,25 @@ internal sealed class ImportController
 
 		SetDataSet(new DataSet());
 
-		DataTable table = new DataTable("Draw");
-		table.Columns.Add("IdUserCartaoAssinante", typeof(Guid));
+		DataTable table = new DataTable(StringResources.ani(2062128958));
+		table.Columns.Add(StringResources.ani(2062135072), typeof(Guid));
 		table.Columns.Add("val_Concurso", typeof(int));
 		table.Columns.Add("val_dataLimite", typeof(string));
-		table.Columns.Add("val_Tipo", typeof(string));
+		table.Columns.Add(StringResources.ani(2062127114), typeof(string));
 		GetDataSet().Tables.Add(table);
 
-		table = new DataTable("P");
-		table.Columns.Add("IdUserCartaoAssinante", typeof(Guid));
-		table.Columns.Add("IdUserJogo", typeof(Guid));
+		table = new DataTable(StringResources.ani(2062128655));
+		table.Columns.Add(StringResources.ani(2062135072), typeof(Guid));
+		table.Columns.Add(StringResources.ani(2062129090), typeof(Guid));
 		table.Columns.Add("val_Concurso", typeof(int));
 		table.Columns.Add("val_prontuarioL", typeof(int));
-		table.Columns.Add("val_Tipo", typeof(string));
+		table.Columns.Add(StringResources.ani(2062127114), typeof(string));
 		GetDataSet().Tables.Add(table);
 
-		table = new DataTable("val_guardaVolume");
-		table.Columns.Add("IdUserCartaoAssinante", typeof(Guid));
-		table.Columns.Add("idVendedor", typeof(Guid));
-		table.Columns.Add("IdUserJogo", typeof(Guid));
+		table = new DataTable(StringResources.ani(2062128930));
+		table.Columns.Add(StringResources.ani(2062135072), typeof(Guid));
+		table.Columns.Add(StringResources.ani(2062128855), typeof(Guid));
+		table.Columns.Add(StringResources.ani(2062129090), typeof(Guid));
 		table.Columns.Add("val_pdvvendedor", typeof(int));
 		table.Columns.Add("val_prontuarioPDV", typeof(string));
 		table.Columns.Add("val_prontuario", typeof(int));

@@ -136,9 +136,9 @@ sealed class ImportTask
                     dr = Table().NewRow();
                     // Each load assigns a new Guid, so an id identifies a row of this table, not
                     // the source itself.
-                    dr["id"] = Guid.NewGuid();
-                    dr["name"] = dataBases.GetValue("name").GetText();
-                    dr["internal"] = dataBases.GetValue("internal").GetInt();
+                    dr[StringResources.ani(2062135072)] = Guid.NewGuid();
+                    dr[StringResources.ani(2062127114)] = dataBases.GetValue("name").GetText();
+                    dr[StringResources.ani(2062128675)] = dataBases.GetValue("internal").GetInt();
                     Table().Rows.Add(dr);
                 }
             } while (dataBases.Read());
@@ -151,8 +151,8 @@ sealed class ImportTask
     private void New()
     {
         Table(new DataTable());
-        Table().Columns.Add("id", typeof(Guid));
-        Table().Columns.Add("name", typeof(string));
-        Table().Columns.Add("internal", typeof(int));
+        Table().Columns.Add(StringResources.ani(2062135072), typeof(Guid));
+        Table().Columns.Add(StringResources.ani(2062127114), typeof(string));
+        Table().Columns.Add(StringResources.ani(2062128675), typeof(int));
     }
 }

@@ -38,9 +38,9 @@ internal sealed class SelectionForm : Form
     {
         bindingSource.DataSource = selectedSource.Table();
         grid.DataSource = bindingSource;
-        // SelectedIndex holds the "internal" value of the row picked last time; when no row
+        // SelectedIndex holds the number of the row picked last time; when no row
         // holds it the first row stays current.
-        QueryContainer.RecordQueries.wc(bindingSource, "internal", selectedSource.SelectedIndex());
+        QueryContainer.RecordQueries.wc(bindingSource, StringResources.ani(2062128675), selectedSource.SelectedIndex());
         UpdateButtons();
     }
 
@@ -49,7 +49,7 @@ internal sealed class SelectionForm : Form
     /// </summary>
     private void GridDataBindingComplete(object sender, DataGridViewBindingCompleteEventArgs e)
     {
-        DataGridViewColumn idColumn = grid.Columns["id"];
+        DataGridViewColumn idColumn = grid.Columns[StringResources.ani(2062135072)];
         if (idColumn != null)
         {
             idColumn.Visible = false;

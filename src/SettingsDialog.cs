@@ -80,7 +80,7 @@ internal sealed class SettingsDialog : System.Windows.Forms.Form
             // Each entry must parse as an integer, or Convert.ToInt32 throws and the load stops.
             // IDs no longer found in the table are dropped silently, so the next save rewrites the
             // list without them.
-            string[] pageIds = this.GetSettings().ServerName().Split(new char[] { ';' });
+            string[] pageIds = this.GetSettings().ServerName().Split(new string[] { StringResources.ani(2062127706) }, System.StringSplitOptions.None);
             System.Windows.Forms.BindingSource source = new System.Windows.Forms.BindingSource();
             source.DataSource = task.Table();
             foreach (string pageId in pageIds)
@@ -109,7 +109,7 @@ internal sealed class SettingsDialog : System.Windows.Forms.Form
         {
             ItemSelector selector = new ItemSelector(this.GetSettings().Context(), 0, false);
             selector.LoadData();
-            string[] optionIds = this.GetSettings().UserName().Split(new char[] { ';' });
+            string[] optionIds = this.GetSettings().UserName().Split(new string[] { StringResources.ani(2062127706) }, System.StringSplitOptions.None);
             foreach (string optionId in optionIds)
             {
                 selector.SetPath(optionId);
@@ -151,7 +151,7 @@ internal sealed class SettingsDialog : System.Windows.Forms.Form
         this.GetSettings().UseSsl(this.pageAllCheckBox.Checked);
         // Page IDs are rebuilt from scratch with a separator only between entries, never leading
         // or trailing. For example, items 3 and 7 give "3", the separator, then "7". LoadSettings
-        // reads this back by splitting on ';'.
+        // reads this back by splitting on the same separator.
         this.GetSettings().ServerName(System.String.Empty);
         foreach (PageItem item in this.pageListBox.Items)
         {

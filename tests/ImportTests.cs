@@ -1,21 +1,24 @@
 using System;
 using System.Data;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
 /// <summary>
-/// The import of ImportController over the engine stand-in's records (stubs/engine.sql, table "").
-/// ShowProgress runs PrepareImport and then embeds MainForm, whose BindGrids looks these tables up
-/// under hidden names (MainForm.cs:357), so the tests run the import as ShowProgress starts it.
+/// The import of ImportController over the engine stand-in's records (stubs/engine.sql, table ""),
+/// and the main screen that ShowProgress embeds over the imported tables.
 /// </summary>
 [Collection("engine")]
 public class ImportTests
 {
+	private static readonly string Draws = StringResources.ani(2062128958), Pages = StringResources.ani(2062128655), Items = StringResources.ani(2062128930);
+	private static readonly string Key = StringResources.ani(2062135072), DrawKey = StringResources.ani(2062129090), PageKey = StringResources.ani(2062128855), Text = StringResources.ani(2062127114);
+
 	/// <summary>
 	/// Joins the host as MainForm2.StartApplication does and the options as the dialog leaves them.
 	/// </summary>
-	private static ImportController Import(Action<SettingsManager> options, bool cancel)
+	private static ImportController Join(Action<SettingsManager> options)
 	{
 		UpdateManager host = new UpdateManager();
 		Assert.True(host.Initialize());
@@ -26,16 +29,21 @@ public class ImportTests
 		SettingsManager settings = new SettingsManager(host);
 		Assert.True(settings.LoadSettings());
 		options(settings);
-		ImportController import = new ImportController(host, settings);
-		host.SetUpdateRequired(cancel);
+		return new ImportController(host, settings);
+	}
+
+	private static ImportController Import(Action<SettingsManager> options, bool cancel)
+	{
+		ImportController import = Join(options);
+		import.GetHost().SetUpdateRequired(cancel);
 		Assert.Equal(!cancel, import.PrepareImport());
-		host.GetSettings().aze().alf();
+		import.GetHost().GetSettings().aze().alf();
 		return import;
 	}
 
 	private static string Names(ImportController import)
 	{
-		return string.Join(",", import.GetDataSet().Tables["val_guardaVolume"].Select(string.Empty, "val_Nome").Select(row => row["val_Nome"]));
+		return string.Join(",", import.GetDataSet().Tables[Items].Select(string.Empty, "val_Nome").Select(row => row["val_Nome"]));
 	}
 
 	[Fact]
@@ -46,18 +54,18 @@ public class ImportTests
 			ImportController import = Import(settings => { }, false);
 			DataSet data = import.GetDataSet();
 			Assert.Equal("Ana Souza,Bruno Lima,Davi Rocha", Names(import));
-			DataRow draw = data.Tables["Draw"].Rows.Cast<DataRow>().Single();
+			DataRow draw = data.Tables[Draws].Rows.Cast<DataRow>().Single();
 			Assert.Equal(0, draw["val_Concurso"]);
 			// Ana and Davi come from the same page and option: one P row for both.
-			Assert.Equal(2, data.Tables["P"].Rows.Count);
-			foreach (DataRow item in data.Tables["val_guardaVolume"].Rows)
+			Assert.Equal(2, data.Tables[Pages].Rows.Count);
+			foreach (DataRow item in data.Tables[Items].Rows)
 			{
-				DataRow parent = data.Tables["P"].Select(string.Format("IdUserCartaoAssinante='{0}'", item["idVendedor"])).Single();
+				DataRow parent = data.Tables[Pages].Select(string.Format("{0}='{1}'", Key, item[PageKey])).Single();
 				Assert.Equal(item["val_pdvvendedor"], parent["val_prontuarioL"]);
-				Assert.Equal(draw["IdUserCartaoAssinante"], parent["IdUserJogo"]);
-				Assert.Equal(draw["IdUserCartaoAssinante"], item["IdUserJogo"]);
+				Assert.Equal(draw[Key], parent[DrawKey]);
+				Assert.Equal(draw[Key], item[DrawKey]);
 			}
-			DataRow bruno = data.Tables["val_guardaVolume"].Select("val_Nome='Bruno Lima'").Single();
+			DataRow bruno = data.Tables[Items].Select("val_Nome='Bruno Lima'").Single();
 			Assert.Equal(40m, bruno["val_registrado"]);
 			Assert.Equal(20m, bruno["val_valorTicket"]);
 			Assert.Equal("PDV-2", bruno["val_prontuarioPDV"]);
@@ -113,12 +121,66 @@ public class ImportTests
 		{
 			ImportController import = Import(settings => settings.ViewMode(LookupMode.ByContest), false);
 			DataSet data = import.GetDataSet();
-			DataRow draw = data.Tables["Draw"].Select("val_Concurso=2501").Single();
-			Assert.Equal("2024-03-02", draw["val_Tipo"]);
+			DataRow draw = data.Tables[Draws].Select("val_Concurso=2501").Single();
+			Assert.Equal("2024-03-02", draw[Text]);
 			Assert.Equal("D-2501", draw["val_dataLimite"]);
-			Assert.Equal(2, data.Tables["Draw"].Rows.Count);
-			Assert.Equal(2, data.Tables["P"].Rows.Count);
-			Assert.Equal(2, data.Tables["val_guardaVolume"].Select(string.Format("IdUserJogo='{0}'", draw["IdUserCartaoAssinante"])).Length);
+			Assert.Equal(2, data.Tables[Draws].Rows.Count);
+			Assert.Equal(2, data.Tables[Pages].Rows.Count);
+			Assert.Equal(2, data.Tables[Items].Select(string.Format("{0}='{1}'", DrawKey, draw[Key])).Length);
+		}
+	}
+
+	private static T Field<T>(object owner, string name)
+	{
+		return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+	}
+
+	private static BindingSource List(MainForm form, string grid)
+	{
+		return (BindingSource)Field<lcdgv.LCGrid>(form, grid).dgwMain.DataSource;
+	}
+
+	private static string Names(BindingSource list)
+	{
+		return string.Join(",", list.Cast<DataRowView>().Select(row => row["val_Nome"]).OrderBy(name => name));
+	}
+
+	/// <summary>
+	/// ShowProgress imports and embeds MainForm, whose lists are chained through the imported
+	/// tables' keys; the toggles' state is saved on close (of a shown form, as in MainForm2's
+	/// panel) and read by the next main screen.
+	/// </summary>
+	[Fact]
+	public void TheMainScreenChainsTheImportedListsAndKeepsTheTogglesState()
+	{
+		using (new RunFolder())
+		using (Form container = new Form())
+		{
+			container.Show();
+			ImportController import = Join(settings => settings.ViewMode(LookupMode.ByContest));
+			Assert.True(import.ShowProgress(container));
+			MainForm form = container.Controls.OfType<MainForm>().Single();
+			BindingSource draws = List(form, "leftGrid");
+			Assert.Equal("2024-03-02,2024-03-09", string.Join(",", draws.Cast<DataRowView>().Select(row => row[Text])));
+			Assert.Equal("A", ((DataRowView)List(form, "middleGrid").Current)[Text]);
+			Assert.Equal("Ana Souza,Davi Rocha", Names(List(form, "rightGrid")));
+			draws.MoveNext();
+			Assert.Equal("Bruno Lima", Names(List(form, "rightGrid")));
+			Field<ToolStripButton>(form, "removeButton").PerformClick();
+			Assert.Equal(0, List(form, "rightGrid").Count);
+			Assert.Equal(2, import.GetDataSet().Tables[Items].Rows.Count);
+			Field<ToolStripButton>(form, "toggleMiddleButton").PerformClick();
+			Assert.Null(List(form, "middleGrid"));
+			Assert.Equal("Ana Souza,Davi Rocha", Names(List(form, "rightGrid")));
+			import.CloseProgress();
+
+			ImportController next = new ImportController(import.GetHost(), import.GetSettings());
+			Assert.True(next.ShowProgress(container));
+			form = container.Controls.OfType<MainForm>().Single();
+			Assert.Null(List(form, "middleGrid"));
+			Assert.Equal(2, List(form, "leftGrid").Count);
+			next.CloseProgress();
+			import.GetHost().GetSettings().aze().alf();
 		}
 	}
 

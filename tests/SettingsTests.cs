@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
@@ -67,6 +68,52 @@ public class SettingsTests
 				Assert.False(Field<CheckBox>(dialog, "beforeCheckBox").Checked);
 				Assert.True(Field<RadioButton>(dialog, "dateOrderRadioButton").Checked);
 				Assert.Equal(6, Field<ComboBox>(dialog, "dateFieldComboBox").SelectedIndex);
+			}
+			host.GetSettings().aze().alf();
+		}
+	}
+
+	/// <summary>
+	/// Each add opens ImportTask's picker; the idle handler picks a row in it as a user would.
+	/// The saved list is joined and split on the same separator.
+	/// </summary>
+	[Fact]
+	public void PickedPagesAreAddedOnceSavedAndListedAgain()
+	{
+		using (new RunFolder())
+		{
+			UpdateManager host = new UpdateManager();
+			Assert.True(host.Initialize());
+			SettingsManager settings = new SettingsManager(host);
+			Assert.True(settings.LoadSettings());
+			using (SettingsDialog dialog = new SettingsDialog())
+			{
+				dialog.SetSettings(settings);
+				dialog.Show();
+				foreach (int pick in new[] { 1, 0, 1 })
+				{
+					EventHandler choose = null;
+					choose = (sender, e) =>
+					{
+						SelectionForm picker = Application.OpenForms.OfType<SelectionForm>().FirstOrDefault();
+						if (picker == null)
+							return;
+						Application.Idle -= choose;
+						Field<BindingSource>(picker, "bindingSource").Position = pick;
+						Call(picker, "Accept");
+					};
+					Application.Idle += choose;
+					Call(dialog, "AddPage");
+				}
+				Assert.Equal(2, Field<ListBox>(dialog, "pageListBox").Items.Count);
+				Assert.True((bool)Call(dialog, "SaveSettings"));
+			}
+			Assert.Equal("2" + StringResources.ani(2062127706) + "1", settings.ServerName());
+			using (SettingsDialog dialog = new SettingsDialog())
+			{
+				dialog.SetSettings(settings);
+				dialog.Show();
+				Assert.Equal(2, Field<ListBox>(dialog, "pageListBox").Items.Count);
 			}
 			host.GetSettings().aze().alf();
 		}
