@@ -38,8 +38,8 @@ internal sealed class SelectionForm : Form
     {
         bindingSource.DataSource = selectedSource.Table();
         grid.DataSource = bindingSource;
-        // SelectedIndex holds the number of the row picked last time; when no row
-        // holds it the first row stays current.
+        // SelectedIndex holds the page number (not a row index) of the page picked last time;
+        // when no row holds it the first row stays current.
         QueryContainer.RecordQueries.wc(bindingSource, StringResources.ani(2062128675), selectedSource.SelectedIndex());
         UpdateButtons();
     }
