@@ -3,7 +3,8 @@ using System.IO;
 
 /// <summary>
 /// A fresh copy of the run folder (stubs/run, with the engine's database that build.sh makes) as
-/// the working folder, the way the README's start command runs the program.
+/// the working folder, the way the README's start command runs the program. What the program
+/// writes there (its options, the report store and createtable.log) is left out.
 /// </summary>
 public sealed class RunFolder : IDisposable
 {
@@ -15,8 +16,13 @@ public sealed class RunFolder : IDisposable
 		string source = System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "..", "stubs", "run");
 		this.Path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString());
 		Directory.CreateDirectory(this.Path);
+		string[] written = { StringResources.ani(2062144315), StringResources.ani(2062144292), "createtable.log" };
 		foreach (string file in Directory.GetFiles(source))
 		{
+			if (Array.IndexOf(written, System.IO.Path.GetFileName(file)) >= 0)
+			{
+				continue;
+			}
 			File.Copy(file, System.IO.Path.Combine(this.Path, System.IO.Path.GetFileName(file)));
 		}
 		Environment.CurrentDirectory = this.Path;
