@@ -94,9 +94,11 @@ sealed class BatchRunner
             p.Arguments = string.Format("{0} {1} {2} {3} [{4}]", buffers);
             try
             {
-                exeProcess = System.Diagnostics.Process.Start(p);
-                exeProcess.WaitForInputIdle();
-                exeProcess.WaitForExit();
+                using (exeProcess = System.Diagnostics.Process.Start(p))
+                {
+                    exeProcess.WaitForInputIdle();
+                    exeProcess.WaitForExit();
+                }
             }
             catch (Exception e)
             {

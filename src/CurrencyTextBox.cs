@@ -34,6 +34,7 @@ using System.Windows.Forms;
   public void SetDecimalSeparator(string value)
   {
    this.numberFormat.CurrencyDecimalSeparator = value;
+   this.numberFormat.NumberDecimalSeparator = value;
   }
   [DefaultValue(""), Browsable(false)]
   public string CurrencySymbol
@@ -54,6 +55,7 @@ using System.Windows.Forms;
   public void SetDecimalDigits(int value)
   {
    this.numberFormat.CurrencyDecimalDigits = value;
+   this.numberFormat.NumberDecimalDigits = value;
    this.Reformat();
   }
   public string GetGroupSeparator()
@@ -63,6 +65,7 @@ using System.Windows.Forms;
   public void SetGroupSeparator(string value)
   {
    this.numberFormat.CurrencyGroupSeparator = value;
+   this.numberFormat.NumberGroupSeparator = value;
   }
   public string GetMaximumText()
   {
@@ -113,6 +116,10 @@ using System.Windows.Forms;
   }
   public void ApplyValue(decimal value)
   {
+   if (!this.allowNegative && value < new decimal(0))
+   {
+    value = new decimal(0);
+   }
    if (this.currentValue == value)
    {
     return;
@@ -200,16 +207,16 @@ using System.Windows.Forms;
   private void ReplaceSelection(string value, int start, int length)
   {
    string text = this.Text.Substring(0, start);
-   int partsBefore = text.Split(new char[]
+   int partsBefore = text.Split(new string[]
    {
-    ' '
-   }).Length;
-   bool hadSeparator = this.Text.Substring(start, length).Contains(",");
+    this.numberFormat.NumberGroupSeparator
+   }, StringSplitOptions.None).Length;
+   bool hadSeparator = this.Text.Substring(start, length).Contains(this.numberFormat.NumberDecimalSeparator);
    string newText = this.Text;
    newText = newText.Remove(start, length);
    if (hadSeparator)
    {
-    value += ",";
+    value += this.numberFormat.NumberDecimalSeparator;
    }
    newText = newText.Insert(start, value);
    try
@@ -222,10 +229,10 @@ using System.Windows.Forms;
    }
    int end = start + 1 > this.Text.Length ? this.Text.Length : (start + 1);
    text = (string.IsNullOrEmpty(this.Text) ? this.Text : this.Text.Substring(0, end));
-   int partsAfter = text.Split(new char[]
+   int partsAfter = text.Split(new string[]
    {
-    ' '
-   }).Length;
+    this.numberFormat.NumberGroupSeparator
+   }, StringSplitOptions.None).Length;
    int position = start + 1 - (partsBefore - partsAfter);
    this.SelectionStart = position;
   }
@@ -256,7 +263,7 @@ using System.Windows.Forms;
   {
    string text = Clipboard.GetText();
    decimal value = new decimal(0);
-   if (decimal.TryParse(text, out value))
+   if (decimal.TryParse(text, NumberStyles.Number, this.numberFormat, out value))
    {
     this.ApplyValue(value);
    }
@@ -321,11 +328,11 @@ using System.Windows.Forms;
      }
     }
    }
-   else if (e.KeyChar == '-')
+   else if (e.KeyChar == '-' && this.allowNegative)
    {
     if (this.SelectionStart == 0)
     {
-     if (!char.IsDigit(this.Text[0]))
+     if (this.Text.Length > 0 && !char.IsDigit(this.Text[0]))
      {
       if (this.Text[0] == '-')
       {

@@ -131,6 +131,7 @@ internal static class DataLoader
 
 
                 case ColumnType.MoneyType:
+                case ColumnType.RealType:
                     result.Columns.Add(locallyColumnName,  typeof(decimal)).Caption = geaColumnname;
                     break;
 
@@ -139,7 +140,6 @@ internal static class DataLoader
                     break;
 
                 case ColumnType.BigIntType:
-                case ColumnType.RealType:
                     result.Columns.Add(locallyColumnName,    typeof(long)).Caption = geaColumnname;
                     break;
 

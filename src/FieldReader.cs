@@ -116,9 +116,11 @@ sealed class FieldReader
             string ret = ReadText(xmlnode, val, string.Empty);
             if (!string.IsNullOrEmpty(ret))
             {
-                // TryParse sets 0 on failure, so stored text such as abc reads as 0, not as the
-                // default.
-                int.TryParse(ret, out result);
+                // Stored text such as abc reads as the default.
+                if (!int.TryParse(ret, out result))
+                {
+                    result = @default;
+                }
             }
         }
         catch
@@ -166,8 +168,12 @@ sealed class FieldReader
             if (!string.IsNullOrEmpty(ret))
             {
                 // Parsing uses the current culture, as WriteDecimal's ToString does. The value
-                // therefore reads back only under the same culture. Unparsable text gives 0.
-                decimal.TryParse(ret, out result);
+                // therefore reads back only under the same culture. Unparsable text gives the
+                // default.
+                if (!decimal.TryParse(ret, out result))
+                {
+                    result = @default;
+                }
             }
         }
         catch

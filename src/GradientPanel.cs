@@ -52,8 +52,10 @@ public sealed class GradientPanel : Panel
     {
         Graphics graphics = e.Graphics;
         Rectangle bounds = new Rectangle(0, 0, Width, Height);
-        LinearGradientBrush brush = new LinearGradientBrush(bounds, StartColor, EndColor, GradientMode);
-        graphics.FillRectangle(brush, bounds);
+        using (LinearGradientBrush brush = new LinearGradientBrush(bounds, StartColor, EndColor, GradientMode))
+        {
+            graphics.FillRectangle(brush, bounds);
+        }
         base.OnPaint(e);
     }
 }

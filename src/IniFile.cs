@@ -7,7 +7,7 @@ internal sealed class IniFile
     [DllImport("kernel32", EntryPoint = "GetPrivateProfileString")]
     private static extern int GetPrivateProfileString(string section, string key, string defaultValue, StringBuilder buffer, int size, string fileName);
     [DllImport("kernel32", EntryPoint = "WritePrivateProfileString")]
-    private static extern long WritePrivateProfileString(string section, string key, string value, string fileName);
+    private static extern int WritePrivateProfileString(string section, string key, string value, string fileName);
     public IniFile(string path)
     {
         filePath = path;
@@ -28,7 +28,10 @@ internal sealed class IniFile
         string text = ReadString(section, key, string.Empty);
         if (text != string.Empty)
         {
-            int.TryParse(text, out result);
+            if (!int.TryParse(text, out result))
+            {
+                result = defaultValue;
+            }
         }
 
         return result;
@@ -52,7 +55,10 @@ internal sealed class IniFile
         string text = ReadString(section, key, string.Empty);
         if (text != string.Empty)
         {
-            decimal.TryParse(text, out result);
+            if (!decimal.TryParse(text, out result))
+            {
+                result = defaultValue;
+            }
         }
 
         return result;
@@ -60,14 +66,12 @@ internal sealed class IniFile
 
     public bool WriteString(string section, string key, string value)
     {
-        WritePrivateProfileString(section, key, value, filePath);
-        return true;
+        return WritePrivateProfileString(section, key, value, filePath) != 0;
     }
 
     public bool WriteInt(string section, string key, int value)
     {
-        WritePrivateProfileString(section, key, value.ToString(), filePath);
-        return true;
+        return WritePrivateProfileString(section, key, value.ToString(), filePath) != 0;
     }
 
     public bool WriteBool(string section, string key, bool value)
@@ -78,14 +82,12 @@ internal sealed class IniFile
             text = StringResources.Get(2062137794);
         }
 
-        WritePrivateProfileString(section, key, text, filePath);
-        return true;
+        return WritePrivateProfileString(section, key, text, filePath) != 0;
     }
 
     public bool WriteDecimal(string section, string key, decimal value)
     {
-        WritePrivateProfileString(section, key, value.ToString(), filePath);
-        return true;
+        return WritePrivateProfileString(section, key, value.ToString(), filePath) != 0;
     }
 
     public string GetFilePath()

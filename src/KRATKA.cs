@@ -691,8 +691,8 @@ public sealed class GuardedTabControl : System.Windows.Forms.TabControl
 
 	protected override void WndProc(ref System.Windows.Forms.Message m)
 	{
-		// Exceptions thrown while handling any message are swallowed here, including those from
-		// the base handler.
+		// Exceptions thrown while handling any message, including those from the base handler,
+		// go to the application's thread exception handler.
 		try
 		{
 			// While switching is blocked, message 4904 is answered with 1 and never reaches the
@@ -706,8 +706,9 @@ public sealed class GuardedTabControl : System.Windows.Forms.TabControl
 				base.WndProc(ref m);
 			}
 		}
-		catch
+		catch (System.Exception ex)
 		{
+			System.Windows.Forms.Application.OnThreadException(ex);
 		}
 	}
 

@@ -441,7 +441,7 @@ internal sealed class MainForm2 : Form
     this.tsmiEditFind.ImageTransparentColor = System.Drawing.Color.Magenta;
     this.tsmiEditFind.Name = "tsmiEditFind";
     this.tsmiEditFind.Size = new System.Drawing.Size(41, 51);
-    this.tsmiEditFind.Text = "Поиск";
+    this.tsmiEditFind.Text = "Выход";
     this.tsmiEditFind.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
     this.tsmiEditFind.Click += new System.EventHandler(this.tsmiEditFind_Click);
     // 

@@ -722,9 +722,9 @@ internal sealed class ReportRepository
 			{
 				try
 				{
-					// The table is not cleared first, so rows read here are added to whatever it
-					// already holds. LoadReports runs on every EditReport and MergeReportRows
-					// call.
+					// The table is cleared first, so rows read here replace what it held.
+					// LoadReports runs on every EditReport and MergeReportRows call.
+					this.GetReportTable().Clear();
 					this.GetReportTable().ReadXml(this.GetFilePath());
 				}
 				catch (Exception ex)
@@ -742,6 +742,7 @@ internal sealed class ReportRepository
 				sr = new StringReader(this.GetFilePath());
 				try
 				{
+					this.GetReportTable().Clear();
 					this.GetReportTable().ReadXml(sr);
 				}
 				finally
@@ -1435,6 +1436,11 @@ internal sealed class ReportRepository
     {
         bool result = false;
         DataRow report_row = this.FindReportRow(reportid);
+        if (report_row == null)
+        {
+            this.SetErrorMessage(string.Format(StringResources.ani(2062135173), reportid.ToString()));
+            return result;
+        }
         // The removal is written to storage immediately through SaveReports.
         this.GetReportTable().Rows.Remove(report_row);
         result = this.SaveReports();
@@ -1451,7 +1457,12 @@ internal sealed class ReportRepository
     {
         bool result = false;
         DataRow report_row = this.FindReportRow(reportid);
-        // The ID must exist in the table. The update is saved to storage immediately.
+        if (report_row == null)
+        {
+            this.SetErrorMessage(string.Format(StringResources.ani(2062135173), reportid.ToString()));
+            return result;
+        }
+        // The update is saved to storage immediately.
         report_row.BeginEdit();
         report_row[StringResources.ani(2062135188)] = reportdata;
         report_row.AcceptChanges();

@@ -84,7 +84,7 @@ using System.Collections.Generic;
    value = value.ToLower();
    for (int i = 0; i < this.columns.Count; i++)
    {
-    if (this.columns[i] == value)
+    if (this.columns[i].ToLower() == value)
     {
      return this.values[i];
     }

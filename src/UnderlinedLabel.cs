@@ -28,17 +28,23 @@ public sealed class UnderlinedLabel : Control
 		int top = (Height / 2 - textSize.Height / 2) - 2;
 		if (underlined)
 		{
-			graphics.DrawString(Text, boldFont, new SolidBrush(Color.Black), 0f, top);
+			graphics.DrawString(Text, boldFont, Brushes.Black, 0f, top);
 			// Underlined style draws black text over one line 4 px above the bottom edge.
-			graphics.DrawLine(new Pen(Color.FromArgb(127, 157, 185)), 0, Height - 4, GetWidth(), Height - 4);
+			using (Pen pen = new Pen(Color.FromArgb(127, 157, 185)))
+			{
+				graphics.DrawLine(pen, 0, Height - 4, GetWidth(), Height - 4);
+			}
 		}
 		else
 		{
-			graphics.DrawString(Text, boldFont, new SolidBrush(GetLineColor()), 0f, top);
+			using (SolidBrush brush = new SolidBrush(GetLineColor()))
+			{
+				graphics.DrawString(Text, boldFont, brush, 0f, top);
+			}
 			// Otherwise shadow and highlight lines, one pixel apart, run from the end of the text
 			// to the right edge.
-			graphics.DrawLine(new Pen(SystemColors.ButtonShadow), new Point(textSize.Width, Height / 2 - 2), new Point(GetWidth() - 1, Height / 2 - 2));
-			graphics.DrawLine(new Pen(SystemColors.ButtonHighlight), new Point(textSize.Width, Height / 2 - 1), new Point(GetWidth() - 1, Height / 2 - 1));
+			graphics.DrawLine(SystemPens.ButtonShadow, new Point(textSize.Width, Height / 2 - 2), new Point(GetWidth() - 1, Height / 2 - 2));
+			graphics.DrawLine(SystemPens.ButtonHighlight, new Point(textSize.Width, Height / 2 - 1), new Point(GetWidth() - 1, Height / 2 - 1));
 		}
 		boldFont.Dispose();
 		boldFont = null;

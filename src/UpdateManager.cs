@@ -326,10 +326,10 @@ internal sealed partial class UpdateManager
             this.GetSettings().ym(paramValue);
         }
         decimal outValue;
-        // The fixed separator is swapped for the current culture's currency decimal separator
+        // The fixed separator is swapped for the current culture's number decimal separator
         // before parsing with the current culture. ToDisplayString writes decimals with the same
         // fixed separator.
-        if (decimal.TryParse(this.GetSettings().ym().Replace(StringResources.ani(2062125494), CultureInfo.CurrentCulture.NumberFormat.CurrencyDecimalSeparator), out outValue))
+        if (decimal.TryParse(this.GetSettings().ym().Replace(StringResources.ani(2062125494), CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator), out outValue))
         {
             this.GetSettings().yi(outValue);
         }

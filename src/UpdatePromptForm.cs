@@ -18,6 +18,7 @@ internal sealed class UpdatePromptForm : Form
 	private string message;
 	private string details;
 	[DllImport("user32.dll")]public static extern bool SystemParametersInfo(uint action, uint param, uint value, uint flags);
+	[DllImport("user32.dll")]private static extern bool SystemParametersInfo(uint action, uint param, out uint value, uint flags);
 	[DllImport("user32.dll")]public static extern bool SetForegroundWindow(IntPtr handle);
 	[DllImport("User32.dll")]private static extern bool ShowWindowAsync(IntPtr handle, int command);
 	public UpdatePromptForm() { InitializeComponent(); }
@@ -73,11 +74,13 @@ internal sealed class UpdatePromptForm : Form
 			if (this.WindowState == FormWindowState.Minimized)
 			{
 				// Paired with the call after SetForegroundWindow, so the system setting is changed
-				// only around the restore and focus steps.
+				// only around the restore and focus steps, then set back to the value read here.
+				uint lockTimeout;
+				SystemParametersInfo(8192U, 0U, out lockTimeout, 0U);
 				SystemParametersInfo(8193U, 0U, 0U, 3U);
 				ShowWindowAsync(this.Handle, 1);
 				SetForegroundWindow(this.Handle);
-				SystemParametersInfo(8193U, 200000U, 200000U, 3U);
+				SystemParametersInfo(8193U, lockTimeout, lockTimeout, 3U);
 			}
 			// Setting TopMost on then off raises the form above other windows without leaving it
 			// topmost.
@@ -113,7 +116,9 @@ internal sealed class UpdatePromptForm : Form
 		ProcessStartInfo startInfo = new ProcessStartInfo();
 		startInfo.UseShellExecute = true;
 		startInfo.FileName = string.Format(StringResources.ani(2062124580), this.detailsLinkLabel.Text);
-		Process.Start(startInfo);
+		using (Process.Start(startInfo))
+		{
+		}
 		AcceptUpdate();
 	}
 	protected override void Dispose(bool disposing)

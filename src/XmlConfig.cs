@@ -30,6 +30,7 @@ sealed class XmlConfig
     /// </summary>
     private bool ci;//!< 是否将节点名转为小写
     private string ere;//!< 字符串模式下保存的XML内容
+    private bool le;//!< 文件存在但读取失败
     /// <summary>
     /// 构造函数
     /// </summary>
@@ -159,7 +160,7 @@ sealed class XmlConfig
         if (!fcl)
         {
             // A missing or unparsable source starts a new document. In file mode, the next Save
-            // replaces the file with that document.
+            // replaces the file with that document, and first keeps a file that could not be read.
             CreateEmpty();
         }
         if (this.ci)
@@ -216,6 +217,11 @@ sealed class XmlConfig
     /// </summary>
     public void Save()
     {
+        if (le)
+        {
+            File.Copy(fn, fn + ".bak", true);//保留无法读取的原文件
+            le = false;
+        }
         if (!fcl)
         {
             CreateEmpty();
@@ -280,7 +286,9 @@ sealed class XmlConfig
         }
         catch
         {
-            // Malformed XML is treated like a missing source, and fcl stays false.
+            // Malformed XML is treated like a missing source, and fcl stays false. A file that
+            // could not be read is copied beside itself (.bak) by Save before it is replaced.
+            le = lf;
             return;
         }
         r = xd.DocumentElement; //获取根元素

@@ -3,7 +3,7 @@
 --   sqlite3 stubs/run/_2062101619 < stubs/engine.sql
 -- Names are the ones the program gives: placeholders ("_" + id) of hidden names, plain names
 -- where the code writes them plainly. Declared types give the reply tags the readers expect:
--- INTEGER -> Integer, MONEY -> Decimal, BOOLEAN -> Boolean, DATETIME/DATE -> DateTime/Date,
+-- INTEGER -> Integer, MONEY and REAL -> Decimal, BOOLEAN -> Boolean, DATETIME/DATE -> DateTime/Date,
 -- TEXT and GUID (text in 'D' format) -> Text.
 -- Hidden text conditions arrive as placeholders without an operator, which
 -- DataLoader.Conditions.Create turns into "<placeholder> = true": those are the BOOLEAN columns
@@ -136,3 +136,7 @@ INSERT INTO _2062100821 (_2062128675, _2062100850, _2062127430, _2062127442, _20
     _2062145253, _2062128737) VALUES
     (1, '_2062100829', '_2062102188', 'Lotofacil', 1, 1, 1),
     (2, 'other', 'other', 'Quina', 0, 0, 0);
+
+-- A field of the real kind, read by DataLoader.LoadDataTable.
+CREATE TABLE Rateio (val_Concurso INTEGER, val_Valor REAL);
+INSERT INTO Rateio VALUES (2501, 1234.56);

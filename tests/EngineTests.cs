@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 using Xunit;
 
 /// <summary>
@@ -41,6 +42,8 @@ public class EngineTests
 			Assert.Equal(2502, reader.GetValue("val_Concurso").GetInt());
 			Assert.Equal("D-2502", reader.GetValue("val_Prontuario").GetText());
 			Assert.Null(DataLoader.LoadRecord(manager.GetSettings().azg(), "Draw", DataLoader.Conditions.Create(new[] { "val_Concurso=1" }), null, null, 0, -1));
+			DataTable shares = DataLoader.LoadDataTable(manager.GetSettings().azg(), "Rateio", null, null, null, 0, -1, false);
+			Assert.Equal(1234.56m, shares.Rows[0]["val_Valor"]);
 			manager.GetSettings().aze().alf();
 		}
 	}

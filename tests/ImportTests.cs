@@ -1,7 +1,9 @@
 using System;
 using System.Data;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 
@@ -185,8 +187,8 @@ public class ImportTests
 	}
 
 	/// <summary>
-	/// The edit that MainForm.EditCurrentRow opens: the amount shows in the box, and the amount
-	/// typed there comes back through the model on OK.
+	/// The edit that MainForm.EditCurrentRow opens: the amount shows in the box with the dialog's
+	/// four digits and separator, and the amount typed there comes back through the model on OK.
 	/// </summary>
 	[Fact]
 	public void TheEditDialogShowsTheAmountAndWritesTheTypedOneBack()
@@ -203,12 +205,62 @@ public class ImportTests
 			Application.Idle -= type;
 			CurrencyTextBox amount = dialog.Controls.Cast<Control>().SelectMany(control => control.Controls.Cast<Control>()).OfType<CurrencyTextBox>().Single();
 			shown = amount.Text;
-			amount.Text = "825,5";
+			amount.Text = "825" + amount.GetDecimalSeparator() + "5";
 			dialog.Controls.OfType<ToolStrip>().Single().Items[0].PerformClick();
 		};
 		Application.Idle += type;
 		Assert.True(model.ShowEditDialog(null));
-		Assert.Equal("75,50", shown);
+		Assert.Equal("75" + StringResources.ani(2062134587) + "5000", shown);
 		Assert.Equal(825.5m, model.GetAmount());
+	}
+
+	private static void Press(CurrencyTextBox box, string handler, EventArgs e)
+	{
+		typeof(CurrencyTextBox).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { e });
+	}
+
+	/// <summary>
+	/// The amount box's keys: a minus typed into the emptied box, no minus and no Down below zero
+	/// where negatives are not allowed, and a paste read in the box's own format.
+	/// </summary>
+	[Fact]
+	public void TheAmountBoxTakesAMinusWhenEmptyKeepsNegativesOutAndPastesInItsFormat()
+	{
+		using (CurrencyTextBox box = new CurrencyTextBox())
+		{
+			box.Text = string.Empty;
+			KeyPressEventArgs minus = new KeyPressEventArgs('-');
+			Press(box, "OnKeyPress", minus);
+			Assert.False(minus.Handled);
+			box.SetValue(0m);
+			box.SetAllowNegative(false);
+			Press(box, "OnKeyPress", minus = new KeyPressEventArgs('-'));
+			Assert.True(minus.Handled);
+			Press(box, "OnKeyDown", new KeyEventArgs(Keys.Down));
+			Assert.Equal(0m, box.GetValue());
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			Thread.CurrentThread.CurrentCulture = new CultureInfo("en-US");
+			try
+			{
+				Clipboard.SetText("1.234,5");
+				Press(box, "OnKeyDown", new KeyEventArgs(Keys.Control | Keys.V));
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
+			}
+			Assert.Equal(1234.5m, box.GetValue());
+		}
+	}
+
+	[Fact]
+	public void TheExitButtonClosesTheMainWindow()
+	{
+		using (MainForm2 form = new MainForm2(new UpdateManager()))
+		{
+			ToolStrip menu = form.Controls.OfType<GradientPanel>().Single().Controls.OfType<ToolStrip>().Single();
+			menu.Items.Cast<ToolStripItem>().Single(item => item.Text == "Выход").PerformClick();
+			Assert.True(form.IsDisposed);
+		}
 	}
 }

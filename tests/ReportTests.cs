@@ -29,6 +29,7 @@ public class ReportTests
 
 			ReportRepository next = new ReportRepository(0, data, manager.GetAppDirectory(), manager.GetDownloadUrl(), true);
 			Assert.True(next.LoadReports());
+			Assert.True(next.LoadReports());
 			next.RestoreDesignerSettings();
 			DataRow row = Assert.Single(next.GetReportTable().Select());
 			Assert.Equal(id, row[StringResources.ani(2062135072)]);

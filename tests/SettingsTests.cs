@@ -137,10 +137,17 @@ public class SettingsTests
 			Assert.Equal(6, saved.GetInt("s_x0031_", "i", 0));
 			Assert.Equal(1, saved.GetInt("s_x0031_", "other", 1));
 			Assert.Equal("x", saved.GetText("other", "t", "x"));
+			File.WriteAllText(path, "<documentset><s_x0031_>");
+			XmlConfig unreadable = new XmlConfig(path, true);
+			unreadable.SetInt("s_x0031_", "i", 7, false);
+			unreadable.Save();
+			Assert.Equal("<documentset><s_x0031_>", File.ReadAllText(path + ".bak"));
+			Assert.Equal(7, new XmlConfig(path, true).GetInt("s_x0031_", "i", 0));
 		}
 		finally
 		{
 			File.Delete(path);
+			File.Delete(path + ".bak");
 		}
 	}
 

@@ -512,7 +512,7 @@ static int cmd_query(rd *r, buf *out)
     params p = { 0 };
     conds cs;
     sqlite3_stmt *st;
-    char *name = r_text(r), **cols, *lower;
+    char *name = r_text(r), **cols;
     uint32_t ncols = r_count(r), i, norders, rows = 0;
     int all = ncols == 0, rc, c, ok = -1;
     val limit = { T_INT, 0, 0, NULL, 0 }, offset = { T_INT, 0, 0, NULL, 0 };
@@ -547,11 +547,7 @@ static int cmd_query(rd *r, buf *out)
     w_uint(out, rows);
     if (rows) {
         w_uint(out, (uint32_t)c);
-        for (i = 0; i < (uint32_t)c; i++) {
-            if (!(lower = keep(dupstr(sqlite3_column_name(st, (int)i))))) { fail("out of memory"); break; }
-            for (name = lower; *name; name++) *name = (char)tolower((unsigned char)*name);
-            w_text(out, lower);
-        }
+        for (i = 0; i < (uint32_t)c; i++) w_text(out, sqlite3_column_name(st, (int)i));
         put(out, cells.p, cells.n);
     }
     sqlite3_finalize(st);
