@@ -71,6 +71,7 @@ public class ImportTests
 			Assert.Equal(40m, bruno["val_registrado"]);
 			Assert.Equal(20m, bruno["val_valorTicket"]);
 			Assert.Equal("PDV-2", bruno["val_prontuarioPDV"]);
+			Assert.Equal("3f2504e0-4f89-11d3-9a0c-0305e82c3302", bruno["val_idPDV"]);
 			Assert.Equal(6, import.GetHost().GetProgressBar().Maximum);
 			Assert.Equal(6, import.GetHost().GetProgressBar().Value);
 		}
