@@ -84,7 +84,7 @@ using System.Collections.Generic;
    value = value.ToLower();
    for (int i = 0; i < this.columns.Count; i++)
    {
-    if (this.columns[i].ToLower() == value)
+    if (string.Equals(this.columns[i], value, System.StringComparison.OrdinalIgnoreCase))
     {
      return this.values[i];
     }
