@@ -23,7 +23,7 @@ sealed class AboutForm : global::System.Windows.Forms.Form
     private global::System.Windows.Forms.PictureBox pictureBox1;
     private global::System.Windows.Forms.Label lblCopyright;
     private global::System.Windows.Forms.LinkLabel LinkLabel1;
-    private global::System.Windows.Forms.ToolStripButton btnOnlineHomePage;
+    private global::System.Windows.Forms.ToolStripButton btnRefreshStatistics;
     private global::System.Windows.Forms.LinkLabel LinkLabel2;
     /// <summary>
     /// Must be set through Info before the form loads. Load, refresh and the statistics link all
@@ -63,7 +63,7 @@ sealed class AboutForm : global::System.Windows.Forms.Form
     {
         ShowAppInfo();
     }
-    private void btnOK_Click(object sender, System.EventArgs e)
+    private void btnClose_Click(object sender, System.EventArgs e)
     {
         CloseDialog();
     }
@@ -75,15 +75,13 @@ sealed class AboutForm : global::System.Windows.Forms.Form
     }
     private void wnd_about_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
     {
-        System.Windows.Forms.KeyEventArgs eventArgs = e;
-        // KeyPreview is on, so Enter (13) and Escape (27) reach the form before the focused
-        // control, and both close it.
-        if (eventArgs.KeyValue == 13)
+        // KeyPreview is on, so Enter and Escape reach the form before the focused control, and
+        // both close it.
+        if (e.KeyValue == (int)Keys.Enter)
         {
             btnClose.PerformClick();
         }
-        System.Windows.Forms.KeyEventArgs eventArgs2 = e;
-        if (eventArgs2.KeyValue == 27)
+        if (e.KeyValue == (int)Keys.Escape)
         {
             btnClose.PerformClick();
         }
@@ -154,7 +152,7 @@ sealed class AboutForm : global::System.Windows.Forms.Form
         System.ComponentModel.ComponentResourceManager componentResourceManager = new System.ComponentModel.ComponentResourceManager(typeof(AboutForm));
         this.toolStrip1 = new System.Windows.Forms.ToolStrip();
         this.btnClose = new System.Windows.Forms.ToolStripButton();
-        this.btnOnlineHomePage = new System.Windows.Forms.ToolStripButton();
+        this.btnRefreshStatistics = new System.Windows.Forms.ToolStripButton();
         this.picLogo = new System.Windows.Forms.PictureBox();
         this.lblProductName = new System.Windows.Forms.Label();
         this.lblVersion = new System.Windows.Forms.Label();
@@ -175,7 +173,7 @@ sealed class AboutForm : global::System.Windows.Forms.Form
         // 
         this.toolStrip1.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
         this.btnClose,
-        this.btnOnlineHomePage});
+        this.btnRefreshStatistics});
         this.toolStrip1.Location = new System.Drawing.Point(0, 0);
         this.toolStrip1.Name = "toolStrip1";
         this.toolStrip1.Size = new System.Drawing.Size(447, 25);
@@ -189,16 +187,16 @@ sealed class AboutForm : global::System.Windows.Forms.Form
         this.btnClose.Name = "btnClose";
         this.btnClose.Size = new System.Drawing.Size(57, 22);
         this.btnClose.Text = "关闭(&C)";
-        this.btnClose.Click += new System.EventHandler(this.btnOK_Click);
+        this.btnClose.Click += new System.EventHandler(this.btnClose_Click);
         // 
-        // btnOnlineHomePage
+        // btnRefreshStatistics
         // 
-        this.btnOnlineHomePage.Image = ((System.Drawing.Image)(componentResourceManager.GetObject("btnOnlineHomePage.Image")));
-        this.btnOnlineHomePage.ImageTransparentColor = System.Drawing.Color.Magenta;
-        this.btnOnlineHomePage.Name = "btnOnlineHomePage";
-        this.btnOnlineHomePage.Size = new System.Drawing.Size(102, 22);
-        this.btnOnlineHomePage.Text = "网站统计信息";
-        this.btnOnlineHomePage.Click += new System.EventHandler(this.btnRefreshStatistics_Click);
+        this.btnRefreshStatistics.Image = ((System.Drawing.Image)(componentResourceManager.GetObject("btnOnlineHomePage.Image")));
+        this.btnRefreshStatistics.ImageTransparentColor = System.Drawing.Color.Magenta;
+        this.btnRefreshStatistics.Name = "btnOnlineHomePage";
+        this.btnRefreshStatistics.Size = new System.Drawing.Size(102, 22);
+        this.btnRefreshStatistics.Text = "网站统计信息";
+        this.btnRefreshStatistics.Click += new System.EventHandler(this.btnRefreshStatistics_Click);
         // 
         // picLogo
         // 

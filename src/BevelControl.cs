@@ -23,8 +23,7 @@ public sealed class BevelControl : System.Windows.Forms.Control
 	{
 		get
 		{
-			var returnReference = edgeStyle;
-			return returnReference;
+			return edgeStyle;
 		}
 		// There is no equality check, so setting the same value still repaints, and Refresh
 		// repaints at once rather than waiting.
@@ -39,8 +38,7 @@ public sealed class BevelControl : System.Windows.Forms.Control
 	{
 		get
 		{
-			var returnReference = edgeSides;
-			return returnReference;
+			return edgeSides;
 		}
 		set
 		{
@@ -53,8 +51,7 @@ public sealed class BevelControl : System.Windows.Forms.Control
 	{
 		get
 		{
-			var returnReference = highlightColor;
-			return returnReference;
+			return highlightColor;
 		}
 		set
 		{
@@ -68,8 +65,7 @@ public sealed class BevelControl : System.Windows.Forms.Control
 	{
 		get
 		{
-			var returnReference = shadowColor;
-			return returnReference;
+			return shadowColor;
 		}
 		set
 		{

@@ -24,7 +24,7 @@ using System.Windows.Forms;
    this.numberFormat.CurrencySymbol = string.Empty;
    this.numberFormat.NumberDecimalSeparator = ",";
    this.numberFormat.NumberGroupSeparator = ".";
-   this.ApplyValue(new decimal(0));
+   this.ApplyValue(decimal.Zero);
    this.Reformat();
   }
   public string GetDecimalSeparator()
@@ -95,13 +95,12 @@ using System.Windows.Forms;
   }
   public decimal ParseText()
   {
-   decimal result = new decimal(0);
+   decimal result = decimal.Zero;
    try
    {
     if (base.Text.Trim().Length > 0)
     {
-     decimal d = Convert.ToDecimal(base.Text.Trim(), this.numberFormat);
-     result = d;
+     result = Convert.ToDecimal(base.Text.Trim(), this.numberFormat);
      if (result > this.maximum)
      {
       result = this.maximum;
@@ -110,15 +109,15 @@ using System.Windows.Forms;
    }
    catch (Exception)
    {
-    result = new decimal(0);
+    result = decimal.Zero;
    }
    return result;
   }
   public void ApplyValue(decimal value)
   {
-   if (!this.allowNegative && value < new decimal(0))
+   if (!this.allowNegative && value < decimal.Zero)
    {
-    value = new decimal(0);
+    value = decimal.Zero;
    }
    if (this.currentValue == value)
    {
@@ -225,7 +224,7 @@ using System.Windows.Forms;
    }
    catch
    {
-    this.ApplyValue(new decimal(0));
+    this.ApplyValue(decimal.Zero);
    }
    int end = start + 1 > this.Text.Length ? this.Text.Length : (start + 1);
    text = (string.IsNullOrEmpty(this.Text) ? this.Text : this.Text.Substring(0, end));
@@ -244,25 +243,25 @@ using System.Windows.Forms;
   {
    this.updating = true;
    decimal value = this.ParseText();
-   this.currentValue = new decimal(-1, -1, -1, false, 0);
+   this.currentValue = decimal.MaxValue;
    this.ApplyValue(value);
    this.updating = false;
   }
   private void ReformatIfNonZero()
   {
    this.updating = true;
-   decimal d = this.ParseText();
-   if (d != new decimal(0))
+   decimal value = this.ParseText();
+   if (value != decimal.Zero)
    {
-    this.currentValue = new decimal(-1, -1, -1, false, 0);
-    this.ApplyValue(d);
+    this.currentValue = decimal.MaxValue;
+    this.ApplyValue(value);
    }
    this.updating = false;
   }
   private void PasteFromClipboard()
   {
    string text = Clipboard.GetText();
-   decimal value = new decimal(0);
+   decimal value = decimal.Zero;
    if (decimal.TryParse(text, NumberStyles.Number, this.numberFormat, out value))
    {
     this.ApplyValue(value);
@@ -318,7 +317,7 @@ using System.Windows.Forms;
       e.Handled = true;
       return;
      }
-     if (this.SelectionStart == 0 && this.ParseText() == new decimal(0))
+     if (this.SelectionStart == 0 && this.ParseText() == decimal.Zero)
      {
       if (this.Text[0] == '0')
       {
@@ -344,7 +343,7 @@ using System.Windows.Forms;
       this.SelectionLength = this.Text.Length - this.GetDecimalDigits() - 1;
      }
     }
-    else if (this.SelectionStart == 1 && this.ParseText() == new decimal(0))
+    else if (this.SelectionStart == 1 && this.ParseText() == decimal.Zero)
     {
      this.SelectionStart = 0;
      this.SelectionLength = 1;
@@ -423,8 +422,8 @@ using System.Windows.Forms;
      {
       if (this.Text.Length <= 1)
       {
-       this.ApplyValue(new decimal(1));
-       this.ApplyValue(new decimal(0));
+       this.ApplyValue(decimal.One);
+       this.ApplyValue(decimal.Zero);
        this.SelectionStart = 0;
        this.SelectionLength = this.Text.Length;
       }
@@ -450,8 +449,8 @@ using System.Windows.Forms;
     }
     if (this.Text.Length <= 1)
     {
-     this.ApplyValue(new decimal(1));
-     this.ApplyValue(new decimal(0));
+     this.ApplyValue(decimal.One);
+     this.ApplyValue(decimal.Zero);
      this.SelectionStart = 0;
      this.SelectionLength = this.Text.Length;
     }

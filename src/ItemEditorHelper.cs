@@ -5,9 +5,9 @@ using System.Windows.Forms;
 /// </summary>
 internal sealed class ItemEditorHelper
 {
-	public ItemEditorHelper(UpdateManager item) => this.item = item;
+	public ItemEditorHelper(UpdateManager session) => this.session = session;
 
-	public UpdateManager GetCurrentItem() => item;
+	public UpdateManager GetCurrentItem() => session;
 
 	public void ShowEditDialog(Form owner)
 	{
@@ -18,5 +18,5 @@ internal sealed class ItemEditorHelper
 		}
 	}
 
-	private readonly UpdateManager item;
+	private readonly UpdateManager session;
 }

@@ -217,9 +217,9 @@ internal sealed class MainForm : Form
         this.BindGrids();
         // The backup button is offered only when the items table has at least one row. Otherwise
         // the message bar stays visible.
-        bool flag = this.GetContext().GetDataSet().Tables[StringResources.ani(2062128930)].Select().Length > 0;
-        this.backupButton.Enabled = flag;
-        if (flag)
+        bool hasItems = this.GetContext().GetDataSet().Tables[StringResources.ani(2062128930)].Select().Length > 0;
+        this.backupButton.Enabled = hasItems;
+        if (hasItems)
             this.HideMessage();
         else
             this.ShowMessage(StringResources.ani(2062147651));
@@ -356,47 +356,47 @@ internal sealed class MainForm : Form
                 // Any child value without a parent makes Add throw.
                 this.GetContext().GetDataSet().Relations.Add(new DataRelation(StringResources.ani(2062148424), this.GetContext().GetDataSet().Tables[StringResources.ani(2062128958)].Columns[StringResources.ani(2062135072)], this.GetContext().GetDataSet().Tables[StringResources.ani(2062128655)].Columns[StringResources.ani(2062129090)]));
                 this.GetContext().GetDataSet().Relations.Add(new DataRelation(StringResources.ani(2062148468), this.GetContext().GetDataSet().Tables[StringResources.ani(2062128655)].Columns[StringResources.ani(2062135072)], this.GetContext().GetDataSet().Tables[StringResources.ani(2062128930)].Columns[StringResources.ani(2062128855)]));
-                BindingSource bindingSource1 = new BindingSource();
-                bindingSource1.DataSource = this.GetContext().GetDataSet();
-                bindingSource1.DataMember = StringResources.ani(2062128958);
-                BindingSource bindingSource2 = new BindingSource();
+                BindingSource leftSource = new BindingSource();
+                leftSource.DataSource = this.GetContext().GetDataSet();
+                leftSource.DataMember = StringResources.ani(2062128958);
+                BindingSource middleSource = new BindingSource();
                 // A child BindingSource whose DataMember is a relation name lists only the rows
                 // related to the parent's current row.
-                bindingSource2.DataSource = bindingSource1;
-                bindingSource2.DataMember = StringResources.ani(2062148424);
-                BindingSource bindingSource3 = new BindingSource();
-                bindingSource3.DataSource = bindingSource2;
-                bindingSource3.DataMember = StringResources.ani(2062148468);
-                this.leftGrid.dgwMain.DataSource = bindingSource1;
-                this.middleGrid.dgwMain.DataSource = bindingSource2;
-                this.rightGrid.dgwMain.DataSource = bindingSource3;
+                middleSource.DataSource = leftSource;
+                middleSource.DataMember = StringResources.ani(2062148424);
+                BindingSource rightSource = new BindingSource();
+                rightSource.DataSource = middleSource;
+                rightSource.DataMember = StringResources.ani(2062148468);
+                this.leftGrid.dgwMain.DataSource = leftSource;
+                this.middleGrid.dgwMain.DataSource = middleSource;
+                this.rightGrid.dgwMain.DataSource = rightSource;
             }
             else
             {
                 // With the middle list hidden, the same relation name links the top table directly
                 // to the items table. The items table must therefore also have this child column.
                 this.GetContext().GetDataSet().Relations.Add(new DataRelation(StringResources.ani(2062148424), this.GetContext().GetDataSet().Tables[StringResources.ani(2062128958)].Columns[StringResources.ani(2062135072)], this.GetContext().GetDataSet().Tables[StringResources.ani(2062128930)].Columns[StringResources.ani(2062129090)]));
-                BindingSource bindingSource1 = new BindingSource();
-                bindingSource1.DataSource = this.GetContext().GetDataSet();
-                bindingSource1.DataMember = StringResources.ani(2062128958);
-                BindingSource bindingSource2 = new BindingSource();
-                bindingSource2.DataSource = bindingSource1;
-                bindingSource2.DataMember = StringResources.ani(2062148424);
-                this.leftGrid.dgwMain.DataSource = bindingSource1;
-                this.rightGrid.dgwMain.DataSource = bindingSource2;
+                BindingSource leftSource = new BindingSource();
+                leftSource.DataSource = this.GetContext().GetDataSet();
+                leftSource.DataMember = StringResources.ani(2062128958);
+                BindingSource rightSource = new BindingSource();
+                rightSource.DataSource = leftSource;
+                rightSource.DataMember = StringResources.ani(2062148424);
+                this.leftGrid.dgwMain.DataSource = leftSource;
+                this.rightGrid.dgwMain.DataSource = rightSource;
             }
         }
         else if (GetMiddlePanelVisible())
         {
             this.GetContext().GetDataSet().Relations.Add(new DataRelation(StringResources.ani(2062148468), this.GetContext().GetDataSet().Tables[StringResources.ani(2062128655)].Columns[StringResources.ani(2062135072)], this.GetContext().GetDataSet().Tables[StringResources.ani(2062128930)].Columns[StringResources.ani(2062128855)]));
-            BindingSource bindingSource1 = new BindingSource();
-            bindingSource1.DataSource = this.GetContext().GetDataSet();
-            bindingSource1.DataMember = StringResources.ani(2062128655);
-            BindingSource bindingSource2 = new BindingSource();
-            bindingSource2.DataSource = bindingSource1;
-            bindingSource2.DataMember = StringResources.ani(2062148468);
-            this.middleGrid.dgwMain.DataSource = bindingSource1;
-            this.rightGrid.dgwMain.DataSource = bindingSource2;
+            BindingSource middleSource = new BindingSource();
+            middleSource.DataSource = this.GetContext().GetDataSet();
+            middleSource.DataMember = StringResources.ani(2062128655);
+            BindingSource rightSource = new BindingSource();
+            rightSource.DataSource = middleSource;
+            rightSource.DataMember = StringResources.ani(2062148468);
+            this.middleGrid.dgwMain.DataSource = middleSource;
+            this.rightGrid.dgwMain.DataSource = rightSource;
         }
         else
         {
@@ -433,9 +433,9 @@ internal sealed class MainForm : Form
         // row.
         if (this.rightGrid.dgwMain.DataSource != null)
         {
-            bool flag = ((BindingSource)this.rightGrid.dgwMain.DataSource).Count > 0;
-            this.removeButton.Enabled = flag;
-            this.editButton.Enabled = flag;
+            bool hasRows = ((BindingSource)this.rightGrid.dgwMain.DataSource).Count > 0;
+            this.removeButton.Enabled = hasRows;
+            this.editButton.Enabled = hasRows;
         }
     }
 
@@ -533,25 +533,22 @@ internal sealed class MainForm : Form
             this.SetMiddlePanelVisible(true);
             this.BindGrids();
         }
-        // default(GridMode) is the enum's zero value, passed on as an int.
-        GridMode mode = default(GridMode);
         RecordExporter exporter = new RecordExporter(this.GetContext().GetHost());
         DataSet dataSet = exporter.BuildDataSet();
         // Copies the top-level rows the left list currently holds. Child levels are then copied by
         // key match and ordered by the remembered middle and right sort, not the left one.
-        DataTable newLevelDataTable = exporter.CloneFilteredTable((BindingSource)this.leftGrid.dgwMain.DataSource, StringResources.ani(2062128958), false, this.GetContext().GetDataSet(), null);
-        dataSet.Tables.Add(newLevelDataTable);
-        DataTable dataTable1 = exporter.CopyMatchingRows(newLevelDataTable, StringResources.ani(2062135072), this.GetContext().GetDataSet(), StringResources.ani(2062128655), StringResources.ani(2062129090), string.Format(StringResources.ani(2062148382), this.middleSortColumn, this.middleSortDirection == ListSortDirection.Ascending ? StringResources.ani(2062148359) : StringResources.ani(2062148368)));
-        dataSet.Tables.Add(dataTable1);
-        DataTable dataTable2 = exporter.CopyMatchingRows(dataTable1, StringResources.ani(2062135072), this.GetContext().GetDataSet(), StringResources.ani(2062128930), StringResources.ani(2062128855), string.Format(StringResources.ani(2062148382), this.rightSortColumn, this.rightSortDirection == ListSortDirection.Ascending ? StringResources.ani(2062148359) : StringResources.ani(2062148368)));
-        dataSet.Tables.Add(dataTable2);
+        DataTable leftTable = exporter.CloneFilteredTable((BindingSource)this.leftGrid.dgwMain.DataSource, StringResources.ani(2062128958), false, this.GetContext().GetDataSet(), null);
+        dataSet.Tables.Add(leftTable);
+        DataTable middleTable = exporter.CopyMatchingRows(leftTable, StringResources.ani(2062135072), this.GetContext().GetDataSet(), StringResources.ani(2062128655), StringResources.ani(2062129090), string.Format(StringResources.ani(2062148382), this.middleSortColumn, this.middleSortDirection == ListSortDirection.Ascending ? StringResources.ani(2062148359) : StringResources.ani(2062148368)));
+        dataSet.Tables.Add(middleTable);
+        DataTable rightTable = exporter.CopyMatchingRows(middleTable, StringResources.ani(2062135072), this.GetContext().GetDataSet(), StringResources.ani(2062128930), StringResources.ani(2062128855), string.Format(StringResources.ani(2062148382), this.rightSortColumn, this.rightSortDirection == ListSortDirection.Ascending ? StringResources.ani(2062148359) : StringResources.ani(2062148368)));
+        dataSet.Tables.Add(rightTable);
         // Rebuilds the same two named relations as the three-level BindGrids case, this time on
         // the report copies.
-        DataRelation dataRelation1 = new DataRelation(StringResources.ani(2062148424), newLevelDataTable.Columns[StringResources.ani(2062135072)], dataTable1.Columns[StringResources.ani(2062129090)]);
-        dataSet.Relations.Add(dataRelation1);
-        DataRelation dataRelation2 = new DataRelation(StringResources.ani(2062148468), dataTable1.Columns[StringResources.ani(2062135072)], dataTable2.Columns[StringResources.ani(2062128855)]);
-        dataSet.Relations.Add(dataRelation2);
-        ReportRepository report = new ReportRepository((int)mode, dataSet, this.GetContext().GetHost().GetAppDirectory(), this.GetContext().GetHost().GetDownloadUrl(), true);
+        dataSet.Relations.Add(new DataRelation(StringResources.ani(2062148424), leftTable.Columns[StringResources.ani(2062135072)], middleTable.Columns[StringResources.ani(2062129090)]));
+        dataSet.Relations.Add(new DataRelation(StringResources.ani(2062148468), middleTable.Columns[StringResources.ani(2062135072)], rightTable.Columns[StringResources.ani(2062128855)]));
+        // The owner ID is GridMode.Default, the enum's zero value, passed on as an int.
+        ReportRepository report = new ReportRepository((int)GridMode.Default, dataSet, this.GetContext().GetHost().GetAppDirectory(), this.GetContext().GetHost().GetDownloadUrl(), true);
         // One host flag switches between two modes: print, export and the save dialog are allowed
         // exactly when design is not.
         report.SetAllowPrint(!this.GetContext().GetHost().IsSilent());
@@ -612,18 +609,16 @@ internal sealed class MainForm : Form
         rightPanel.SuspendLayout();
         rightHeaderPanel.SuspendLayout();
         this.SuspendLayout();
-        ToolStripItemCollection items = this.toolStrip.Items;
-        ToolStripItem[] toolStripItemArray = new ToolStripItem[7]
-    {
-      this.toggleLeftButton,
-      this.toggleMiddleButton,
-      this.toolStripSeparator,
-      this.backupButton,
-      this.removeButton,
-      this.editButton,
-      this.reportButton
-    };
-        items.AddRange(toolStripItemArray);
+        this.toolStrip.Items.AddRange(new ToolStripItem[]
+        {
+            this.toggleLeftButton,
+            this.toggleMiddleButton,
+            this.toolStripSeparator,
+            this.backupButton,
+            this.removeButton,
+            this.editButton,
+            this.reportButton
+        });
         this.toolStrip.Location = new Point(0, 0);
         this.toolStrip.Name = StringResources.ani(2062131308);
         this.toolStrip.Size = new Size(731, 25);

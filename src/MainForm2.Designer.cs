@@ -17,7 +17,7 @@ internal sealed class MainForm2 : Form
 
   private Panel pnlForm;
 
-  private ToolStripStatusLabel scsPanelEmpty;
+  private ToolStripStatusLabel tssStatus;
 
   private ToolStripProgressBar tssProgress;
 
@@ -27,21 +27,21 @@ internal sealed class MainForm2 : Form
 
   private ToolStripStatusLabel tssUserProgram;
 
-  private ToolStripStatusLabel tssWarning;
+  private ToolStripStatusLabel tssVersion;
 
   private ToolStrip tsMenu;
 
   private GradientPanel pnlLedBar;
 
-  private ToolStripButton tsmiEditFind;
+  private ToolStripButton tsmiExit;
 
   private ToolStripSeparator toolStripSeparator1;
 
   private ToolStripButton tsmiHelp;
 
-  private ToolStripButton tsmiEditFindNext;
+  private ToolStripButton tsmiAbout;
 
-  private ToolStripButton tsmiFileInsertFromFile;
+  private ToolStripButton tsmiPanel;
 
   private ToolStripStatusLabel tssDateExpired;
 
@@ -130,10 +130,10 @@ internal sealed class MainForm2 : Form
         tssDateExpired.IsLink = true;
       }
     }
-    tssWarning.Visible = true;
-    tssWarning.Text = string.Format("Версия {0}", Session.GetVersionShort());
-    scsPanelEmpty.Visible = true;
-    scsPanelEmpty.Text = string.Format("{0}", Session.GetStatusText());
+    tssVersion.Visible = true;
+    tssVersion.Text = string.Format("Версия {0}", Session.GetVersionShort());
+    tssStatus.Visible = true;
+    tssStatus.Text = string.Format("{0}", Session.GetStatusText());
     Session.HideStatus();
   }
 
@@ -216,12 +216,12 @@ internal sealed class MainForm2 : Form
   private void SetToolbarEnabled(bool enabled)
   {
     Application.DoEvents();
-    tsmiEditFind.Enabled = enabled;
+    tsmiExit.Enabled = enabled;
     tsmiHelp.Enabled = enabled;
-    tsmiEditFindNext.Enabled = enabled;
-    tsmiFileInsertFromFile.Enabled = enabled;
-    scsPanelEmpty.Visible = enabled;
-    tssWarning.Visible = enabled;
+    tsmiAbout.Enabled = enabled;
+    tsmiPanel.Enabled = enabled;
+    tssStatus.Visible = enabled;
+    tssVersion.Visible = enabled;
     Application.DoEvents();
   }
 
@@ -230,18 +230,18 @@ internal sealed class MainForm2 : Form
     Session.SetUpdateRequired(true);
   }
 
-  private void tsmiEditContent_Click(object sender, EventArgs e)
+  private void tsmiAbout_Click(object sender, EventArgs e)
   {
-    EditItem();
+    ShowAbout();
   }
 
-  private void EditItem()
+  private void ShowAbout()
   {
     ItemEditorHelper editor = new ItemEditorHelper(Session);
     editor.ShowEditDialog(this);
   }
 
-  private void tsmiEditFind_Click(object sender, EventArgs e)
+  private void tsmiExit_Click(object sender, EventArgs e)
   {
     ExitApplication();
   }
@@ -297,17 +297,17 @@ internal sealed class MainForm2 : Form
     this.tssMessageToClient = new System.Windows.Forms.ToolStripStatusLabel();
     this.tssUserProgram = new System.Windows.Forms.ToolStripStatusLabel();
     this.tssDateExpired = new System.Windows.Forms.ToolStripStatusLabel();
-    this.scsPanelEmpty = new System.Windows.Forms.ToolStripStatusLabel();
-    this.tssWarning = new System.Windows.Forms.ToolStripStatusLabel();
+    this.tssStatus = new System.Windows.Forms.ToolStripStatusLabel();
+    this.tssVersion = new System.Windows.Forms.ToolStripStatusLabel();
     this.pnlForm = new System.Windows.Forms.Panel();
     this.panel = new GradientPanel();
     this.pnlLedBar = new GradientPanel();
     this.tsMenu = new System.Windows.Forms.ToolStrip();
-    this.tsmiEditFind = new System.Windows.Forms.ToolStripButton();
+    this.tsmiExit = new System.Windows.Forms.ToolStripButton();
     this.tsmiHelp = new System.Windows.Forms.ToolStripButton();
-    this.tsmiEditFindNext = new System.Windows.Forms.ToolStripButton();
+    this.tsmiAbout = new System.Windows.Forms.ToolStripButton();
     this.toolStripSeparator1 = new System.Windows.Forms.ToolStripSeparator();
-    this.tsmiFileInsertFromFile = new System.Windows.Forms.ToolStripButton();
+    this.tsmiPanel = new System.Windows.Forms.ToolStripButton();
     this.statLer.SuspendLayout();
     this.panel.SuspendLayout();
     this.tsMenu.SuspendLayout();
@@ -321,8 +321,8 @@ internal sealed class MainForm2 : Form
           this.tssMessageToClient,
           this.tssUserProgram,
           this.tssDateExpired,
-          this.scsPanelEmpty,
-          this.tssWarning});
+          this.tssStatus,
+          this.tssVersion});
     this.statLer.Location = new System.Drawing.Point(0, 448);
     this.statLer.Name = "statLer";
     this.statLer.Padding = new System.Windows.Forms.Padding(1, 0, 16, 0);
@@ -369,19 +369,19 @@ internal sealed class MainForm2 : Form
     this.tssDateExpired.Visible = false;
     this.tssDateExpired.Click += new System.EventHandler(this.tssRegisterInfo_Click);
     // 
-    // scsPanelEmpty
+    // tssStatus
     // 
-    this.scsPanelEmpty.Name = "scsPanelEmpty";
-    this.scsPanelEmpty.Size = new System.Drawing.Size(25, 17);
-    this.scsPanelEmpty.Text = "   ";
-    this.scsPanelEmpty.Visible = false;
+    this.tssStatus.Name = "scsPanelEmpty";
+    this.tssStatus.Size = new System.Drawing.Size(25, 17);
+    this.tssStatus.Text = "   ";
+    this.tssStatus.Visible = false;
     // 
-    // tssWarning
+    // tssVersion
     // 
-    this.tssWarning.Name = "tssWarning";
-    this.tssWarning.Size = new System.Drawing.Size(25, 17);
-    this.tssWarning.Text = "   ";
-    this.tssWarning.Visible = false;
+    this.tssVersion.Name = "tssWarning";
+    this.tssVersion.Size = new System.Drawing.Size(25, 17);
+    this.tssVersion.Text = "   ";
+    this.tssVersion.Visible = false;
     // 
     // pnlForm
     // 
@@ -423,27 +423,27 @@ internal sealed class MainForm2 : Form
     this.tsMenu.GripStyle = System.Windows.Forms.ToolStripGripStyle.Hidden;
     this.tsMenu.ImageScalingSize = new System.Drawing.Size(32, 32);
     this.tsMenu.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-          this.tsmiEditFind,
+          this.tsmiExit,
           this.tsmiHelp,
-          this.tsmiEditFindNext,
+          this.tsmiAbout,
           this.toolStripSeparator1,
-          this.tsmiFileInsertFromFile});
+          this.tsmiPanel});
     this.tsMenu.Location = new System.Drawing.Point(0, 0);
     this.tsMenu.Name = "tsMenu";
     this.tsMenu.ShowItemToolTips = false;
     this.tsMenu.Size = new System.Drawing.Size(987, 54);
     this.tsMenu.TabIndex = 3;
     // 
-    // tsmiEditFind
+    // tsmiExit
     // 
-    this.tsmiEditFind.BackColor = System.Drawing.Color.White;
-    this.tsmiEditFind.Image = ((System.Drawing.Image)(resources.GetObject("tsmiEditFind.Image")));
-    this.tsmiEditFind.ImageTransparentColor = System.Drawing.Color.Magenta;
-    this.tsmiEditFind.Name = "tsmiEditFind";
-    this.tsmiEditFind.Size = new System.Drawing.Size(41, 51);
-    this.tsmiEditFind.Text = "Выход";
-    this.tsmiEditFind.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-    this.tsmiEditFind.Click += new System.EventHandler(this.tsmiEditFind_Click);
+    this.tsmiExit.BackColor = System.Drawing.Color.White;
+    this.tsmiExit.Image = ((System.Drawing.Image)(resources.GetObject("tsmiEditFind.Image")));
+    this.tsmiExit.ImageTransparentColor = System.Drawing.Color.Magenta;
+    this.tsmiExit.Name = "tsmiEditFind";
+    this.tsmiExit.Size = new System.Drawing.Size(41, 51);
+    this.tsmiExit.Text = "Выход";
+    this.tsmiExit.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+    this.tsmiExit.Click += new System.EventHandler(this.tsmiExit_Click);
     // 
     // tsmiHelp
     // 
@@ -456,33 +456,33 @@ internal sealed class MainForm2 : Form
     this.tsmiHelp.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
     this.tsmiHelp.Click += new System.EventHandler(this.tsmiHelp_Click);
     // 
-    // tsmiEditFindNext
+    // tsmiAbout
     // 
-    this.tsmiEditFindNext.BackColor = System.Drawing.Color.White;
-    this.tsmiEditFindNext.Image = ((System.Drawing.Image)(resources.GetObject("tsmiEditFindNext.Image")));
-    this.tsmiEditFindNext.ImageTransparentColor = System.Drawing.Color.Magenta;
-    this.tsmiEditFindNext.Name = "tsmiEditFindNext";
-    this.tsmiEditFindNext.Size = new System.Drawing.Size(63, 51);
-    this.tsmiEditFindNext.Text = "Обзор";
-    this.tsmiEditFindNext.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-    this.tsmiEditFindNext.Click += new System.EventHandler(this.tsmiEditContent_Click);
+    this.tsmiAbout.BackColor = System.Drawing.Color.White;
+    this.tsmiAbout.Image = ((System.Drawing.Image)(resources.GetObject("tsmiEditFindNext.Image")));
+    this.tsmiAbout.ImageTransparentColor = System.Drawing.Color.Magenta;
+    this.tsmiAbout.Name = "tsmiEditFindNext";
+    this.tsmiAbout.Size = new System.Drawing.Size(63, 51);
+    this.tsmiAbout.Text = "Обзор";
+    this.tsmiAbout.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+    this.tsmiAbout.Click += new System.EventHandler(this.tsmiAbout_Click);
     // 
     // toolStripSeparator1
     // 
     this.toolStripSeparator1.Name = "toolStripSeparator1";
     this.toolStripSeparator1.Size = new System.Drawing.Size(6, 54);
     // 
-    // tsmiFileInsertFromFile
+    // tsmiPanel
     // 
-    this.tsmiFileInsertFromFile.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
-    this.tsmiFileInsertFromFile.BackColor = System.Drawing.Color.White;
-    this.tsmiFileInsertFromFile.Image = ((System.Drawing.Image)(resources.GetObject("tsmiFileInsertFromFile.Image")));
-    this.tsmiFileInsertFromFile.ImageTransparentColor = System.Drawing.Color.Magenta;
-    this.tsmiFileInsertFromFile.Name = "tsmiFileInsertFromFile";
-    this.tsmiFileInsertFromFile.Size = new System.Drawing.Size(79, 51);
-    this.tsmiFileInsertFromFile.Text = "Панель";
-    this.tsmiFileInsertFromFile.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
-    this.tsmiFileInsertFromFile.Click += new System.EventHandler(this.tsmiPanel_Click);
+    this.tsmiPanel.Alignment = System.Windows.Forms.ToolStripItemAlignment.Right;
+    this.tsmiPanel.BackColor = System.Drawing.Color.White;
+    this.tsmiPanel.Image = ((System.Drawing.Image)(resources.GetObject("tsmiFileInsertFromFile.Image")));
+    this.tsmiPanel.ImageTransparentColor = System.Drawing.Color.Magenta;
+    this.tsmiPanel.Name = "tsmiFileInsertFromFile";
+    this.tsmiPanel.Size = new System.Drawing.Size(79, 51);
+    this.tsmiPanel.Text = "Панель";
+    this.tsmiPanel.TextImageRelation = System.Windows.Forms.TextImageRelation.ImageAboveText;
+    this.tsmiPanel.Click += new System.EventHandler(this.tsmiPanel_Click);
     // 
     // FormMain
     // 

@@ -70,12 +70,12 @@ internal sealed class ProgressForm : Form
     protected override void Dispose(bool disposing)
     {
         if (disposing)
-    {
-        if (components != null)
-    {
-        components.Dispose();
-    }
-    }
+        {
+            if (components != null)
+            {
+                components.Dispose();
+            }
+        }
         base.Dispose(disposing);
     }
     
@@ -83,7 +83,12 @@ internal sealed class ProgressForm : Form
     
     private void InitializeComponent()
     {
-        ComponentResourceManager resources = new ComponentResourceManager(typeof(ProgressForm)); panel = new Panel(); cancelLink = new LinkLabel(); messageLabel = new Label(); panel.SuspendLayout(); this.SuspendLayout();  
+        ComponentResourceManager resources = new ComponentResourceManager(typeof(ProgressForm));
+        panel = new Panel();
+        cancelLink = new LinkLabel();
+        messageLabel = new Label();
+        panel.SuspendLayout();
+        this.SuspendLayout();
         panel.BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
         panel.Controls.Add(cancelLink);
         panel.Controls.Add(messageLabel);

@@ -767,7 +767,7 @@ internal sealed class ReportRepository
 	/// <returns>成功したか</returns>
 	public bool SaveReports()
 	{
-		StringWriter @is = default(StringWriter);
+		StringWriter sw = default(StringWriter);
 		
 		bool result = false;
 		// Changes are accepted before writing, so the table shows no pending changes whether or
@@ -792,20 +792,20 @@ internal sealed class ReportRepository
 		{
 			try
 			{
-				@is = new StringWriter();
+				sw = new StringWriter();
 				try
 				{
 					// Write configuration to string
-					this.GetReportTable().WriteXml(@is, System.Data.XmlWriteMode.WriteSchema);
+					this.GetReportTable().WriteXml(sw, System.Data.XmlWriteMode.WriteSchema);
 					// In string mode the serialized table replaces the stored file path, so
 					// GetFilePath returns this XML after every save and LoadReports reads it back
 					// from there.
-					this.SetFilePath(@is.ToString());
+					this.SetFilePath(sw.ToString());
 				}
 				finally
 				{
-					if (@is != null)
-						@is.Dispose();
+					if (sw != null)
+						sw.Dispose();
 				}
 			}
 			catch (Exception ex)
@@ -925,8 +925,7 @@ internal sealed class ReportRepository
 		{
 			// The file text is stored as is and is not checked to be a valid report until it is
 			// loaded.
-			string filecontens_local = File.ReadAllText(filepath);
-			filecontens = filecontens_local;
+			filecontens = File.ReadAllText(filepath);
 		}
 		catch (Exception ex)
 		{

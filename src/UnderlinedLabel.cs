@@ -47,8 +47,6 @@ public sealed class UnderlinedLabel : Control
 			graphics.DrawLine(SystemPens.ButtonHighlight, new Point(textSize.Width, Height / 2 - 1), new Point(GetWidth() - 1, Height / 2 - 1));
 		}
 		boldFont.Dispose();
-		boldFont = null;
-		graphics = null;
 	}
 	protected override Size DefaultSize { get { return new Size(75, 21); } }
 	public Color GetLineColor() { return lineColor; }
