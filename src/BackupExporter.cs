@@ -201,7 +201,7 @@ internal sealed class BackupExporter
             conditions[0] = string.Format(StringResources.Get(2062146983), GetContext().GetSettings().azh().Id);
             conditions[1] = StringResources.Get(2062146644);
             conditions[2] = string.Format(StringResources.Get(2062146625), row[StringResources.Get(2062146662)].ToString());
-            TableReader record = DataLoader.LoadRecord((RemoteClient)connection, tableName, DataLoader.Conditions.Create(conditions), null, null, 0, -1);
+            TableReader record = DataLoader.LoadRecord(connection, tableName, DataLoader.Conditions.Create(conditions), null, null, 0, -1);
             if(record == null)
 	{
 		continue;
@@ -241,7 +241,7 @@ internal sealed class BackupExporter
         if(picker.ShowDialog(owner) == DialogResult.OK)
 	{
 		result = true;
-	} } finally { ((IDisposable)picker).Dispose(); }
+	} } finally { picker.Dispose(); }
         return result;
     }
 

@@ -9,12 +9,12 @@ using System.Windows.Forms;
 /// </summary>
 sealed class BatchRunner
 {
-    private UpdateManager settings;
+    private UpdateManager host;
     private List<string> files;
     private List<string> results;
-    public BatchRunner(UpdateManager settings, List<string> files)
+    public BatchRunner(UpdateManager host, List<string> files)
     {
-        this.settings = settings;
+        this.host = host;
         this.files = files;
         this.results = new List<string>();
     }
@@ -23,14 +23,14 @@ sealed class BatchRunner
     /// </summary>
     public UpdateManager Settings()
     {
-        return settings;
+        return host;
     }
     /// <summary>
     /// 设置
     /// </summary>
     public void Settings(UpdateManager value)
     {
-        settings = value;
+        host = value;
     }
     /// <summary>
     /// 组GUID
@@ -65,9 +65,9 @@ sealed class BatchRunner
     /// </summary>
     public bool RunAll()
     {
-        object[] buffers;
-        string create;
-        System.Diagnostics.ProcessStartInfo p;
+        object[] arguments;
+        string tableName;
+        System.Diagnostics.ProcessStartInfo startInfo;
         bool result = false;
         System.Diagnostics.Process exeProcess;
         // Groups run one after another. Each tool process is waited on before the next one starts,
@@ -77,24 +77,24 @@ sealed class BatchRunner
             // Lets pending window messages run between groups, because this loop runs on the UI
             // thread and blocks in WaitForExit.
             System.Windows.Forms.Application.DoEvents();
-            create = string.Format("MN{0}BaseTableCreate", file);
+            tableName = string.Format("MN{0}BaseTableCreate", file);
             // The name is recorded before the tool runs, so a group that fails still appears in
             // Results and the log. For example, group abc gives MNabcBaseTableCreate.
-            Results().Add(create);
-            Settings().GetLogMessages().Add(create);
-            p = new System.Diagnostics.ProcessStartInfo();
-            p.FileName = Settings().GetSettings().yn() + "createtable.exe";
-            buffers = new object[5];
-            buffers[0] = QuoteArgument(create);
-            buffers[1] = QuoteArgument(Settings().GetSettings().yr());
-            buffers[2] = QuoteArgument(Settings().GetSettings().ys());
-            buffers[3] = QuoteArgument(Settings().GetSettings().yk());
-            buffers[4] = QuoteArgument(file);
+            Results().Add(tableName);
+            Settings().GetLogMessages().Add(tableName);
+            startInfo = new System.Diagnostics.ProcessStartInfo();
+            startInfo.FileName = Settings().GetSettings().yn() + "createtable.exe";
+            arguments = new object[5];
+            arguments[0] = QuoteArgument(tableName);
+            arguments[1] = QuoteArgument(Settings().GetSettings().yr());
+            arguments[2] = QuoteArgument(Settings().GetSettings().ys());
+            arguments[3] = QuoteArgument(Settings().GetSettings().yk());
+            arguments[4] = QuoteArgument(file);
             // The group is quoted first and then bracketed, so a b becomes ["a b"].
-            p.Arguments = string.Format("{0} {1} {2} {3} [{4}]", buffers);
+            startInfo.Arguments = string.Format("{0} {1} {2} {3} [{4}]", arguments);
             try
             {
-                using (exeProcess = System.Diagnostics.Process.Start(p))
+                using (exeProcess = System.Diagnostics.Process.Start(startInfo))
                 {
                     exeProcess.WaitForInputIdle();
                     exeProcess.WaitForExit();
@@ -102,7 +102,7 @@ sealed class BatchRunner
             }
             catch (Exception e)
             {
-                Settings().ShowError(string.Format("启动外部程序{0}失败。\r\n\r\n{1}", p.FileName, Environment.NewLine + Environment.NewLine + e.Message));
+                Settings().ShowError(string.Format("启动外部程序{0}失败。\r\n\r\n{1}", startInfo.FileName, Environment.NewLine + Environment.NewLine + e.Message));
                 return result;
             }
         }

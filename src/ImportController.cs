@@ -137,10 +137,10 @@ internal sealed class ImportController
 		DataRow[] rows = GetDataSet().Tables[StringResources.ani(2062128958)].Select("Simples = True");
         // Stays Guid.Empty when no Draw row matches, so skipOwnDraw then compares against the
         // empty Guid.
-        Guid myUserJ = new Guid();
+        Guid ownDrawId = new Guid();
 
 		if (rows.Length > 0)
-            myUserJ = (Guid)rows[0][StringResources.ani(2062135072)];
+            ownDrawId = (Guid)rows[0][StringResources.ani(2062135072)];
 
         foreach (DataRow row in GetDataSet().Tables[StringResources.ani(2062128930)].Select("IdDraw Is Null"))
 		{
@@ -151,7 +151,7 @@ internal sealed class ImportController
 				// are passed over.
 				if (skipOwnDraw)
 				{
-					if ((Guid)row[StringResources.ani(2062129090)] == myUserJ)
+					if ((Guid)row[StringResources.ani(2062129090)] == ownDrawId)
                         continue;
 					result = true;
 					break;
@@ -177,7 +177,7 @@ internal sealed class ImportController
         if (!LoadKeyFilters())
 			return result;
 
-		TableReader records = DataLoader.LoadRecord((RemoteClient)GetHost().GetSettings().azg(), "", null, null, null, 0, -1);
+		TableReader records = DataLoader.LoadRecord(GetHost().GetSettings().azg(), "", null, null, null, 0, -1);
 
 		if (records != null)
 		{
@@ -266,7 +266,7 @@ internal sealed class ImportController
 		userConditions[0] = string.Format(StringResources.ani(2062128767), record.GetValue("val_prontuarioL").GetInt());
 		userConditions[1] = string.Format("val_Concurso={0}", record.GetValue("P").GetInt());
 
-		TableReader userRecord = DataLoader.LoadRecord((RemoteClient)userSource, "Select * From sec_Usuario Where val_prontuarioApostador={0}", DataLoader.Conditions.Create(userConditions), null, null, 0, -1);
+		TableReader userRecord = DataLoader.LoadRecord(userSource, "Select * From sec_Usuario Where val_prontuarioApostador={0}", DataLoader.Conditions.Create(userConditions), null, null, 0, -1);
 
 		// Any lookup that returns null abandons the record without adding a row.
 		if (userRecord == null)
@@ -274,7 +274,7 @@ internal sealed class ImportController
 			SchemaReader pdvSource = GetHost().GetSettings().azg();
 		string[] pdvConditions = new string[1];
 		pdvConditions[0] = string.Format("val_Concurso={0}", record.GetValue("val_prontuarioL").GetInt());
-		TableReader pdvRecord = DataLoader.LoadRecord((RemoteClient)pdvSource, "Select IdPDV,val_Prontuario From PDV Where val_Situacao=1 And val_prontuarioL={0}", DataLoader.Conditions.Create(pdvConditions), null, null, 0, -1);
+		TableReader pdvRecord = DataLoader.LoadRecord(pdvSource, "Select IdPDV,val_Prontuario From PDV Where val_Situacao=1 And val_prontuarioL={0}", DataLoader.Conditions.Create(pdvConditions), null, null, 0, -1);
 
 		if (pdvRecord == null)
 			return;
@@ -283,7 +283,7 @@ internal sealed class ImportController
 
 		string[] cardConditions = new string[1];
 		cardConditions[0] = string.Format("val_Concurso={0}", record.GetValue("val_Concurso").GetInt());
-		TableReader cardRecord = DataLoader.LoadRecord((RemoteClient)cardSource, "Select a.IdUserCartaoAssinante From UserCartaoAssinante a Where a.IdDesabilitarUserCartaoAssinante Is Null And a.IdDraw Is Not Null And a.val_numerocartao={0}", DataLoader.Conditions.Create(cardConditions), null, null, 0, -1);
+		TableReader cardRecord = DataLoader.LoadRecord(cardSource, "Select a.IdUserCartaoAssinante From UserCartaoAssinante a Where a.IdDesabilitarUserCartaoAssinante Is Null And a.IdDraw Is Not Null And a.val_numerocartao={0}", DataLoader.Conditions.Create(cardConditions), null, null, 0, -1);
 
 		if (cardRecord == null)
 			return;
@@ -301,12 +301,12 @@ internal sealed class ImportController
 				DataRow dr = GetDataSet().Tables[StringResources.ani(2062128930)].NewRow();
 
 				dr[StringResources.ani(2062135072)] = Guid.NewGuid();
-				// The draw row is resolved first, because the P row is keyed by the draw id.
+				// The draw row is resolved first, because the page row is keyed by the draw id.
 				Guid id = (Guid)GetOrAddDrawRow(record, userRecord)[StringResources.ani(2062135072)];
 
 				dr[StringResources.ani(2062129090)] = id;
 
-				dr[StringResources.ani(2062128855)] = (Guid)GetOrAddParentRow(id, record, userRecord)[StringResources.ani(2062135072)];
+				dr[StringResources.ani(2062128855)] = (Guid)GetOrAddPageRow(id, record, userRecord)[StringResources.ani(2062135072)];
 
 				dr["val_pdvvendedor"] = record.GetValue("val_prontuarioL").GetInt();
 				dr["val_prontuarioPDV"] = pdvRecord.GetValue("val_Prontuario").GetText();
@@ -357,51 +357,51 @@ internal sealed class ImportController
 	}
 
 	/// <summary>
-	/// Maps the four flags to a status. Combinations not listed, such as flag4 with flag1 alone,
-	/// keep the NewRegistration default.
+	/// Maps the four flags to a status. Combinations not listed, such as cancelSubscription with
+	/// previousCard alone, keep the NewRegistration default.
 	/// </summary>
 	private SyncStatus GetSyncStatus(TableReader record)
 	{
 
 		SyncStatus result = SyncStatus.NewRegistration;
 
-		bool flag1 = record.GetValue("NCartaoAnterior").GetBoolean();
-		bool flag2 = record.GetValue("NovoCadastro").GetBoolean();
-		bool flag3 = record.GetValue("AlteraCadastro").GetBoolean();
-		bool flag4 = record.GetValue("CancelarAssinatura").GetBoolean();
+		bool previousCard = record.GetValue("NCartaoAnterior").GetBoolean();
+		bool newRegistration = record.GetValue("NovoCadastro").GetBoolean();
+		bool changeRegistration = record.GetValue("AlteraCadastro").GetBoolean();
+		bool cancelSubscription = record.GetValue("CancelarAssinatura").GetBoolean();
 
 
-		if (!flag1 && flag2 && !flag3 && !flag4)
+		if (!previousCard && newRegistration && !changeRegistration && !cancelSubscription)
 		{
             result = SyncStatus.NewRegistration;
 		}
-		else if (!flag1 && !flag2 && !flag3 && !flag4)
+		else if (!previousCard && !newRegistration && !changeRegistration && !cancelSubscription)
 		{
 			result = SyncStatus.NoChange;
 		}
-		else if (flag1 && !flag2 && !flag3 && !flag4)
+		else if (previousCard && !newRegistration && !changeRegistration && !cancelSubscription)
 		{
 			result = SyncStatus.PreviousCard;
 		}
-		else if (flag1 && !flag2 && flag3 && !flag4)
+		else if (previousCard && !newRegistration && changeRegistration && !cancelSubscription)
 		{
 			result = SyncStatus.Changed;
 		}
-		else if (flag1 && flag2 && flag3 && !flag4)
+		else if (previousCard && newRegistration && changeRegistration && !cancelSubscription)
 		{
 			result = SyncStatus.Reregistered;
 		}
-		else if (!flag1 && flag2 && !flag3 && flag4)
+		else if (!previousCard && newRegistration && !changeRegistration && cancelSubscription)
 		{
 			result = SyncStatus.Cancelled;
 		}
-		else if (flag1)
+		else if (previousCard)
 		{
-			if (flag2)
+			if (newRegistration)
 			{
-				if (flag3)
+				if (changeRegistration)
 				{
-					if (flag4)
+					if (cancelSubscription)
 					{
                         result = SyncStatus.All;
 					}
@@ -412,9 +412,9 @@ internal sealed class ImportController
 	}
 
 	/// <summary>
-	/// Returns a matching P row, or adds one with a new id that stores the draw id in IdUserJogo.
+	/// Returns a matching page row, or adds one with a new id that stores the draw id in IdUserJogo.
 	/// </summary>
-	private DataRow GetOrAddParentRow(Guid id, TableReader record, TableReader userRecord)
+	private DataRow GetOrAddPageRow(Guid id, TableReader record, TableReader userRecord)
 	{
 
 		DataTable table = GetDataSet().Tables[StringResources.ani(2062128655)];
@@ -466,9 +466,9 @@ internal sealed class ImportController
 				{
 
 					SchemaReader source = GetHost().GetSettings().azg();
-					string locks = "Select * From Draw Where val_Concurso={0}";
+					string query = "Select * From Draw Where val_Concurso={0}";
 					string[] conditions = new string[] { string.Format("val_Concurso={0}", concurso) };
-					drawRecord = DataLoader.LoadRecord((RemoteClient)source, locks, DataLoader.Conditions.Create(conditions), null, null, 0, -1);
+					drawRecord = DataLoader.LoadRecord(source, query, DataLoader.Conditions.Create(conditions), null, null, 0, -1);
 
 					if (drawRecord == null)
 						concurso = 0;
@@ -477,18 +477,18 @@ internal sealed class ImportController
 
 			case LookupMode.ByDate:
 
-				string val_data = GetDrawDate(record, userRecord);
+				string dateText = GetDrawDate(record, userRecord);
 
-				if (string.IsNullOrEmpty(val_data))
+				if (string.IsNullOrEmpty(dateText))
 					concurso = 0;
 				else
 				{
 
 					SchemaReader source = GetHost().GetSettings().azg();
-					string locks = "Select * From Draw Where val_Concurso={0}";
+					string query = "Select * From Draw Where val_Concurso={0}";
 					// Single quotes are doubled before the value is placed into the condition.
-					string[] conditions = new string[] { string.Format(StringResources.ani(2062127139), val_data.Replace("'", "''")) };
-					drawRecord = DataLoader.LoadRecord((RemoteClient)source, locks, DataLoader.Conditions.Create(conditions), null, null, 0, -1);
+					string[] conditions = new string[] { string.Format(StringResources.ani(2062127139), dateText.Replace("'", "''")) };
+					drawRecord = DataLoader.LoadRecord(source, query, DataLoader.Conditions.Create(conditions), null, null, 0, -1);
 
 					if (drawRecord == null)
 						concurso = 0;
@@ -498,11 +498,11 @@ internal sealed class ImportController
 				break;
 		}
 
-		DataRow[] ds = GetDataSet().Tables[StringResources.ani(2062128958)].Select(string.Format("val_Concurso={0}", concurso.ToString()));
+		DataRow[] found = GetDataSet().Tables[StringResources.ani(2062128958)].Select(string.Format("val_Concurso={0}", concurso.ToString()));
 
-		if (ds.Length > 0)
+		if (found.Length > 0)
 		{
-			return ds[0];
+			return found[0];
 		}
 
 		DataRow dr = GetDataSet().Tables[StringResources.ani(2062128958)].NewRow();
@@ -510,14 +510,14 @@ internal sealed class ImportController
 		dr["val_Concurso"] = concurso;
 
 		// Contest-0 rows get this fixed date. Other rows take the draw's val_dataSorteio.
-		string _val_data = "1900-01-01";
+		string drawDate = "1900-01-01";
 		// drawRecord is non-null here, because every failed lookup resets concurso to 0.
 		if (concurso != 0)
 		{
-			_val_data = drawRecord.GetValue("val_dataSorteio").GetText();
+			drawDate = drawRecord.GetValue("val_dataSorteio").GetText();
 			dr["val_dataLimite"] = drawRecord.GetValue("val_Prontuario").GetText();
 		}
-		dr[StringResources.ani(2062127114)] = _val_data;
+		dr[StringResources.ani(2062127114)] = drawDate;
 		GetDataSet().Tables[StringResources.ani(2062128958)].Rows.Add(dr);
 
 		return dr;
@@ -593,36 +593,36 @@ internal sealed class ImportController
 	private bool LoadKeyFilters()
 	{
 
-        typeKeys = new Dictionary<string, int>();
+        pageKeys = new Dictionary<string, int>();
 
 		if (!string.IsNullOrEmpty(GetSettings().ServerName()))
 		{
 
-			string typeList = GetSettings().ServerName();
+			string pageList = GetSettings().ServerName();
 
-            string[] types = typeList.Split(new string[] { StringResources.ani(2062127706) }, StringSplitOptions.None);
+            string[] pageIds = pageList.Split(new string[] { StringResources.ani(2062127706) }, StringSplitOptions.None);
 
-			foreach (string key in types)
+			foreach (string key in pageIds)
 			{
 
-				if (!typeKeys.ContainsKey(key))
-					typeKeys.Add(key, 0);;
+				if (!pageKeys.ContainsKey(key))
+					pageKeys.Add(key, 0);
 			}
 
 		}
 
 
-        pairKeys = new Dictionary<string, int>();
+        optionKeys = new Dictionary<string, int>();
 
 		if (!string.IsNullOrEmpty(GetSettings().UserName()))
 		{
-            string[] pairs = GetSettings().UserName().Split(new string[] { StringResources.ani(2062127706) }, StringSplitOptions.None);
+            string[] optionIds = GetSettings().UserName().Split(new string[] { StringResources.ani(2062127706) }, StringSplitOptions.None);
 
-			foreach (string key in pairs)
+			foreach (string key in optionIds)
 			{
 
-				if (!pairKeys.ContainsKey(key))
-					pairKeys.Add(key, 0);;
+				if (!optionKeys.ContainsKey(key))
+					optionKeys.Add(key, 0);
 			}
 
 		}
@@ -638,7 +638,6 @@ internal sealed class ImportController
 	private bool IsAccepted(TableReader record)
 	{
 
-		int type = default;
 		bool result = false;
 
         if (record.GetValue("P").GetInt() == -1)
@@ -649,7 +648,7 @@ internal sealed class ImportController
 		if (GetSettings().ShowHeader())
 		{
 
-			exists = typeKeys.ContainsKey((type = record.GetValue("val_prontuarioL").GetInt()).ToString());
+			exists = pageKeys.ContainsKey(record.GetValue("val_prontuarioL").GetInt().ToString());
 
 			if (GetSettings().UseSsl() == exists)
 				return result;
@@ -658,8 +657,8 @@ internal sealed class ImportController
 		if (GetSettings().Compress())
 		{
 
-			// The pair key is P and val_prontuarioL in ItemSelector's path form, for example "12/345".
-			exists = pairKeys.ContainsKey(string.Format("{0}/{1}", record.GetValue("P").GetInt().ToString(), record.GetValue("val_prontuarioL").GetInt().ToString()));
+			// The option key is P and val_prontuarioL in ItemSelector's path form, for example "12/345".
+			exists = optionKeys.ContainsKey(string.Format("{0}/{1}", record.GetValue("P").GetInt().ToString(), record.GetValue("val_prontuarioL").GetInt().ToString()));
 
 			if (GetSettings().RememberLogin() == exists)
 				return result;
@@ -728,8 +727,8 @@ internal sealed class ImportController
 		GetDataSet().Tables.Add(table);
 	}
 	private MainForm mainForm;
-	private Dictionary<string, int> pairKeys;
-	private Dictionary<string, int> typeKeys;
+	private Dictionary<string, int> optionKeys;
+	private Dictionary<string, int> pageKeys;
 	private UpdateManager host;
 	private SettingsManager settings;
 	private DataSet dataSet;

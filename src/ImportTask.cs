@@ -11,31 +11,31 @@ sealed class ImportTask
     /// <summary>
     /// Holds the data source rows that SelectionForm receives through SetSelectedSource.
     /// </summary>
-    private UpdateManager settings;
+    private UpdateManager host;
     private DataTable table;
-    private bool hasChanges;
+    private bool includeAll;
     private DataRow currentRow;
     private int selectedIndex;
-    public ImportTask(UpdateManager settings, bool hasChanges)
+    public ImportTask(UpdateManager host, bool includeAll)
     {
-        Settings(settings);
-        HasChanges(hasChanges);
+        Settings(host);
+        HasChanges(includeAll);
         // The column schema must exist before LoadRows adds rows.
-        New();
+        CreateTable();
     }
     /// <summary>
     /// 设置
     /// </summary>
     public UpdateManager Settings()
     {
-        return settings;
+        return host;
     }
     /// <summary>
     /// 设置
     /// </summary>
     public void Settings(UpdateManager value)
     {
-        settings = value;
+        host = value;
     }
     /// <summary>
     /// 数据项列表
@@ -56,14 +56,14 @@ sealed class ImportTask
     /// </summary>
     public bool HasChanges()
     {
-        return hasChanges;
+        return includeAll;
     }
     /// <summary>
     /// 是否包含所有记录
     /// </summary>
     public void HasChanges(bool value)
     {
-        hasChanges = value;
+        includeAll = value;
     }
     /// <summary>
     /// 选中的行
@@ -104,11 +104,11 @@ sealed class ImportTask
         {
             return result;
         }
-        using (SelectionForm wcobSelectBase = new SelectionForm())
+        using (SelectionForm form = new SelectionForm())
         {
-            wcobSelectBase.SetSelectedSource(this);
+            form.SetSelectedSource(this);
             // Only OK counts as success. Closing the dialog any other way returns false.
-            if (wcobSelectBase.ShowDialog(owner) == System.Windows.Forms.DialogResult.OK)
+            if (form.ShowDialog(owner) == System.Windows.Forms.DialogResult.OK)
             {
                 result = true;
             }
@@ -148,7 +148,7 @@ sealed class ImportTask
     /// <summary>
     /// 创建数据表结构
     /// </summary>
-    private void New()
+    private void CreateTable()
     {
         Table(new DataTable());
         Table().Columns.Add(StringResources.ani(2062135072), typeof(Guid));

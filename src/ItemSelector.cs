@@ -9,14 +9,14 @@ internal sealed class ItemSelector {
    private UpdateManager context;
    private System.Data.DataTable table;
    private string path;
-   private bool forceInsert;
+   private bool includeAll;
    private System.Data.DataRow selectedRow;
    private int keyIndex;
 
-   public ItemSelector(UpdateManager context, int keyIndex, bool forceInsert) {
+   public ItemSelector(UpdateManager context, int keyIndex, bool includeAll) {
       this.SetContext(context);
       this.SetKeyIndex(keyIndex);
-      this.SetForceInsert(forceInsert);
+      this.SetForceInsert(includeAll);
       this.InitializeTable();
    }
 
@@ -45,11 +45,11 @@ internal sealed class ItemSelector {
    }
 
    public bool GetForceInsert() {
-      return this.forceInsert;
+      return this.includeAll;
    }
 
-   public void SetForceInsert(bool forceInsert) {
-      this.forceInsert = forceInsert;
+   public void SetForceInsert(bool includeAll) {
+      this.includeAll = includeAll;
    }
 
    public System.Data.DataRow GetSelectedRow() {
@@ -64,8 +64,7 @@ internal sealed class ItemSelector {
    /// A key index of 0 means no key is set, and LoadData then accepts every record.
    /// </summary>
    public bool HasKey() {
-      var keyIndex = this.GetKeyIndex();
-      if(keyIndex!=0) {
+      if(this.GetKeyIndex()!=0) {
          return true;
       }
       else {
@@ -125,7 +124,7 @@ internal sealed class ItemSelector {
       SchemaReader schema = this.GetContext().GetSettings().azg();
       string source = StringResources.ani(2062128716);
       string[] conditions = new string[]{StringResources.ani(2062143583)};
-      TableReader reader = DataLoader.LoadRecord((RemoteClient)schema, source, DataLoader.Conditions.Create(conditions), null, null, 0, -1);
+      TableReader reader = DataLoader.LoadRecord(schema, source, DataLoader.Conditions.Create(conditions), null, null, 0, -1);
       if(reader != null) {
          // The do-while processes the row the reader is already on before calling Read, so the
          // first record is not skipped.
@@ -137,9 +136,9 @@ internal sealed class ItemSelector {
                string[] detailConditions = new string[]{System.String.Format(StringResources.ani(2062128737), id)};
                // One detail record is fetched per accepted id. Ids with no detail record add no
                // row.
-               TableReader detail = DataLoader.LoadRecord((RemoteClient)detailSchema, detailSource, DataLoader.Conditions.Create(detailConditions), null, null, 0, -1);
+               TableReader detail = DataLoader.LoadRecord(detailSchema, detailSource, DataLoader.Conditions.Create(detailConditions), null, null, 0, -1);
                if(detail != null) {
-                  // When forceInsert is false, a record whose detail flag is true is left out.
+                  // When includeAll is false, a record whose detail flag is true is left out.
                   if(this.GetForceInsert() || !detail.GetValue(StringResources.ani(2062143565)).GetBoolean()) {
                      DataRow row = this.GetTable().NewRow();
                      // Each row gets a fresh Guid, so rows stay distinct even when ids repeat.

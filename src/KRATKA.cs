@@ -141,8 +141,7 @@ internal sealed class DataImporter
 
 	private string GetStatusCondition()
 	{
-		LookupMode2 mode = GetStatus();
-		if (mode == LookupMode2.Default)
+		if (GetStatus() == LookupMode2.Default)
 		{
 			return StringResources.GetString(2062145167);
 		}
@@ -225,9 +224,9 @@ internal sealed class ResultsForm : System.Windows.Forms.Form
 	{
 		// The Open button shows only when some row matches this expression. The label turns red in
 		// that case and green otherwise.
-		bool flag = GetDataSource().GetTable().Select(StringResources.GetString(2062129155)).Length > 0;
-		openButton.Visible = flag;
-		if (flag)
+		bool hasMatches = GetDataSource().GetTable().Select(StringResources.GetString(2062129155)).Length > 0;
+		openButton.Visible = hasMatches;
+		if (hasMatches)
 		{
 			statusLabel.Text = StringResources.GetString(2062129194);
 			statusLabel.ForeColor = System.Drawing.Color.Red;
@@ -477,37 +476,33 @@ internal sealed class ConfigWriter
 
 	private bool EnsureRecord()
 	{
-		int num = 0;
+		int id = 0;
 		ValueList values = null;
 		bool result = false;
 		string text = string.Empty;
 		string text2 = string.Empty;
-		AccessMode mode = GetTarget();
 		// For any target other than Default, both lookup values stay empty strings.
-		if (mode == AccessMode.Default)
+		if (GetTarget() == AccessMode.Default)
 		{
 			text = StringResources.GetString(2062102188);
 			text2 = StringResources.GetString(2062100829);
 		}
-		SchemaReader connection = GetHost().GetSettings().azg();
-		string text3 = StringResources.GetString(2062100821);
-		TableReader reader = DataLoader.LoadRecord(connection, text3, DataLoader.Conditions.Create(new string[2]
+		TableReader reader = DataLoader.LoadRecord(GetHost().GetSettings().azg(), StringResources.GetString(2062100821), DataLoader.Conditions.Create(new string[2]
 		{
 			string.Format(StringResources.GetString(2062100804), text2),
 			string.Format(StringResources.GetString(2062145253), text)
 		}), null, null, 0, -1);
 		if (reader != null)
 		{
-			num = reader.GetValue(StringResources.GetString(2062128675)).GetInt();
+			id = reader.GetValue(StringResources.GetString(2062128675)).GetInt();
 		}
 		else
 		{
 			// A new id is the highest existing id plus one. With a highest id of 41 the new record
 			// gets 42, and with an empty table it gets 1.
-			int value = GetMaxId();
-			num = value + 1;
+			id = GetMaxId() + 1;
 			values = new ValueList();
-			values.AddValue(StringResources.GetString(2062128675), VariantValue.FromInt(num));
+			values.AddValue(StringResources.GetString(2062128675), VariantValue.FromInt(id));
 			values.AddValue(StringResources.GetString(2062100850), VariantValue.FromText(text2));
 			values.AddValue(StringResources.GetString(2062127430), VariantValue.FromText(text));
 			try
@@ -523,10 +518,9 @@ internal sealed class ConfigWriter
 		}
 		// Only the Default target goes on to update the record. Any other target returns false,
 		// even after a record was inserted.
-		AccessMode mode2 = GetTarget();
-		if (mode2 == AccessMode.Default)
+		if (GetTarget() == AccessMode.Default)
 		{
-			result = UpdateRecord(num);
+			result = UpdateRecord(id);
 		}
 		return result;
 	}
@@ -550,17 +544,17 @@ internal sealed class ConfigWriter
 	{
 		ValueList values = null;
 		bool result = false;
-		string text = GetHost().GetLocalConfigPath() + StringResources.GetString(2062100895);
-		string text2 = GetHost().GetSettings().yj() + StringResources.GetString(2062100873);
+		string sourcePath = GetHost().GetLocalConfigPath() + StringResources.GetString(2062100895);
+		string targetPath = GetHost().GetSettings().yj() + StringResources.GetString(2062100873);
 		// The file is copied first and may overwrite an existing one. If the copy fails, the
 		// record is left unchanged.
 		try
 		{
-			System.IO.File.Copy(text, text2, true);
+			System.IO.File.Copy(sourcePath, targetPath, true);
 		}
 		catch (System.Exception ex)
 		{
-			GetHost().ShowError(string.Format(StringResources.GetString(2062100567), text, text2, ex.Message));
+			GetHost().ShowError(string.Format(StringResources.GetString(2062100567), sourcePath, targetPath, ex.Message));
 			return result;
 		}
 		values = new ValueList();
@@ -714,7 +708,7 @@ public sealed class GuardedTabControl : System.Windows.Forms.TabControl
 
 	protected override void Dispose(bool disposing)
 	{
-		if (disposing && this != null)
+		if (disposing)
 		{
 			// Unsubscribes the handler that the constructor attached.
 			Selecting -= HandleSelecting;
@@ -807,30 +801,30 @@ public sealed class NativeWrapper : RemoteClient
 		EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062136552), false);
 		command.bcl();
 		// The reply fields must be read in this exact order: string, Int32, then three strings.
-		string value = command.bby();
-		int number = command.bbu();
-		string value2 = command.bby();
-		string value3 = command.bby();
-		string value4 = command.bby();
-		return new ColumnInfo(value, number, value2, value3, value4);
+		string name = command.bby();
+		int size = command.bbu();
+		string caption = command.bby();
+		string format = command.bby();
+		string description = command.bby();
+		return new ColumnInfo(name, size, caption, format, description);
 	}
 
 	public EntryList3 ReadPairs()
 	{
 		EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062136470), false);
 		command.bcl();
-		uint num = command.bcc();
+		uint count = command.bcc();
 		EntryList3 list = new EntryList3();
 		// The count arrives unsigned. A value above int.MaxValue becomes negative here and makes
 		// the Capacity assignment throw.
-		list.Capacity = (int)num;
-		for (int i = 0; i < num; i++)
+		list.Capacity = (int)count;
+		for (int i = 0; i < count; i++)
 		{
 			// Each pair is read as two strings in sequence, so the loop must consume exactly the
 			// announced count.
-			string value = command.bby();
-			string value2 = command.bby();
-			CaseKeyPair pair = new CaseKeyPair(value, value2);
+			string name = command.bby();
+			string description = command.bby();
+			CaseKeyPair pair = new CaseKeyPair(name, description);
 			list.Add(pair);
 		}
 		return list;
@@ -840,13 +834,13 @@ public sealed class NativeWrapper : RemoteClient
 	{
 		EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062136450), false);
 		command.bcl();
-		uint num = command.bcc();
+		uint count = command.bcc();
 		EntryList2 list = new EntryList2();
-		list.Capacity = (int)num;
-		for (int i = 0; i < num; i++)
+		list.Capacity = (int)count;
+		for (int i = 0; i < count; i++)
 		{
-			ColumnMetadata value = ReadRecord(command);
-			list.Add(value);
+			ColumnMetadata item = ReadRecord(command);
+			list.Add(item);
 		}
 		return list;
 	}

@@ -19,9 +19,9 @@ internal sealed class RecordExporter
         this.source = source;
     }
     #endregion
-    public RecordExporter(UpdateManager datiRipristino)
+    public RecordExporter(UpdateManager source)
     {
-        SetSource(datiRipristino);
+        SetSource(source);
     }
     /// <summary>
     /// One table with a single row: two string columns and one int column, filled from the settings

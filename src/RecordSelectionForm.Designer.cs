@@ -36,7 +36,7 @@ internal sealed class RecordSelectionForm : Form
     this.presenter = presenter;
   }
 
-  private void FormSelectCulture_Load(object sender, EventArgs e)
+  private void RecordSelectionForm_Load(object sender, EventArgs e)
   {
     grdMain.InterlockingSignal = "none\0";
     grdMain.SetGridSimpleColors();
@@ -101,7 +101,7 @@ internal sealed class RecordSelectionForm : Form
     this.DialogResult = DialogResult.Cancel;
   }
 
-  private void grd_KeyDown(object sender, KeyEventArgs e)
+  private void RecordSelectionForm_KeyDown(object sender, KeyEventArgs e)
   {
     if (e.KeyValue == 13) // Enter
     {
@@ -197,8 +197,8 @@ internal sealed class RecordSelectionForm : Form
     this.ShowInTaskbar = false;
     this.StartPosition = FormStartPosition.CenterParent;
     this.Text = "Структура в СУБД";
-    this.Load += new System.EventHandler(this.FormSelectCulture_Load);
-    this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.grd_KeyDown);
+    this.Load += new System.EventHandler(this.RecordSelectionForm_Load);
+    this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.RecordSelectionForm_KeyDown);
 
     this.toolStrip.ResumeLayout(false);
     this.toolStrip.PerformLayout();

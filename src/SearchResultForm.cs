@@ -117,11 +117,7 @@ internal sealed class SearchResultForm : Form {
       this.grid = new LCGrid();
       this.toolStrip.SuspendLayout();
       this.SuspendLayout();
-      ToolStripItemCollection toolStripItems = this.toolStrip.Items;
-      ToolStripItem[] buttons=new ToolStripItem[2];
-      buttons[0]=this.okButton;
-      buttons[1]=this.cancelButton;
-      toolStripItems.AddRange(buttons);
+      this.toolStrip.Items.AddRange(new ToolStripItem[]{this.okButton,this.cancelButton});
       this.toolStrip.Location = new Point(0,0);
       this.toolStrip.Name = StringResources.ani(2062131297);
       this.toolStrip.Size = new Size(562,25);
