@@ -3,11 +3,11 @@ using System;
 public sealed class CaseKeyPair
 {
 	public readonly string name, lowerName, description;
-	public CaseKeyPair(string name, string description)
+	public CaseKeyPair(string name, string value)
 	{
 		this.name = name;
 		// Lowercased once here. A null name throws.
 		this.lowerName = name.ToLower();
-		this.description = description;
+		this.description = value;
 	}
 }

@@ -5,12 +5,12 @@
   public readonly string Caption;
   public readonly string Format;
   public readonly string Description;
-  public ColumnInfo(string alias, int size, string type, string param, string defvalue)
+  public ColumnInfo(string title, int size, string label, string path, string mode)
   {
-   this.Name = alias;
+   this.Name = title;
    this.Size = size;
-   this.Caption = type;
-   this.Format = param;
-   this.Description = defvalue;
+   this.Caption = label;
+   this.Format = path;
+   this.Description = mode;
   }
  }

@@ -30,16 +30,16 @@ public sealed class SchemaReader : RemoteClient
 
     public void SendText(string key) 
     {
-        EncryptedStreamWriter _gedapMemory = CreateCommand(StringResources.GetString(2062137850), false);
-        _gedapMemory.akt(key);
-        _gedapMemory.bcl();
+        EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062137850), false);
+        command.akt(key);
+        command.bcl();
     }
 
     public void SendGuid(Guid key) 
     {
-        EncryptedStreamWriter _gedapMemory = CreateCommand(StringResources.GetString(2062137834), false);
-        _gedapMemory.akt(key.ToString(StringResources.GetString(2062137748)));
-        _gedapMemory.bcl();
+        EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062137834), false);
+        command.akt(key.ToString(StringResources.GetString(2062137748)));
+        command.bcl();
     }
 
     /// <summary>
@@ -47,29 +47,29 @@ public sealed class SchemaReader : RemoteClient
     /// </summary>
     public ColumnMetadata Execute()
     {
-        EncryptedStreamWriter _gedapMemory = CreateCommand(StringResources.GetString(2062137740), false);
-        _gedapMemory.bcl();
-        return ReadRecord(_gedapMemory);
+        EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062137740), false);
+        command.bcl();
+        return ReadRecord(command);
     }
 
     public DateRangeList ReadColumns()
     {
-        EncryptedStreamWriter _gedapMemory = CreateCommand(StringResources.GetString(2062137777), false);
-        _gedapMemory.bcl();
+        EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062137777), false);
+        command.bcl();
 
         // The reply is an unsigned count, then for each entry its id, start, end, kind and
         // description. The reads must follow that order.
-        uint count = _gedapMemory.bcc();
+        uint count = command.bcc();
         DateRangeList result = new DateRangeList();
         result.Capacity = (int)count;
 
         for (int i = 0; i < count; i++)
         {
-            int id = _gedapMemory.bbu();
-            DateTime startDate = _gedapMemory.aky();
-            DateTime endDate = _gedapMemory.aky();
-            Category2 category = (Category2)_gedapMemory.bbs();
-            string description = _gedapMemory.bby();
+            int id = command.bbu();
+            DateTime startDate = command.aky();
+            DateTime endDate = command.aky();
+            Category2 category = (Category2)command.bbs();
+            string description = command.bby();
 
             BookingInfo info = new BookingInfo(id, startDate, endDate, category, description);
             result.Add(info);

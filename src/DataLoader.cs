@@ -95,12 +95,12 @@ internal static class DataLoader
         }
 
 
-        foreach (string operationName in predefinedColumnList)
+        foreach (string columnName in predefinedColumnList)
         {
-            FieldDescriptor nameRow = geaColumnsList.FindByName(operationName);
+            FieldDescriptor field = geaColumnsList.FindByName(columnName);
 
-            geaColumnname = nameRow.name;
-            locallyColumnName = nameRow.name;
+            geaColumnname = field.name;
+            locallyColumnName = field.name;
            
 
             // A service field whose upper-cased name matches the row-id column gets another local
@@ -114,7 +114,7 @@ internal static class DataLoader
 
 
             //zaloz sloupec
-            switch (nameRow.kind)  
+            switch (field.kind)  
             {
                 case ColumnType.BooleanType:
                         result.Columns.Add(locallyColumnName,   typeof(bool)).Caption = geaColumnname;
@@ -177,48 +177,48 @@ internal static class DataLoader
                     dataRow[StringResources.GetString(2062135072)] = Guid.NewGuid();
                 }
 
-                foreach (DataColumn columnName in result.Columns)
+                foreach (DataColumn column in result.Columns)
                 {
                     // Only columns with a caption are read from the service, using the caption as
                     // the field name.
-                    if (!string.IsNullOrEmpty(columnName.Caption))
+                    if (!string.IsNullOrEmpty(column.Caption))
                     {
-                        if (columnName.DataType == typeof(bool))
+                        if (column.DataType == typeof(bool))
                         {
-                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).GetBoolean();
+                            dataRow[column.ColumnName] = enumeratorResult.GetValue(column.Caption).GetBoolean();
                         }
-                        else if (columnName.DataType == typeof(DateTime))
+                        else if (column.DataType == typeof(DateTime))
                         {
-                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).GetDateTime();
+                            dataRow[column.ColumnName] = enumeratorResult.GetValue(column.Caption).GetDateTime();
                         }
-                        else if (columnName.DataType == typeof(TimeSpan))
+                        else if (column.DataType == typeof(TimeSpan))
                         {
-                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).GetTime();
-                        }
-
-                        else if (columnName.DataType == typeof(decimal))
-                        {
-                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).GetDecimal();
+                            dataRow[column.ColumnName] = enumeratorResult.GetValue(column.Caption).GetTime();
                         }
 
-                        else if (columnName.DataType == typeof(Guid))
+                        else if (column.DataType == typeof(decimal))
+                        {
+                            dataRow[column.ColumnName] = enumeratorResult.GetValue(column.Caption).GetDecimal();
+                        }
+
+                        else if (column.DataType == typeof(Guid))
                         {
                             // The value is parsed from text, so text not in a Guid format throws
                             // FormatException.
-                            dataRow[columnName.ColumnName] = new Guid(enumeratorResult.GetValue(columnName.Caption).GetText());
+                            dataRow[column.ColumnName] = new Guid(enumeratorResult.GetValue(column.Caption).GetText());
                         }
 
-                        else if (columnName.DataType == typeof(long))
+                        else if (column.DataType == typeof(long))
                         {
-                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).GetLong();
+                            dataRow[column.ColumnName] = enumeratorResult.GetValue(column.Caption).GetLong();
                         }
 
-                        else if (columnName.DataType == typeof(int))
+                        else if (column.DataType == typeof(int))
                         {
-                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).GetInt();
+                            dataRow[column.ColumnName] = enumeratorResult.GetValue(column.Caption).GetInt();
                         }
                         else
-                            dataRow[columnName.ColumnName] = enumeratorResult.GetValue(columnName.Caption).GetText();
+                            dataRow[column.ColumnName] = enumeratorResult.GetValue(column.Caption).GetText();
 
                     }
                 }

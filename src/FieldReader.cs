@@ -8,20 +8,20 @@ using System.Windows.Forms;
 sealed class FieldReader
 {
     /// <summary>
-    /// Each setting is one row keyed by xmlnode and val, with its text in column t. A nonzero Limit
-    /// adds a helloinformation match, so one key can hold a separate value for each Limit.
+    /// Each setting is one row keyed by xmlnode and val, with its text in column t. A nonzero filter
+    /// value adds a helloinformation match, so one key can hold a separate value for each filter value.
     /// </summary>
     private RecordList fields;
     private ConditionList conditions;
     private ValueList values;
     private RemoteClient connection;
     private string tableName;
-    private int limit;
-    public FieldReader(RemoteClient connection, string tableName, int limit)
+    private int filterValue;
+    public FieldReader(RemoteClient connection, string tableName, int filterValue)
     {
-        Connection(connection);
-        TableName(tableName);
-        Limit(limit);
+        SetConnection(connection);
+        SetTableName(tableName);
+        SetFilterValue(filterValue);
         fields = new RecordList();
         fields.AddDefaultItem();
         conditions = new ConditionList();
@@ -30,44 +30,44 @@ sealed class FieldReader
     /// <summary>
     /// 数据库对象
     /// </summary>
-    public RemoteClient Connection()
+    public RemoteClient GetConnection()
     {
         return connection;
     }
     /// <summary>
     /// 数据库对象
     /// </summary>
-    public void Connection(RemoteClient value)
+    public void SetConnection(RemoteClient value)
     {
         connection = value;
     }
     /// <summary>
     /// 数据表名
     /// </summary>
-    public string TableName()
+    public string GetTableName()
     {
         return tableName;
     }
     /// <summary>
     /// 数据表名
     /// </summary>
-    public void TableName(string value)
+    public void SetTableName(string value)
     {
         tableName = value;
     }
     /// <summary>
     /// 附加筛选值，为0时不使用
     /// </summary>
-    public int Limit()
+    public int GetFilterValue()
     {
-        return limit;
+        return filterValue;
     }
     /// <summary>
     /// 附加筛选值，为0时不使用
     /// </summary>
-    public void Limit(int value)
+    public void SetFilterValue(int value)
     {
-        limit = value;
+        filterValue = value;
     }
     /// <summary>
     /// 读取数据表中的单一变量
@@ -83,16 +83,16 @@ sealed class FieldReader
         conditions.Clear();
         conditions.AddCondition("xmlnode", Edition.Equal, VariantValue.FromText(xmlnode));
         conditions.AddCondition("val", Edition.Equal, VariantValue.FromText(val));
-        if (Limit() != 0)
+        if (GetFilterValue() != 0)
         {
-            conditions.AddCondition("helloinformation", Edition.Equal, VariantValue.FromInt(Limit()));
+            conditions.AddCondition("helloinformation", Edition.Equal, VariantValue.FromInt(GetFilterValue()));
         }
-        TableReader column = Connection().Query(TableName(), fields, conditions, null, 0, -1);
+        TableReader reader = GetConnection().Query(GetTableName(), fields, conditions, null, 0, -1);
         // When several rows match, only the first one returned is used.
-        if (column.RowCount > 0)
+        if (reader.RowCount > 0)
         {
-            column.Read();
-            result = column.GetValue("t").GetText();
+            reader.Read();
+            result = reader.GetValue("t").GetText();
         }
         else
         {
@@ -113,11 +113,11 @@ sealed class FieldReader
         {
             // An empty default makes a missing row and an empty stored value both fall back to the
             // caller's default.
-            string ret = ReadText(xmlnode, val, string.Empty);
-            if (!string.IsNullOrEmpty(ret))
+            string text = ReadText(xmlnode, val, string.Empty);
+            if (!string.IsNullOrEmpty(text))
             {
                 // Stored text such as abc reads as the default.
-                if (!int.TryParse(ret, out result))
+                if (!int.TryParse(text, out result))
                 {
                     result = @default;
                 }
@@ -140,11 +140,11 @@ sealed class FieldReader
         bool result = @default;
         try
         {
-            string ret = ReadText(xmlnode, val, string.Empty);
-            if (!string.IsNullOrEmpty(ret))
+            string text = ReadText(xmlnode, val, string.Empty);
+            if (!string.IsNullOrEmpty(text))
             {
                 // Any non-empty text other than "0" counts as true. WriteBool stores "1" or "0".
-                result = ret != "0";
+                result = text != "0";
             }
         }
         catch
@@ -164,13 +164,13 @@ sealed class FieldReader
         decimal result = @default;
         try
         {
-            string ret = ReadText(xmlnode, val, string.Empty);
-            if (!string.IsNullOrEmpty(ret))
+            string text = ReadText(xmlnode, val, string.Empty);
+            if (!string.IsNullOrEmpty(text))
             {
                 // Parsing uses the current culture, as WriteDecimal's ToString does. The value
                 // therefore reads back only under the same culture. Unparsable text gives the
                 // default.
-                if (!decimal.TryParse(ret, out result))
+                if (!decimal.TryParse(text, out result))
                 {
                     result = @default;
                 }
@@ -196,30 +196,30 @@ sealed class FieldReader
             conditions.Clear();
             conditions.AddCondition("xmlnode", Edition.Equal, VariantValue.FromText(xmlnode));
             conditions.AddCondition("val", Edition.Equal, VariantValue.FromText(val));
-            if (Limit() != 0)
+            if (GetFilterValue() != 0)
             {
-                conditions.AddCondition("helloinformation", Edition.Equal, VariantValue.FromInt(Limit()));
+                conditions.AddCondition("helloinformation", Edition.Equal, VariantValue.FromInt(GetFilterValue()));
             }
             // If SendBool is true for the key, only t is updated on the matching rows. Otherwise a
             // full row is inserted.
-            if (Connection().SendBool(TableName(), conditions))
+            if (GetConnection().SendBool(GetTableName(), conditions))
             {
                 values.Clear();
                 values.AddValue("t", VariantValue.FromText(t));
-                result = Connection().SendCountWith(TableName(), values, conditions) > 0;
+                result = GetConnection().SendCountWith(GetTableName(), values, conditions) > 0;
                 return result;
             }
             values.Clear();
             values.AddValue("xmlnode", VariantValue.FromText(xmlnode));
             values.AddValue("val", VariantValue.FromText(val));
             values.AddValue("t", VariantValue.FromText(t));
-            if (Limit() != 0)
+            if (GetFilterValue() != 0)
             {
-                // The insert must carry the same Limit column that reads filter on, or ReadText
+                // The insert must carry the same filter column that reads filter on, or ReadText
                 // would never find the new row.
-                values.AddValue("helloinformation", VariantValue.FromInt(Limit()));
+                values.AddValue("helloinformation", VariantValue.FromInt(GetFilterValue()));
             }
-            Connection().SendCount(TableName(), values);
+            GetConnection().SendCount(GetTableName(), values);
             result = true;
         }
         catch

@@ -94,9 +94,9 @@ public class RemoteClient
 		for (int i = 0; i < count; i++)
 		{
 			string itemName = command.bby();
-			ColumnType actionType = (ColumnType)command.bbs();
-			int exetime = (int)command.bbw();
-			FieldDescriptor item = new FieldDescriptor(itemName, actionType, exetime);
+			ColumnType kind = (ColumnType)command.bbs();
+			int id = (int)command.bbw();
+			FieldDescriptor item = new FieldDescriptor(itemName, kind, id);
 			items.Add(item);
 		}
 		return items;
@@ -229,9 +229,9 @@ public class RemoteClient
 		foreach (LicenseEntry entry in conditions)
 		{
 			writer.akt((byte)entry.category);
-			// Only List entries carry a title, a tier and nested values. Any other category is
+			// Only Condition entries carry a title, a tier and nested values. Any other category is
 			// sent as its single byte.
-			if (entry.category == LicenseKind.List)
+			if (entry.category == LicenseKind.Condition)
 			{
 				writer.akt(entry.title);
 				writer.akt((byte)entry.tier);

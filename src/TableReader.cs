@@ -9,9 +9,9 @@ using System.Collections.Generic;
   public readonly int ColumnCount;
   public readonly int RowCount;
   private EntryList values = new EntryList();
-  public TableReader(RemoteClient app, EncryptedStreamWriter reader)
+  public TableReader(RemoteClient client, EncryptedStreamWriter reader)
   {
-   this.client = app;
+   this.client = client;
    this.reader = reader;
    this.ColumnCount = 0;
    this.rowIndex = -1;
@@ -79,12 +79,12 @@ using System.Collections.Generic;
    }
    return true;
   }
-  public VariantValue GetValue(string value)
+  public VariantValue GetValue(string name)
   {
-   value = value.ToLower();
+   name = name.ToLower();
    for (int i = 0; i < this.columns.Count; i++)
    {
-    if (string.Equals(this.columns[i], value, System.StringComparison.OrdinalIgnoreCase))
+    if (string.Equals(this.columns[i], name, System.StringComparison.OrdinalIgnoreCase))
     {
      return this.values[i];
     }

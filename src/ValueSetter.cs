@@ -14,22 +14,22 @@ public sealed class ValueSetter : RemoteClient
     /// <summary>
     /// 发送文本值。
     /// </summary>
-    /// <param name="name">值</param>
-    public void SetText(string name)
+    /// <param name="value">值</param>
+    public void SetText(string value)
     {
-        EncryptedStreamWriter q = CreateCommand("settinginternalerrors", false);
-        q.akt(name);
-        q.bcl();
+        EncryptedStreamWriter command = CreateCommand("settinginternalerrors", false);
+        command.akt(value);
+        command.bcl();
     }
     /// <summary>
     /// 发送GUID值。
     /// </summary>
-    public void SetId(Guid name)
+    public void SetId(Guid id)
     {
-        EncryptedStreamWriter q = CreateCommand(StringResources.GetString(2062137834), false);
+        EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062137834), false);
         // The D format gives 36 characters with hyphens and no braces, such as
         // xxxxxxxx-xxxx-xxxx-xxxx-xxxxxxxxxxxx.
-        q.akt(name.ToString("D"));
-        q.bcl();
+        command.akt(id.ToString("D"));
+        command.bcl();
     }
 }

@@ -36,7 +36,6 @@ public sealed class VariantValue
     /// </summary>
     public int GetInt()
     {
-        var result = default(int);
         try
         {
             switch (this._fieldType)
@@ -44,9 +43,7 @@ public sealed class VariantValue
                 case EncryptedStreamWriter.FieldType.Integer:
                 case EncryptedStreamWriter.FieldType.Long:
                 case EncryptedStreamWriter.FieldType.Decimal:
-                    var value1 = (int)this._aliasedNumberValue;
-                    result = value1;
-                    return result;
+                    return (int)this._aliasedNumberValue;
                 default:
                     break;
             }
@@ -67,7 +64,6 @@ public sealed class VariantValue
     /// </summary>
     public long GetLong()
     {
-        var result = default(long);
         try
         {
             switch (this._fieldType)
@@ -75,9 +71,7 @@ public sealed class VariantValue
                 case EncryptedStreamWriter.FieldType.Integer:
                 case EncryptedStreamWriter.FieldType.Long:
                 case EncryptedStreamWriter.FieldType.Decimal:
-                    var value1 = (long)this._aliasedNumberValue;
-                    result = value1;
-                    return result;
+                    return (long)this._aliasedNumberValue;
                 default:
                     break;
             }
@@ -103,10 +97,9 @@ public sealed class VariantValue
             case EncryptedStreamWriter.FieldType.Integer:
             case EncryptedStreamWriter.FieldType.Long:
             case EncryptedStreamWriter.FieldType.Decimal:
-                var value1 = this._aliasedNumberValue;
-                return value1;
+                return this._aliasedNumberValue;
             default:
-                return new decimal(0);
+                return 0m;
         }
     }
     public void SetDecimal(decimal value)
@@ -119,8 +112,7 @@ public sealed class VariantValue
     {
         if (this._fieldType == EncryptedStreamWriter.FieldType.String)
         {
-            var @string = this._aliasedStringValue;
-            return @string;
+            return this._aliasedStringValue;
         }
         return string.Empty;
     }
@@ -137,8 +129,7 @@ public sealed class VariantValue
     {
         if (this._fieldType == EncryptedStreamWriter.FieldType.Boolean)
         {
-            var bool1 = this._aliasedNumberValue != new decimal();
-            return bool1;
+            return this._aliasedNumberValue != 0;
         }
         return false;
     }
@@ -162,8 +153,7 @@ public sealed class VariantValue
         {
             case EncryptedStreamWriter.FieldType.Date:
             case EncryptedStreamWriter.FieldType.DateTime:
-                var date = this._aliasedDateValue.Date;
-                return date;
+                return this._aliasedDateValue.Date;
             default:
                 return default(DateTime);
         }
@@ -185,11 +175,9 @@ public sealed class VariantValue
         switch (this._fieldType)
         {
             case EncryptedStreamWriter.FieldType.Time:
-                var timeOfDay = this._aliasedTimeSpanValue;
-                return timeOfDay;
+                return this._aliasedTimeSpanValue;
             case EncryptedStreamWriter.FieldType.DateTime:
-                timeOfDay = this._aliasedDateValue.TimeOfDay;
-                return timeOfDay;
+                return this._aliasedDateValue.TimeOfDay;
             default:
                 break;
         }
@@ -206,11 +194,9 @@ public sealed class VariantValue
         switch (this._fieldType)
         {
             case EncryptedStreamWriter.FieldType.Date:
-                var date = this._aliasedDateValue.Date;
-                return date;
+                return this._aliasedDateValue.Date;
             case EncryptedStreamWriter.FieldType.DateTime:
-                date = this._aliasedDateValue;
-                return date;
+                return this._aliasedDateValue;
             default:
                 return default(DateTime);
         }
@@ -229,8 +215,7 @@ public sealed class VariantValue
     {
         if (this._fieldType == EncryptedStreamWriter.FieldType.Image)
         {
-            var aliasedImageValue = this._aliasedImageValue;
-            return aliasedImageValue;
+            return this._aliasedImageValue;
         }
         return new byte[0];
     }
@@ -310,15 +295,15 @@ public sealed class VariantValue
                 return this.GetLong().ToString();
             case EncryptedStreamWriter.FieldType.Decimal:
                 // A new instance is needed because CultureInfo.InvariantCulture is read-only.
-                var currentCulture = new CultureInfo(CultureInfo.InvariantCulture.Name);
-                currentCulture.NumberFormat.CurrencyDecimalDigits = 4;
-                currentCulture.NumberFormat.CurrencyDecimalSeparator = StringResources.ani(2062125494);
-                currentCulture.NumberFormat.CurrencyGroupSeparator = string.Empty;
-                currentCulture.NumberFormat.CurrencySymbol = string.Empty;
-                currentCulture.NumberFormat.NumberDecimalDigits = 4;
-                currentCulture.NumberFormat.NumberDecimalSeparator = StringResources.ani(2062125494);
-                currentCulture.NumberFormat.NumberGroupSeparator = string.Empty;
-                return this.GetDecimal().ToString(currentCulture);
+                var culture = new CultureInfo(CultureInfo.InvariantCulture.Name);
+                culture.NumberFormat.CurrencyDecimalDigits = 4;
+                culture.NumberFormat.CurrencyDecimalSeparator = StringResources.ani(2062125494);
+                culture.NumberFormat.CurrencyGroupSeparator = string.Empty;
+                culture.NumberFormat.CurrencySymbol = string.Empty;
+                culture.NumberFormat.NumberDecimalDigits = 4;
+                culture.NumberFormat.NumberDecimalSeparator = StringResources.ani(2062125494);
+                culture.NumberFormat.NumberGroupSeparator = string.Empty;
+                return this.GetDecimal().ToString(culture);
             case EncryptedStreamWriter.FieldType.String:
                 return StringResources.ani(2062125486) + this.GetText() + StringResources.ani(2062125486);
             case EncryptedStreamWriter.FieldType.Boolean:
