@@ -235,8 +235,9 @@ internal sealed class SettingsDialog : System.Windows.Forms.Form
             {
                 return;
             }
-            // Both version checks run only when ayo() returns 2. The second is also skipped when
-            // ayv() is true. Each failure shows its own message and keeps the dialog open.
+            // Both version checks run only when GetProgressValue() returns 2. The second is also
+            // skipped when IsCancelled() is true. Each failure shows its own message and keeps the
+            // dialog open.
             if (this.GetSettings().Context().GetProgressValue() == 2 && !Validation.ValidateFileVersion(this.GetSettings().Context().GetStatusText(), this.GetSettings().Context().GetVersionShort(), out error))
             {
                 System.Windows.Forms.MessageBox.Show(error, StringResources.ani(2062134704), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);

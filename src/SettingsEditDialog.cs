@@ -18,8 +18,8 @@ internal sealed class SettingsEditDialog : System.Windows.Forms.Form
     private System.Windows.Forms.TextBox TextBoxName;
     private System.Windows.Forms.Label LblDescr;
     private UnderlinedLabel LINEA_DETTAGLIO;
-    private System.Windows.Forms.TextBox TextBoxPageCount;
-    private CurrencyTextBox NumericUpDownNumberOfCopies;
+    private System.Windows.Forms.TextBox TextBoxDescription;
+    private CurrencyTextBox TextBoxAmount;
     private System.Windows.Forms.Label LblNumberOfCopies;
     #endregion
     public SettingsEditDialog()
@@ -31,9 +31,9 @@ internal sealed class SettingsEditDialog : System.Windows.Forms.Form
     {
         return _model;
     }
-    public void Model(DialogModel _model)
+    public void Model(DialogModel value)
     {
-        this._model = _model;
+        this._model = value;
     }
 
     /// <summary>
@@ -42,14 +42,14 @@ internal sealed class SettingsEditDialog : System.Windows.Forms.Form
     public void LoadFields()
     {
         TextBoxName.Text = Model().GetLabel();
-        TextBoxPageCount.Text = Model().GetDescription();
-        NumericUpDownNumberOfCopies.ApplyValue(Model().GetAmount());
+        TextBoxDescription.Text = Model().GetDescription();
+        TextBoxAmount.ApplyValue(Model().GetAmount());
     }
 
     public bool ApplyChanges()
     {
         // Only the amount is written back, because the name and description boxes are read-only.
-        Model().SetAmount(NumericUpDownNumberOfCopies.ParseText());
+        Model().SetAmount(TextBoxAmount.ParseText());
         return true;    // ok
     }
 
@@ -80,16 +80,16 @@ internal sealed class SettingsEditDialog : System.Windows.Forms.Form
         this.DialogResult = System.Windows.Forms.DialogResult.Cancel;
     }
     /// <summary>
-    /// KeyPreview is on, so the form sees keys first. 13 is Enter and 27 is Escape. PerformClick
-    /// keeps them on the same path as the buttons.
+    /// KeyPreview is on, so the form sees keys first. PerformClick keeps Enter and Escape on the
+    /// same path as the buttons.
     /// </summary>
     private void SettingsEditDialog_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
     {
-        if (e.KeyValue == 13)
+        if (e.KeyValue == (int)System.Windows.Forms.Keys.Enter)
         {
             ToolStripButtonPrint.PerformClick();
         }
-        if (e.KeyValue == 27)
+        if (e.KeyValue == (int)System.Windows.Forms.Keys.Escape)
         {
             ToolStripButtonClose.PerformClick();
         }
@@ -100,7 +100,7 @@ internal sealed class SettingsEditDialog : System.Windows.Forms.Form
         // so the dialog still opens.
         try
         {
-            NumericUpDownNumberOfCopies.Select();
+            TextBoxAmount.Select();
         }
         catch
         {
@@ -121,8 +121,8 @@ internal sealed class SettingsEditDialog : System.Windows.Forms.Form
         this.ToolStripButtonPrint = new System.Windows.Forms.ToolStripButton();
         this.ToolStripButtonClose = new System.Windows.Forms.ToolStripButton();
         this.PanelMain = new System.Windows.Forms.Panel();
-        this.TextBoxPageCount = new System.Windows.Forms.TextBox();
-        this.NumericUpDownNumberOfCopies = new CurrencyTextBox();
+        this.TextBoxDescription = new System.Windows.Forms.TextBox();
+        this.TextBoxAmount = new CurrencyTextBox();
         this.LblNumberOfCopies = new System.Windows.Forms.Label();
         this.LINEA = new UnderlinedLabel();
         this.TextBoxName = new System.Windows.Forms.TextBox();
@@ -163,8 +163,8 @@ internal sealed class SettingsEditDialog : System.Windows.Forms.Form
         // 
         // PanelMain
         // 
-        this.PanelMain.Controls.Add(this.TextBoxPageCount);
-        this.PanelMain.Controls.Add(this.NumericUpDownNumberOfCopies);
+        this.PanelMain.Controls.Add(this.TextBoxDescription);
+        this.PanelMain.Controls.Add(this.TextBoxAmount);
         this.PanelMain.Controls.Add(this.LblNumberOfCopies);
         this.PanelMain.Controls.Add(this.LINEA);
         this.PanelMain.Controls.Add(this.TextBoxName);
@@ -176,22 +176,22 @@ internal sealed class SettingsEditDialog : System.Windows.Forms.Form
         this.PanelMain.Size = new System.Drawing.Size(477, 171);
         this.PanelMain.TabIndex = 2;
         // 
-        // NumericUpDownNumberOfCopies
+        // TextBoxAmount
         // 
-        this.NumericUpDownNumberOfCopies.SetAllowNegative(true);
-        this.NumericUpDownNumberOfCopies.SetDecimalDigits(4);
-        this.NumericUpDownNumberOfCopies.SetDecimalSeparator(StringResources.ani(2062134587));
-        this.NumericUpDownNumberOfCopies.SetGroupSeparator(StringResources.ani(2062134579));
-        this.NumericUpDownNumberOfCopies.ApplyValue(new decimal(new int[] { 0, 0, 0, 262144 }));
-        this.NumericUpDownNumberOfCopies.Location = new System.Drawing.Point(22, 127);
-        this.NumericUpDownNumberOfCopies.SetMaximumText(StringResources.ani(2062101066));
-        this.NumericUpDownNumberOfCopies.SetMinimumText(StringResources.ani(2062134563));
-        this.NumericUpDownNumberOfCopies.Name = StringResources.ani(2062101110);
-        this.NumericUpDownNumberOfCopies.SetValue(new decimal(new int[] { 0, 0, 0, 262144 }));
-        this.NumericUpDownNumberOfCopies.Size = new System.Drawing.Size(125, 23);
-        this.NumericUpDownNumberOfCopies.TabIndex = 6;
-        this.NumericUpDownNumberOfCopies.Text = StringResources.ani(2062101095);
-        this.NumericUpDownNumberOfCopies.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
+        this.TextBoxAmount.SetAllowNegative(true);
+        this.TextBoxAmount.SetDecimalDigits(4);
+        this.TextBoxAmount.SetDecimalSeparator(StringResources.ani(2062134587));
+        this.TextBoxAmount.SetGroupSeparator(StringResources.ani(2062134579));
+        this.TextBoxAmount.ApplyValue(new decimal(new int[] { 0, 0, 0, 262144 }));
+        this.TextBoxAmount.Location = new System.Drawing.Point(22, 127);
+        this.TextBoxAmount.SetMaximumText(StringResources.ani(2062101066));
+        this.TextBoxAmount.SetMinimumText(StringResources.ani(2062134563));
+        this.TextBoxAmount.Name = StringResources.ani(2062101110);
+        this.TextBoxAmount.SetValue(new decimal(new int[] { 0, 0, 0, 262144 }));
+        this.TextBoxAmount.Size = new System.Drawing.Size(125, 23);
+        this.TextBoxAmount.TabIndex = 6;
+        this.TextBoxAmount.Text = StringResources.ani(2062101095);
+        this.TextBoxAmount.TextAlign = System.Windows.Forms.HorizontalAlignment.Right;
         // 
         // LblNumberOfCopies
         // 
@@ -202,13 +202,13 @@ internal sealed class SettingsEditDialog : System.Windows.Forms.Form
         this.LblNumberOfCopies.TabIndex = 5;
         this.LblNumberOfCopies.Text = StringResources.ani(2062147902);
         // 
-        // TextBoxPageCount
+        // TextBoxDescription
         // 
-        this.TextBoxPageCount.Location = new System.Drawing.Point(155, 127);
-        this.TextBoxPageCount.Name = StringResources.ani(2062101083);
-        this.TextBoxPageCount.ReadOnly = true;
-        this.TextBoxPageCount.Size = new System.Drawing.Size(55, 23);
-        this.TextBoxPageCount.TabIndex = 7;
+        this.TextBoxDescription.Location = new System.Drawing.Point(155, 127);
+        this.TextBoxDescription.Name = StringResources.ani(2062101083);
+        this.TextBoxDescription.ReadOnly = true;
+        this.TextBoxDescription.Size = new System.Drawing.Size(55, 23);
+        this.TextBoxDescription.TabIndex = 7;
         // 
         // TextBoxName
         // 

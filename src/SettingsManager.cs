@@ -2,20 +2,21 @@ using System.Windows.Forms;
 
 /// <summary>
 /// Holds the user options kept in the XML file at Context().GetSettingsPath(), all under the
-/// section destdir. Each option is a pair of overloaded getter and setter methods.
+/// one section set in the constructor. Each option is a pair of overloaded getter and setter
+/// methods.
 /// </summary>
 internal sealed class SettingsManager
 {
     #region Properties
     #region Context
-    private UpdateManager datiRipristino;
+    private UpdateManager context;
     public UpdateManager Context()
     {
-        return datiRipristino;
+        return context;
     }
-    public void Context(UpdateManager datiRipristino)
+    public void Context(UpdateManager context)
     {
-        this.datiRipristino = datiRipristino;
+        this.context = context;
     }
     #endregion
 
@@ -153,13 +154,13 @@ internal sealed class SettingsManager
     }
     #endregion
     #endregion
-    private string destdir = string.Empty;
-    public SettingsManager(UpdateManager datiRipristino)
+    private string section = string.Empty;
+    public SettingsManager(UpdateManager context)
     {
-        Context(datiRipristino);
+        Context(context);
         // The section name is fixed once here. LoadSettings and SaveSettings both rely on it, so a
         // later change in the settings of the context does not move the section.
-        destdir = StringResources.ani(2062127282) + Context().GetSettings().yp();
+        section = StringResources.ani(2062127282) + Context().GetSettings().yp();
     }
     /// <summary>
     /// Returns true only after OK is pressed and the save reports success. Cancel writes nothing to
@@ -178,8 +179,7 @@ internal sealed class SettingsManager
             dialog.SetSettings(this);
             if (dialog.ShowDialog(parent) == DialogResult.OK)
             {
-                bool returnFromRMC = SaveSettings();
-                retcode = returnFromRMC;
+                retcode = SaveSettings();
             }
         }
         return retcode;
@@ -191,22 +191,21 @@ internal sealed class SettingsManager
     /// </summary>
     public bool LoadSettings()
     {
-        XmlConfig dbi = new XmlConfig(Context().GetSettingsPath(), true);
-        ShowHeader(dbi.GetBool(destdir, StringResources.ani(2062127960), false));
-        UseSsl(dbi.GetBool(destdir, StringResources.ani(2062127944), false));
-        ServerName(dbi.GetText(destdir, StringResources.ani(2062127991), string.Empty));
-        Compress(dbi.GetBool(destdir, StringResources.ani(2062127975), false));
-        RememberLogin(dbi.GetBool(destdir, StringResources.ani(2062127892), false));
-        UserName(dbi.GetText(destdir, StringResources.ani(2062127872), string.Empty));
-        AutoSave(dbi.GetBool(destdir, StringResources.ani(2062127921), true));
-        ShowTooltips(dbi.GetBool(destdir, StringResources.ani(2062128090), true));
-        ThemeChoice((CalcMode)dbi.GetInt(destdir, StringResources.ani(2062128073), 1));
-        ViewMode((LookupMode)dbi.GetInt(destdir, StringResources.ani(2062129973), 0));
-        ExportFormat((ExportFormat)dbi.GetInt(destdir, StringResources.ani(2062128118), 0));
-        Verbose(dbi.GetBool(destdir, StringResources.ani(2062128025), false));
+        XmlConfig config = new XmlConfig(Context().GetSettingsPath(), true);
+        ShowHeader(config.GetBool(section, StringResources.ani(2062127960), false));
+        UseSsl(config.GetBool(section, StringResources.ani(2062127944), false));
+        ServerName(config.GetText(section, StringResources.ani(2062127991), string.Empty));
+        Compress(config.GetBool(section, StringResources.ani(2062127975), false));
+        RememberLogin(config.GetBool(section, StringResources.ani(2062127892), false));
+        UserName(config.GetText(section, StringResources.ani(2062127872), string.Empty));
+        AutoSave(config.GetBool(section, StringResources.ani(2062127921), true));
+        ShowTooltips(config.GetBool(section, StringResources.ani(2062128090), true));
+        ThemeChoice((CalcMode)config.GetInt(section, StringResources.ani(2062128073), 1));
+        ViewMode((LookupMode)config.GetInt(section, StringResources.ani(2062129973), 0));
+        ExportFormat((ExportFormat)config.GetInt(section, StringResources.ani(2062128118), 0));
+        Verbose(config.GetBool(section, StringResources.ani(2062128025), false));
         // Load never calls Save, so reading leaves the file as it was.
-        dbi.Close();
-        dbi = null;
+        config.Close();
         return true;
     }
     /// <summary>
@@ -215,24 +214,23 @@ internal sealed class SettingsManager
     /// </summary>
     public bool SaveSettings()
     {
-        XmlConfig dbi = new XmlConfig(Context().GetSettingsPath(), true);
-        dbi.SetBool(destdir, StringResources.ani(2062127960), ShowHeader(), false);
-        dbi.SetBool(destdir, StringResources.ani(2062127944), UseSsl(), false);
-        dbi.SetText(destdir, StringResources.ani(2062127991), ServerName(), false);
-        dbi.SetBool(destdir, StringResources.ani(2062127975), Compress(), false);
-        dbi.SetBool(destdir, StringResources.ani(2062127892), RememberLogin(), false);
-        dbi.SetText(destdir, StringResources.ani(2062127872), UserName(), false);
-        dbi.SetBool(destdir, StringResources.ani(2062127921), AutoSave(), false);
-        dbi.SetBool(destdir, StringResources.ani(2062128090), ShowTooltips(), false);
+        XmlConfig config = new XmlConfig(Context().GetSettingsPath(), true);
+        config.SetBool(section, StringResources.ani(2062127960), ShowHeader(), false);
+        config.SetBool(section, StringResources.ani(2062127944), UseSsl(), false);
+        config.SetText(section, StringResources.ani(2062127991), ServerName(), false);
+        config.SetBool(section, StringResources.ani(2062127975), Compress(), false);
+        config.SetBool(section, StringResources.ani(2062127892), RememberLogin(), false);
+        config.SetText(section, StringResources.ani(2062127872), UserName(), false);
+        config.SetBool(section, StringResources.ani(2062127921), AutoSave(), false);
+        config.SetBool(section, StringResources.ani(2062128090), ShowTooltips(), false);
         // Enums are stored as their integer value, so renumbering a member changes the meaning of
         // files already saved.
-        dbi.SetInt(destdir, StringResources.ani(2062128073), (int)ThemeChoice(), false);
-        dbi.SetInt(destdir, StringResources.ani(2062129973), (int)ViewMode(), false);
-        dbi.SetInt(destdir, StringResources.ani(2062128118), (int)ExportFormat(), false);
-        dbi.SetBool(destdir, StringResources.ani(2062128025), Verbose(), false);
-        dbi.Save();
-        dbi.Close();
-        dbi = null;
+        config.SetInt(section, StringResources.ani(2062128073), (int)ThemeChoice(), false);
+        config.SetInt(section, StringResources.ani(2062129973), (int)ViewMode(), false);
+        config.SetInt(section, StringResources.ani(2062128118), (int)ExportFormat(), false);
+        config.SetBool(section, StringResources.ani(2062128025), Verbose(), false);
+        config.Save();
+        config.Close();
         return true;
     }
 }

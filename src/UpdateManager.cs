@@ -23,17 +23,17 @@ internal sealed partial class UpdateManager
 
     #region "Private fields"
 
-    private ActionCallback logger;
+    private ActionCallback closeCallback;
     private ProgressForm progressForm;
     private bool silent;
-    private bool updateRequired;
+    private bool cancelRequested;
     private AppSettings settings;
     private ToolStripProgressBar progressBar = null;
     private ToolStripLabel statusLabel = null;
     private ToolStripLabel detailLabel = null;
     private Panel messagePanel = null;
     private ToolStrip toolbar = null;
-    private ConfigLoader updateChecker;
+    private ConfigLoader configLoader;
     private string statusText;
     private int progressValue = default;
     private DateTime lastCheckTime;
@@ -44,8 +44,8 @@ internal sealed partial class UpdateManager
 
     #region "ToolStripItems functions"
 
-    public ActionCallback GetLogger() => logger;
-    public void SetLogger(ActionCallback value) => logger = value;
+    public ActionCallback GetLogger() => closeCallback;
+    public void SetLogger(ActionCallback value) => closeCallback = value;
 
     public string GetAppDirectory() => QueryContainer.RecordQueries.wc(AppDomain.CurrentDomain.BaseDirectory);
     public string GetTempFilePath() => QueryContainer.RecordQueries.wc(Path.GetTempPath()) + StringResources.ani(2062144361);
@@ -65,8 +65,8 @@ internal sealed partial class UpdateManager
 
     public bool IsSilent() => this.silent;
     public void SetSilent(bool value) => this.silent = value;
-    public bool IsUpdateRequired() => this.updateRequired;
-    public void SetUpdateRequired(bool value) => this.updateRequired = value;
+    public bool IsUpdateRequired() => this.cancelRequested;
+    public void SetUpdateRequired(bool value) => this.cancelRequested = value;
 
     public string GetProductVersion() => Application.ProductVersion;
 
@@ -132,8 +132,8 @@ internal sealed partial class UpdateManager
         this.toolbar = value;
     }
 
-    public ConfigLoader GetUpdateChecker() => this.updateChecker;
-    public void SetUpdateChecker(ConfigLoader value) => this.updateChecker = value;
+    public ConfigLoader GetUpdateChecker() => this.configLoader;
+    public void SetUpdateChecker(ConfigLoader value) => this.configLoader = value;
 
     public string GetStatusText() => this.statusText;
     public void SetStatusText(string value) => this.statusText = value;
@@ -372,9 +372,9 @@ internal sealed partial class UpdateManager
         this.GetSettings().azg().isOpen = true;
         this.GetSettings().azg().Reset();
         this.GetSettings().yi(DataLoader.FindByName(this.GetSettings().azg(), this.GetSettings().ys()));
-        var arrayer = new FieldReader(this.GetSettings().azg(), StringResources.ani(2062101682), 0);
-        this.GetSettings().yu(arrayer.ReadText(StringResources.ani(2062101671), StringResources.ani(2062102340), string.Empty));
-        this.GetSettings().yt(arrayer.ReadText(StringResources.ani(2062101671), StringResources.ani(2062102385), string.Empty));
+        var fieldReader = new FieldReader(this.GetSettings().azg(), StringResources.ani(2062101682), 0);
+        this.GetSettings().yu(fieldReader.ReadText(StringResources.ani(2062101671), StringResources.ani(2062102340), string.Empty));
+        this.GetSettings().yt(fieldReader.ReadText(StringResources.ani(2062101671), StringResources.ani(2062102385), string.Empty));
 
         #endregion
 
@@ -394,20 +394,19 @@ internal sealed partial class UpdateManager
             return result;
         }
 
-        IniFile kryr;
-        string checkInteg1;
-        var checkInteg2 = string.Empty;
+        IniFile iniFile;
+        string installedValue;
+        var storedValue = string.Empty;
 
         #region "Verify local MnCurrentQuery version"
 
-        kryr = new IniFile(this.GetInstalledExePath());
-        checkInteg1 = kryr.ReadString(StringResources.ani(2062102431), StringResources.ani(2062102417), string.Empty);
-        checkInteg2 = string.Empty;
-        kryr = new IniFile(this.GetCommonDataPath());
-        checkInteg2 = kryr.ReadString(StringResources.ani(2062102431), StringResources.ani(2062102417), string.Empty);
+        iniFile = new IniFile(this.GetInstalledExePath());
+        installedValue = iniFile.ReadString(StringResources.ani(2062102431), StringResources.ani(2062102417), string.Empty);
+        iniFile = new IniFile(this.GetCommonDataPath());
+        storedValue = iniFile.ReadString(StringResources.ani(2062102431), StringResources.ani(2062102417), string.Empty);
         // Both reads default to empty, so when neither file holds the value they compare equal and
         // the merge is skipped.
-        if (checkInteg1 == checkInteg2)
+        if (installedValue == storedValue)
         {
             result = true;
             return result;
@@ -450,8 +449,8 @@ internal sealed partial class UpdateManager
 
         // The stored value is written only after a successful merge, so a failed merge is tried
         // again on the next start.
-        kryr = new IniFile(this.GetCommonDataPath());
-        kryr.WriteString(StringResources.ani(2062102431), StringResources.ani(2062102417), checkInteg1);
+        iniFile = new IniFile(this.GetCommonDataPath());
+        iniFile.WriteString(StringResources.ani(2062102431), StringResources.ani(2062102417), installedValue);
         result = true;
         return result;
     }
@@ -478,7 +477,7 @@ internal sealed partial class UpdateManager
     /// Null or empty input is returned unchanged. Entries are compared as single characters, so a
     /// longer entry would never match.
     /// </summary>
-    public string EscapeChars(string fileName, char replacechar)
+    public string EscapeChars(string fileName, char replaceChar)
     {
         string result = fileName;
 
@@ -501,7 +500,7 @@ internal sealed partial class UpdateManager
         {
             if (chars.Contains(fileName[i].ToString()))
             {
-                sb.Append(replacechar);
+                sb.Append(replaceChar);
             }
             else
             {

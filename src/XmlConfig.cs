@@ -10,58 +10,58 @@ sealed class XmlConfig
 {
     /// <summary>
     /// Two modes. In file mode, Save writes back to the file. In string mode, Save fills Content
-    /// and fn keeps the original string.
+    /// and source keeps the original string.
     /// </summary>
-    private string fn;//!< 文件完全路径或XML字符串
-    private bool lf;//!< 是否为文件
-    private bool fcl;//!< 是否已经就绪
-    private System.Xml.XmlDocument xd;//!< XML文档对象
-    private XmlElement r;//!< XML文档根元素
+    private string source;//!< 文件完全路径或XML字符串
+    private bool isFile;//!< 是否为文件
+    private bool isLoaded;//!< 是否已经就绪
+    private System.Xml.XmlDocument document;//!< XML文档对象
+    private XmlElement root;//!< XML文档根元素
     /// <summary>
     /// Overwritten by every read and write, so an instance must not be shared between concurrent
     /// callers.
     /// </summary>
-    private XmlNode n;//!< 历史性变量
-    private XmlNode n1;//!< 历史性变量
-    private string wr;//!< 默认根节点名
+    private XmlNode sectionNode;//!< 历史性变量
+    private XmlNode keyNode;//!< 历史性变量
+    private string defaultRoot;//!< 默认根节点名
     /// <summary>
     /// When true, the default root and every node name passed in are lower-cased. Writers and
     /// readers must use the same setting to reach the same nodes.
     /// </summary>
-    private bool ci;//!< 是否将节点名转为小写
-    private string ere;//!< 字符串模式下保存的XML内容
-    private bool le;//!< 文件存在但读取失败
+    private bool lowerCaseNames;//!< 是否将节点名转为小写
+    private string content;//!< 字符串模式下保存的XML内容
+    private bool loadFailed;//!< 文件存在但读取失败
     /// <summary>
     /// 构造函数
     /// </summary>
-    /// <param name="thefullname">XML文件完全路径，如果不是文件则为完整的XML字符串</param>
-    /// <param name="defaultroot">XML文档创建时候的默认根节点名</param>
-    /// <param name="case_sensitive">是否将节点名转为小写</param>
-    /// <param name="is_file">thefullname是文件完全路径还是字符串</param>
+    /// <param name="source">XML文件完全路径，如果不是文件则为完整的XML字符串</param>
+    /// <param name="defaultRoot">XML文档创建时候的默认根节点名</param>
+    /// <param name="lowerCaseNames">是否将节点名转为小写</param>
+    /// <param name="isFile">source是文件完全路径还是字符串</param>
     /// <summary>
     /// The default root, compared with case.
     /// </summary>
-    public XmlConfig(string thefullname, bool is_file) : this(thefullname, null, false, is_file)
+    public XmlConfig(string source, bool isFile) : this(source, null, false, isFile)
     {
     }
-    public XmlConfig(string thefullname, string defaultroot, bool case_sensitive, bool is_file)
+    public XmlConfig(string source, string defaultRoot, bool lowerCaseNames, bool isFile)
     {
-        if (string.IsNullOrEmpty(defaultroot))
+        if (string.IsNullOrEmpty(defaultRoot))
         {
-            this.wr = "documentset";
+            this.defaultRoot = "documentset";
         }
         else
         {
-            this.wr = defaultroot;
+            this.defaultRoot = defaultRoot;
         }
-        this.ci = case_sensitive;
-        if (this.ci)
+        this.lowerCaseNames = lowerCaseNames;
+        if (this.lowerCaseNames)
         {
-            this.wr = this.wr.ToLower();
+            this.defaultRoot = this.defaultRoot.ToLower();
         }
         Content(string.Empty);
-        fn = thefullname; //如果不是文件则为完整的XML字符串
-        lf = is_file;        //是否为文件
+        this.source = source; //如果不是文件则为完整的XML字符串
+        this.isFile = isFile;        //是否为文件
         Initialize(); //初始化
     }
     /// <summary>
@@ -69,14 +69,14 @@ sealed class XmlConfig
     /// </summary>
     public string Content()
     {
-        return ere;
+        return content;
     }
     /// <summary>
     /// 字符串模式下保存的XML内容
     /// </summary>
     private void Content(string value)
     {
-        this.ere = value;
+        this.content = value;
     }
     /// <summary>
     /// 读取XML文档节点内容。
@@ -88,29 +88,29 @@ sealed class XmlConfig
     {
         string ret = defaultValue;
         // Until a document is loaded or created, every read returns the default.
-        if (!fcl)
+        if (!isLoaded)
         {
             return ret;
         }
-        if (this.ci)
+        if (this.lowerCaseNames)
         {
             rootnode = rootnode.ToLower();
             firstkey = firstkey.ToLower();
         }
         // Names are evaluated as XPath relative to the root, and only the first match is used. A
         // name such as a/b therefore reaches a nested node.
-        n = r.SelectSingleNode(rootnode);
-        if (n == null)
+        sectionNode = root.SelectSingleNode(rootnode);
+        if (sectionNode == null)
         {
             return ret;
         }
-        n1 = n.SelectSingleNode(firstkey);
-        if (n1 == null)
+        keyNode = sectionNode.SelectSingleNode(firstkey);
+        if (keyNode == null)
         {
             return ret;
         }
         // InnerText joins the text of all descendants.
-        ret = n1.InnerText;
+        ret = keyNode.InnerText;
         return ret;
     }
     /// <summary>
@@ -157,33 +157,33 @@ sealed class XmlConfig
     /// <param name="saveafterchange">写入后保存</param>
     public void SetText(string rootnode, string firstkey, string val, bool saveafterchange)
     {
-        if (!fcl)
+        if (!isLoaded)
         {
             // A missing or unparsable source starts a new document. In file mode, the next Save
             // replaces the file with that document, and first keeps a file that could not be read.
             CreateEmpty();
         }
-        if (this.ci)
+        if (this.lowerCaseNames)
         {
             rootnode = rootnode.ToLower();
             firstkey = firstkey.ToLower();
         }
-        n = r.SelectSingleNode(rootnode);
-        if (n == null)
+        sectionNode = root.SelectSingleNode(rootnode);
+        if (sectionNode == null)
         {
             // Created without a namespace so that the unprefixed XPath above finds it next time.
-            XmlNode ln = this.xd.CreateNode(System.Xml.XmlNodeType.Element, rootnode, System.String.Empty);
-            r.AppendChild(ln);
-            n = ln;
+            XmlNode newNode = this.document.CreateNode(System.Xml.XmlNodeType.Element, rootnode, System.String.Empty);
+            root.AppendChild(newNode);
+            sectionNode = newNode;
         }
-        n1 = n.SelectSingleNode(firstkey);
-        if (n1 == null)
+        keyNode = sectionNode.SelectSingleNode(firstkey);
+        if (keyNode == null)
         {
-            XmlNode ln = this.xd.CreateNode(System.Xml.XmlNodeType.Element, firstkey, System.String.Empty);
-            n.AppendChild(ln);
-            n1 = ln;
+            XmlNode newNode = this.document.CreateNode(System.Xml.XmlNodeType.Element, firstkey, System.String.Empty);
+            sectionNode.AppendChild(newNode);
+            keyNode = newNode;
         }
-        n1.InnerText = val;
+        keyNode.InnerText = val;
         if (saveafterchange)
         {
             Save();
@@ -217,23 +217,23 @@ sealed class XmlConfig
     /// </summary>
     public void Save()
     {
-        if (le)
+        if (loadFailed)
         {
-            File.Copy(fn, fn + ".bak", true);//保留无法读取的原文件
-            le = false;
+            File.Copy(source, source + ".bak", true);//保留无法读取的原文件
+            loadFailed = false;
         }
-        if (!fcl)
+        if (!isLoaded)
         {
             CreateEmpty();
         }
-        if (lf)
+        if (isFile)
         {
-            xd.Save(fn); //保存到硬盘文件
+            document.Save(source); //保存到硬盘文件
         }
         else
         {
             System.IO.StringWriter sw = new System.IO.StringWriter();
-            xd.Save(sw); //输出到字符串
+            document.Save(sw); //输出到字符串
             Content(sw.ToString());
         }
     }
@@ -242,7 +242,7 @@ sealed class XmlConfig
     /// </summary>
     public void Close()
     {
-        xd = null;
+        document = null;
     }
     /// <summary>
     /// 初始化函数，构造函数直接调用
@@ -250,64 +250,64 @@ sealed class XmlConfig
     private void Initialize()
     {
         StringReader sr = default;
-        fcl = false;
-        if (lf)
+        isLoaded = false;
+        if (isFile)
         {
-            if (!System.IO.File.Exists(fn))
+            if (!System.IO.File.Exists(source))
             {
-                // A missing file leaves fcl false. Reads return defaults, and the first write
+                // A missing file leaves isLoaded false. Reads return defaults, and the first write
                 // creates a new document.
                 return; //文件不存在就不再初始化了
             }
         }
         else
         {
-            if (System.String.IsNullOrEmpty(fn))
+            if (System.String.IsNullOrEmpty(source))
             {
                 return; //没有内容
             }
         }
-        xd = new System.Xml.XmlDocument();
+        document = new System.Xml.XmlDocument();
         // With no resolver, external DTDs and entities are not fetched during Load.
-        xd.XmlResolver = null;
+        document.XmlResolver = null;
         try
         {
-            if (lf)
+            if (isFile)
             {
-                xd.Load(fn);//来自文件
+                document.Load(source);//来自文件
             }
             else
             {
-                using (sr = new System.IO.StringReader(fn)) //fn为xml字符串
+                using (sr = new System.IO.StringReader(source)) //source为xml字符串
                 {
-                    xd.Load(sr); //来自字符串
+                    document.Load(sr); //来自字符串
                 }
             }
         }
         catch
         {
-            // Malformed XML is treated like a missing source, and fcl stays false. A file that
+            // Malformed XML is treated like a missing source, and isLoaded stays false. A file that
             // could not be read is copied beside itself (.bak) by Save before it is replaced.
-            le = lf;
+            loadFailed = isFile;
             return;
         }
-        r = xd.DocumentElement; //获取根元素
-        fcl = true;
+        root = document.DocumentElement; //获取根元素
+        isLoaded = true;
     }
     /// <summary>
     /// 创建只含默认根节点的新文档
     /// </summary>
     private void CreateEmpty()
     {
-        xd = new System.Xml.XmlDocument();
+        document = new System.Xml.XmlDocument();
         // The declaration must be appended before the root element, because XmlDocument rejects
         // one placed after it.
-        XmlNode xn = xd.CreateNode(System.Xml.XmlNodeType.XmlDeclaration, System.String.Empty, System.String.Empty);
-        xd.AppendChild(xn);
-        // wr is already lower-cased by the constructor when ci is set.
-        XmlElement rm = xd.CreateElement(string.Empty, this.wr, System.String.Empty);
-        xd.AppendChild(rm);
-        r = rm;
-        fcl = true;
+        XmlNode declaration = document.CreateNode(System.Xml.XmlNodeType.XmlDeclaration, System.String.Empty, System.String.Empty);
+        document.AppendChild(declaration);
+        // defaultRoot is already lower-cased by the constructor when lowerCaseNames is set.
+        XmlElement rootElement = document.CreateElement(string.Empty, this.defaultRoot, System.String.Empty);
+        document.AppendChild(rootElement);
+        root = rootElement;
+        isLoaded = true;
     }
 }
