@@ -41,23 +41,23 @@ sealed class AboutForm : global::System.Windows.Forms.Form
     /// <summary>
     /// 信息来源
     /// </summary>
-    public ItemEditorHelper Info()
+    public ItemEditorHelper GetInfo()
     {
         return info;
     }
     /// <summary>
     /// 信息来源
     /// </summary>
-    public void Info(ItemEditorHelper value)
+    public void SetInfo(ItemEditorHelper value)
     {
         info = value;
     }
     private void ShowAppInfo()
     {
-        lblProductName.Text = Info().GetCurrentItem().GetProductName();
-        lblVersion.Text = "版本: " + Info().GetCurrentItem().GetVersionShort();
+        lblProductName.Text = GetInfo().GetSession().GetProductName();
+        lblVersion.Text = "版本: " + GetInfo().GetSession().GetVersionShort();
         // The label is a resource prefix followed by the status text of the current item.
-        label4.Text = StringResources.GetString(2062130336) + Info().GetCurrentItem().GetStatusText();
+        label4.Text = StringResources.GetString(2062130336) + GetInfo().GetSession().GetStatusText();
     }
     private void wnd_about_Load(object sender, System.EventArgs e)
     {
@@ -112,7 +112,7 @@ sealed class AboutForm : global::System.Windows.Forms.Form
     private void RefreshInfo()
     {
         // When TryLoadRelease returns false, the labels keep their previous text.
-        if (!Info().GetCurrentItem().TryLoadRelease(true, true))
+        if (!GetInfo().GetSession().TryLoadRelease(true, true))
         {
             return;
         }
@@ -128,7 +128,7 @@ sealed class AboutForm : global::System.Windows.Forms.Form
         p.UseShellExecute = true;
         // The link's own text is the base address, so editing LinkLabel2.Text changes the target.
         // With text X and product P this gives X/?ActionName=P&mode=panel.
-        p.FileName = string.Format("{0}/?ActionName={1}&mode=panel", LinkLabel2.Text, Info().GetCurrentItem().GetProductName());
+        p.FileName = string.Format("{0}/?ActionName={1}&mode=panel", LinkLabel2.Text, GetInfo().GetSession().GetProductName());
         System.Diagnostics.Process.Start(p);
     }
     /// <summary>
@@ -291,7 +291,7 @@ sealed class AboutForm : global::System.Windows.Forms.Form
         // 
         // line2
         // 
-        this.line2.EdgeStyle = Alignment.Default;
+        this.line2.EdgeStyle = BevelStyle.Default;
         this.line2.EdgeSides = BevelSides.Default;
         this.line2.HighlightColor = System.Drawing.SystemColors.ButtonHighlight;
         this.line2.Location = new System.Drawing.Point(14, 173);
@@ -303,7 +303,7 @@ sealed class AboutForm : global::System.Windows.Forms.Form
         // 
         // line1
         // 
-        this.line1.EdgeStyle = Alignment.Default;
+        this.line1.EdgeStyle = BevelStyle.Default;
         this.line1.EdgeSides = BevelSides.Default;
         this.line1.HighlightColor = System.Drawing.SystemColors.ButtonHighlight;
         this.line1.Location = new System.Drawing.Point(14, 106);

@@ -508,7 +508,7 @@ internal sealed class ActivationForm : System.Windows.Forms.Form
 		daysLeftLabel.Size = new System.Drawing.Size(294, 15);
 		daysLeftLabel.TabIndex = 0;
 		daysLeftLabel.Text = StringResources.ani(2062130796);
-		daysLeftBevel.EdgeStyle = Alignment.Horizontal;
+		daysLeftBevel.EdgeStyle = BevelStyle.Horizontal;
 		daysLeftBevel.EdgeSides = BevelSides.Top;
 		daysLeftBevel.HighlightColor = System.Drawing.Color.Black;
 		daysLeftBevel.Location = new System.Drawing.Point(14, 225);
@@ -517,7 +517,7 @@ internal sealed class ActivationForm : System.Windows.Forms.Form
 		daysLeftBevel.Size = new System.Drawing.Size(303, 23);
 		daysLeftBevel.TabIndex = 11;
 		daysLeftBevel.Text = StringResources.ani(2062152276);
-		separatorBevel.EdgeStyle = Alignment.Horizontal;
+		separatorBevel.EdgeStyle = BevelStyle.Horizontal;
 		separatorBevel.EdgeSides = BevelSides.Top;
 		separatorBevel.HighlightColor = System.Drawing.Color.Black;
 		separatorBevel.Location = new System.Drawing.Point(14, 95);

@@ -16,7 +16,7 @@ internal sealed class BackupExporter
     private String annotation;
     private bool exportAll;
     private String outputPath;
-    private String lastFile;
+    private String resultName;
     private DataTable table;
     private Random random = new Random();
     private String section = String.Empty;
@@ -26,7 +26,7 @@ internal sealed class BackupExporter
         SetDatabase(database);
         // Settings are keyed per profile, so each profile keeps its own note and export choice.
         // This must be set before LoadSettings or SaveSettings run.
-        section = StringResources.Get(2062146918) + GetContext().GetSettings().yp();
+        section = StringResources.Get(2062146918) + GetContext().GetSettings().GetEncodedName();
         // The result table must exist before WriteExportFile adds rows to it.
         CreateTable();
     }
@@ -81,14 +81,14 @@ internal sealed class BackupExporter
         this.outputPath = value;
     }
 
-    public String GetLastFile()
+    public String GetResultName()
     {
-        return this.lastFile;
+        return this.resultName;
     }
 
-    private void SetLastFile(String value)
+    private void SetResultName(String value)
     {
-        this.lastFile = value;
+        this.resultName = value;
     }
 
     public DataTable GetTable()
@@ -145,17 +145,17 @@ internal sealed class BackupExporter
 	}
         // The runner may return no results; the last file then keeps its previous value, which is
         // null on a first run.
-        if (runner.Results().Count > 0)
+        if (runner.GetTableNames().Count > 0)
         {
-            SetLastFile(runner.Results()[0]);
+            SetResultName(runner.GetTableNames()[0]);
         }
         result = true;
         // Marking needs the stored results, so it runs only after the batch transfer has
         // succeeded.
         MarkExported();
         GetContext().HideProgress();
-        ColumnEditorModel editor = new ColumnEditorModel(GetContext(), GetTable(), GetOutputPath(), GetLastFile());
-        editor.ShowEditDialog(owner);
+        ColumnEditorModel editor = new ColumnEditorModel(GetContext(), GetTable(), GetOutputPath(), GetResultName());
+        editor.ShowResultsDialog(owner);
         return result;
     }
 
@@ -195,10 +195,10 @@ internal sealed class BackupExporter
 	{
 		continue;
 	}
-            SchemaReader connection = GetContext().GetSettings().azg();
+            SchemaReader connection = GetContext().GetSettings().GetConnection();
             String tableName = StringResources.Get(2062146996);
             String[] conditions = new String[3];
-            conditions[0] = string.Format(StringResources.Get(2062146983), GetContext().GetSettings().azh().Id);
+            conditions[0] = string.Format(StringResources.Get(2062146983), GetContext().GetSettings().GetBookingInfo().Id);
             conditions[1] = StringResources.Get(2062146644);
             conditions[2] = string.Format(StringResources.Get(2062146625), row[StringResources.Get(2062146662)].ToString());
             TableReader record = DataLoader.LoadRecord(connection, tableName, DataLoader.Conditions.Create(conditions), null, null, 0, -1);
@@ -330,7 +330,7 @@ internal sealed class BackupExporter
 	}
         }
         // The temp path and the GUID are joined with no separator added and no extension.
-        SetOutputPath(GetContext().GetTempFilePath() + Guid.NewGuid().ToString());
+        SetOutputPath(GetContext().GetTempDirectory() + Guid.NewGuid().ToString());
         try { document.Save(GetOutputPath());
         } catch ( Exception ex) { GetContext().ShowError(string.Format(StringResources.Get(2062147441), GetOutputPath(), 
         ex.Message));

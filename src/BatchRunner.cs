@@ -21,42 +21,42 @@ sealed class BatchRunner
     /// <summary>
     /// 设置
     /// </summary>
-    public UpdateManager Settings()
+    public UpdateManager GetHost()
     {
         return host;
     }
     /// <summary>
     /// 设置
     /// </summary>
-    public void Settings(UpdateManager value)
+    public void SetHost(UpdateManager value)
     {
         host = value;
     }
     /// <summary>
     /// 组GUID
     /// </summary>
-    public List<string> Files()
+    public List<string> GetFiles()
     {
         return files;
     }
     /// <summary>
     /// 组GUID
     /// </summary>
-    public void Files(List<string> value)
+    public void SetFiles(List<string> value)
     {
         files = value;
     }
     /// <summary>
     /// 生成的表名集合
     /// </summary>
-    public List<string> Results()
+    public List<string> GetTableNames()
     {
         return results;
     }
     /// <summary>
     /// 生成的表名集合
     /// </summary>
-    public void Results(List<string> value)
+    public void SetTableNames(List<string> value)
     {
         results = value;
     }
@@ -72,7 +72,7 @@ sealed class BatchRunner
         System.Diagnostics.Process exeProcess;
         // Groups run one after another. Each tool process is waited on before the next one starts,
         // and the first start failure ends the loop with false.
-        foreach (string file in Files())
+        foreach (string file in GetFiles())
         {
             // Lets pending window messages run between groups, because this loop runs on the UI
             // thread and blocks in WaitForExit.
@@ -80,15 +80,15 @@ sealed class BatchRunner
             tableName = string.Format("MN{0}BaseTableCreate", file);
             // The name is recorded before the tool runs, so a group that fails still appears in
             // Results and the log. For example, group abc gives MNabcBaseTableCreate.
-            Results().Add(tableName);
-            Settings().GetLogMessages().Add(tableName);
+            GetTableNames().Add(tableName);
+            GetHost().GetLogMessages().Add(tableName);
             startInfo = new System.Diagnostics.ProcessStartInfo();
-            startInfo.FileName = Settings().GetSettings().yn() + "createtable.exe";
+            startInfo.FileName = GetHost().GetSettings().GetOutputPath() + "createtable.exe";
             arguments = new object[5];
             arguments[0] = QuoteArgument(tableName);
-            arguments[1] = QuoteArgument(Settings().GetSettings().yr());
-            arguments[2] = QuoteArgument(Settings().GetSettings().ys());
-            arguments[3] = QuoteArgument(Settings().GetSettings().yk());
+            arguments[1] = QuoteArgument(GetHost().GetSettings().GetFolderKey());
+            arguments[2] = QuoteArgument(GetHost().GetSettings().GetPathKey());
+            arguments[3] = QuoteArgument(GetHost().GetSettings().GetUser());
             arguments[4] = QuoteArgument(file);
             // The group is quoted first and then bracketed, so a b becomes ["a b"].
             startInfo.Arguments = string.Format("{0} {1} {2} {3} [{4}]", arguments);
@@ -102,7 +102,7 @@ sealed class BatchRunner
             }
             catch (Exception e)
             {
-                Settings().ShowError(string.Format("启动外部程序{0}失败。\r\n\r\n{1}", startInfo.FileName, Environment.NewLine + Environment.NewLine + e.Message));
+                GetHost().ShowError(string.Format("启动外部程序{0}失败。\r\n\r\n{1}", startInfo.FileName, Environment.NewLine + Environment.NewLine + e.Message));
                 return result;
             }
         }

@@ -10,7 +10,7 @@ public sealed class BevelControl : System.Windows.Forms.Control
 	/// Despite their names, EdgeStyle only swaps the two colours and EdgeSides picks the shape that
 	/// OnPaint draws.
 	/// </summary>
-	private Alignment edgeStyle;
+	private BevelStyle edgeStyle;
 	private BevelSides edgeSides;
 	private System.Drawing.Color shadowColor = System.Drawing.SystemColors.ButtonShadow;
 	private System.Drawing.Color highlightColor = System.Drawing.SystemColors.ButtonHighlight;
@@ -19,7 +19,7 @@ public sealed class BevelControl : System.Windows.Forms.Control
 	}
 
 	[Description("How to draw edge"), Category("Bevel")]
-	public Alignment EdgeStyle
+	public BevelStyle EdgeStyle
 	{
 		get
 		{
@@ -83,11 +83,11 @@ public sealed class BevelControl : System.Windows.Forms.Control
 		Color color = Color.Black;
 		if (edge.Equals(0))
 		{
-			color = (edgeStyle.Equals(Alignment.Sunken) ? (shadowColor) : (highlightColor));
+			color = (edgeStyle.Equals(BevelStyle.Sunken) ? (shadowColor) : (highlightColor));
 		}
 		else
 		{
-			color = (edgeStyle.Equals(Alignment.Sunken) ? (highlightColor) : (shadowColor));
+			color = (edgeStyle.Equals(BevelStyle.Sunken) ? (highlightColor) : (shadowColor));
 		}
 		return new Pen(color);
 	}

@@ -20,7 +20,7 @@ internal sealed class ColumnEditorModel
 
 	public string GetPath() => path;
 
-	public void ShowEditDialog(Form owner)
+	public void ShowResultsDialog(Form owner)
 	{
 		using (ResultsForm form = new ResultsForm())
 		{

@@ -6,12 +6,12 @@
   public readonly string Format;
   public readonly string Unit;
   public readonly string Alias;
-  public readonly Category2 Role;
+  public readonly EngineKind Role;
   public readonly string Group;
   public readonly string Tag;
   public readonly bool IsHidden;
   public readonly string Notes;
-  public ColumnMetadata(int scale, string alias, string name, string @class, string dictname, string type, Category2 dicttable, string dictcols, string defautlvalue, bool visible, string width)
+  public ColumnMetadata(int scale, string alias, string name, string @class, string dictname, string type, EngineKind dicttable, string dictcols, string defautlvalue, bool visible, string width)
   {
    this.Ordinal = scale;
    this.Name = alias;

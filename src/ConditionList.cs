@@ -2,29 +2,29 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 
-public sealed class ConditionList : List<LicenseEntry> {
+public sealed class ConditionList : List<ConditionEntry> {
    public void AddOpenParen() {
-      this.Add(new LicenseEntry(LicenseKind.OpenParen));
+      this.Add(new ConditionEntry(ConditionKind.OpenParen));
    }
 
    public void AddCloseParen() {
-      this.Add(new LicenseEntry(LicenseKind.CloseParen));
+      this.Add(new ConditionEntry(ConditionKind.CloseParen));
    }
 
    public void AddAnd() {
-      this.Add(new LicenseEntry(LicenseKind.And));
+      this.Add(new ConditionEntry(ConditionKind.And));
    }
 
    public void AddOr() {
-      this.Add(new LicenseEntry(LicenseKind.Or));
+      this.Add(new ConditionEntry(ConditionKind.Or));
    }
 
-   public void AddCondition(string column, Edition comparison, VariantValue value) {
-      this.Add(new LicenseEntry(column, comparison, value));
+   public void AddCondition(string column, ComparisonOperator comparison, VariantValue value) {
+      this.Add(new ConditionEntry(column, comparison, value));
    }
 
-   public void AddConditionWithValue(string column, Edition comparison, EntryList values) {
-      this.Add(new LicenseEntry(column, comparison, values));
+   public void AddConditionWithValue(string column, ComparisonOperator comparison, EntryList values) {
+      this.Add(new ConditionEntry(column, comparison, values));
    }
 
    /// <summary>
@@ -34,67 +34,67 @@ public sealed class ConditionList : List<LicenseEntry> {
    /// </summary>
    public string BuildWhereClause() {
       var builder = new StringBuilder();
-      foreach(LicenseEntry entry in this){
-         LicenseKind kind = entry.category;
-         if(kind == LicenseKind.OpenParen) {
+      foreach(ConditionEntry entry in this){
+         ConditionKind kind = entry.kind;
+         if(kind == ConditionKind.OpenParen) {
             builder.Append('(');
          }
-         else if(kind == LicenseKind.CloseParen) {
+         else if(kind == ConditionKind.CloseParen) {
             builder.Append(')');
          }
-         else if(kind == LicenseKind.And) {
+         else if(kind == ConditionKind.And) {
             builder.Append(StringResources.ani(2062137158));
          }
-         else if(kind == LicenseKind.Or) {
+         else if(kind == ConditionKind.Or) {
             builder.Append(StringResources.ani(2062137210));
          }
-         else if(kind == LicenseKind.Condition) {
+         else if(kind == ConditionKind.Condition) {
             // Each condition is written as its column name followed by one comparison.
             // Single-value comparisons use only entries[0].
-            builder.Append(StringResources.ani(2062137201)+entry.title+StringResources.ani(2062137193));
-            Edition comparison = entry.tier;
-            if(comparison == Edition.Equal) {
-               builder.Append(StringResources.ani(2062137185)+entry.entries[0].ToDisplayString());
+            builder.Append(StringResources.ani(2062137201)+entry.column+StringResources.ani(2062137193));
+            ComparisonOperator comparison = entry.comparison;
+            if(comparison == ComparisonOperator.Equal) {
+               builder.Append(StringResources.ani(2062137185)+entry.entries[0].ToSqlLiteral());
             }
-            else if(comparison == Edition.NotEqual) {
-               builder.Append(StringResources.ani(2062137113)+entry.entries[0].ToDisplayString());
+            else if(comparison == ComparisonOperator.NotEqual) {
+               builder.Append(StringResources.ani(2062137113)+entry.entries[0].ToSqlLiteral());
             }
-            else if(comparison == Edition.Greater) {
-               builder.Append(StringResources.ani(2062137102)+entry.entries[0].ToDisplayString());
+            else if(comparison == ComparisonOperator.Greater) {
+               builder.Append(StringResources.ani(2062137102)+entry.entries[0].ToSqlLiteral());
             }
-            else if(comparison == Edition.GreaterOrEqual) {
-               builder.Append(StringResources.ani(2062137094)+entry.entries[0].ToDisplayString());
+            else if(comparison == ComparisonOperator.GreaterOrEqual) {
+               builder.Append(StringResources.ani(2062137094)+entry.entries[0].ToSqlLiteral());
             }
-            else if(comparison == Edition.Less) {
-               builder.Append(StringResources.ani(2062137151)+entry.entries[0].ToDisplayString());
+            else if(comparison == ComparisonOperator.Less) {
+               builder.Append(StringResources.ani(2062137151)+entry.entries[0].ToSqlLiteral());
             }
-            else if(comparison == Edition.LessOrEqual) {
-               builder.Append(StringResources.ani(2062137143)+entry.entries[0].ToDisplayString());
+            else if(comparison == ComparisonOperator.LessOrEqual) {
+               builder.Append(StringResources.ani(2062137143)+entry.entries[0].ToSqlLiteral());
             }
-            else if(comparison == Edition.StartsWith || comparison == Edition.NotStartsWith || comparison == Edition.EndsWith || comparison == Edition.NotEndsWith || comparison == Edition.Contains || comparison == Edition.NotContains) {
+            else if(comparison == ComparisonOperator.StartsWith || comparison == ComparisonOperator.NotStartsWith || comparison == ComparisonOperator.EndsWith || comparison == ComparisonOperator.NotEndsWith || comparison == ComparisonOperator.Contains || comparison == ComparisonOperator.NotContains) {
                // The negated pattern, set and range forms all put the same prefix in front of the
                // positive form.
-               if(entry.tier == Edition.NotStartsWith || entry.tier == Edition.NotEndsWith || entry.tier == Edition.NotContains) {
+               if(entry.comparison == ComparisonOperator.NotStartsWith || entry.comparison == ComparisonOperator.NotEndsWith || entry.comparison == ComparisonOperator.NotContains) {
                   builder.Append(StringResources.ani(2062137132));
                }
                builder.Append(StringResources.ani(2062137123));
                // Wildcards mark the open ends of the pattern. For text "ab": StartsWith gives ab%,
                // EndsWith gives %ab, Contains gives %ab%.
-               if(entry.tier == Edition.EndsWith || entry.tier == Edition.NotEndsWith || entry.tier == Edition.Contains || entry.tier == Edition.NotContains) {
+               if(entry.comparison == ComparisonOperator.EndsWith || entry.comparison == ComparisonOperator.NotEndsWith || entry.comparison == ComparisonOperator.Contains || entry.comparison == ComparisonOperator.NotContains) {
                   builder.Append('%');
                }
                string text = entry.entries[0].GetText();
                // Doubling single quotes keeps quotes inside the text from ending the literal
                // early, so O'Brien is written as O''Brien. Null text adds nothing.
                builder.Append(text == null ? null : text.Replace("'", "''"));
-               if(entry.tier == Edition.StartsWith || entry.tier == Edition.NotStartsWith || entry.tier == Edition.Contains || entry.tier == Edition.NotContains) {
+               if(entry.comparison == ComparisonOperator.StartsWith || entry.comparison == ComparisonOperator.NotStartsWith || entry.comparison == ComparisonOperator.Contains || entry.comparison == ComparisonOperator.NotContains) {
                   builder.Append('%');
                }
                // Closes the quoted pattern literal.
                builder.Append('\'');
             }
-            else if(comparison == Edition.In || comparison == Edition.NotIn) {
-               if(entry.tier == Edition.NotIn) {
+            else if(comparison == ComparisonOperator.In || comparison == ComparisonOperator.NotIn) {
+               if(entry.comparison == ComparisonOperator.NotIn) {
                   builder.Append(StringResources.ani(2062137132));
                }
                builder.Append(StringResources.ani(2062137301));
@@ -103,17 +103,17 @@ public sealed class ConditionList : List<LicenseEntry> {
                   if(index!=0) {
                      builder.Append(',');
                   }
-                  builder.Append(entry.entries[index].ToDisplayString());
+                  builder.Append(entry.entries[index].ToSqlLiteral());
                }
                builder.Append(')');
             }
-            else if(comparison == Edition.Between || comparison == Edition.NotBetween) {
-               if(entry.tier == Edition.NotBetween) {
+            else if(comparison == ComparisonOperator.Between || comparison == ComparisonOperator.NotBetween) {
+               if(entry.comparison == ComparisonOperator.NotBetween) {
                   builder.Append(StringResources.ani(2062137132));
                }
                // The two bounds are joined by the same string that AddAnd emits. Exactly
                // entries[0] and entries[1] are used.
-               builder.Append(StringResources.ani(2062137288)+entry.entries[0].ToDisplayString()+StringResources.ani(2062137158)+entry.entries[1].ToDisplayString());
+               builder.Append(StringResources.ani(2062137288)+entry.entries[0].ToSqlLiteral()+StringResources.ani(2062137158)+entry.entries[1].ToSqlLiteral());
             }
          }
       }

@@ -516,7 +516,7 @@ internal sealed class ConfigLoader
 			{
 				continue;
 			}
-			this.Values().Add(pair.name.ToLower(), pair.description);
+			this.Values().Add(pair.name.ToLower(), pair.value);
 		}
 		// The four text fields are copied straight from ReadInfo, which is called once for each
 		// field.

@@ -74,7 +74,7 @@ internal static class DataLoader
         string geaColumnname;
 
         //pridej sloupce
-        NamedItemList geaColumnsList = databaseConnection.ReadText(selectCommand);
+        NamedItemList geaColumnsList = databaseConnection.ReadFields(selectCommand);
         List<string> predefinedColumnList = new List<string>();
 
         // A single column whose text equals this resource string stands for every field the
@@ -240,7 +240,7 @@ internal static class DataLoader
     public static BookingInfo FindByName(SchemaReader reader, string description)
     {
         BookingInfo found = null;
-        foreach (BookingInfo item in reader.ReadColumns())
+        foreach (BookingInfo item in reader.ReadDateRanges())
         {
             if (item.Description.ToLower() == description.ToLower())
             {
@@ -258,7 +258,7 @@ internal static class DataLoader
     public static BookingInfo FindById(SchemaReader reader, int id)
     {
         BookingInfo found = null;
-        foreach (BookingInfo item in reader.ReadColumns())
+        foreach (BookingInfo item in reader.ReadDateRanges())
         {
             if (item.Id == id)
             {
@@ -276,7 +276,7 @@ internal static class DataLoader
     public static List<BookingInfo> FilterByDate(SchemaReader reader, bool onlyNotEnded, DateTime date)
     {
         List<BookingInfo> result = new List<BookingInfo>();
-        foreach (BookingInfo item in reader.ReadColumns())
+        foreach (BookingInfo item in reader.ReadDateRanges())
         {
             bool include = true;
             if (onlyNotEnded)
@@ -297,7 +297,7 @@ internal static class DataLoader
     public static class Conditions
     {
         private static readonly string[] Operators = { "<>", ">=", "<=", "=", ">", "<" };
-        private static readonly Edition[] Comparisons = { Edition.NotEqual, Edition.GreaterOrEqual, Edition.LessOrEqual, Edition.Equal, Edition.Greater, Edition.Less };
+        private static readonly ComparisonOperator[] Comparisons = { ComparisonOperator.NotEqual, ComparisonOperator.GreaterOrEqual, ComparisonOperator.LessOrEqual, ComparisonOperator.Equal, ComparisonOperator.Greater, ComparisonOperator.Less };
 
         /// <summary>
         /// Turns text conditions such as "val_Concurso=5" or "val_data='01.02'" into one list joined
@@ -321,7 +321,7 @@ internal static class DataLoader
                 }
                 if (index < 0)
                 {
-                    result.AddCondition(condition.Trim(), Edition.Equal, VariantValue.FromBoolean(true));
+                    result.AddCondition(condition.Trim(), ComparisonOperator.Equal, VariantValue.FromBoolean(true));
                     continue;
                 }
                 string value = condition.Substring(index + Operators[op].Length).Trim();

@@ -4,7 +4,7 @@ using System.Text;
 
 /// <summary>
 /// One command to the native engine. The request holds the command name, the token and the flag,
-/// then the arguments in the order they are written; bcl hands it to the engine and keeps the
+/// then the arguments in the order they are written; Execute hands it to the engine and keeps the
 /// reply, which the reads take apart in the order it was written. Every value crosses as its type
 /// tag followed by its bytes (little-endian), so the engine can take apart values of any type. The
 /// reply holds the bytes alone, in the order the caller reads them, and starts with a status,
@@ -45,34 +45,34 @@ public sealed class EncryptedStreamWriter
 	{
 		this.native = native;
 		this.writer = new BinaryWriter(this.request, Encoding.UTF8);
-		this.akt(name);
-		this.akt(token);
-		this.akt(flag);
+		this.Write(name);
+		this.Write(token);
+		this.Write(flag);
 	}
 
 	#region "Request"
 
-	public void akt(int value) { this.Tag(FieldType.Integer); this.writer.Write(value); }
-	public void akt(bool value) { this.Tag(FieldType.Boolean); this.writer.Write(value); }
-	public void akt(long value) { this.Tag(FieldType.Long); this.writer.Write(value); }
-	public void akt(DateTime value) { this.Tag(FieldType.Date); this.writer.Write(value.Ticks); }
-	public void aku(DateTime value) { this.Tag(FieldType.Time); this.writer.Write(value.Ticks); }
-	public void akv(DateTime value) { this.Tag(FieldType.DateTime); this.writer.Write(value.Ticks); }
-	public void bcb() { this.Tag(FieldType.Null); }
+	public void Write(int value) { this.Tag(FieldType.Integer); this.writer.Write(value); }
+	public void Write(bool value) { this.Tag(FieldType.Boolean); this.writer.Write(value); }
+	public void Write(long value) { this.Tag(FieldType.Long); this.writer.Write(value); }
+	public void WriteDate(DateTime value) { this.Tag(FieldType.Date); this.writer.Write(value.Ticks); }
+	public void WriteTime(DateTime value) { this.Tag(FieldType.Time); this.writer.Write(value.Ticks); }
+	public void WriteDateTime(DateTime value) { this.Tag(FieldType.DateTime); this.writer.Write(value.Ticks); }
+	public void WriteNull() { this.Tag(FieldType.Null); }
 
-	public void akt(byte value)
+	public void Write(byte value)
 	{
 		this.writer.Write(ByteTag);
 		this.writer.Write(value);
 	}
 
-	public void aku(uint value)
+	public void WriteUInt32(uint value)
 	{
 		this.writer.Write(UIntTag);
 		this.writer.Write(value);
 	}
 
-	public void akt(decimal value)
+	public void Write(decimal value)
 	{
 		this.Tag(FieldType.Decimal);
 		foreach (int part in decimal.GetBits(value))
@@ -84,13 +84,13 @@ public sealed class EncryptedStreamWriter
 	/// <summary>
 	/// A null text crosses as length -1, so it stays apart from an empty one.
 	/// </summary>
-	public void akt(string value)
+	public void Write(string value)
 	{
 		this.Tag(FieldType.Text);
 		this.WriteBlock(value == null ? null : Encoding.UTF8.GetBytes(value));
 	}
 
-	public void akt(byte[] value)
+	public void Write(byte[] value)
 	{
 		this.Tag(FieldType.Bytes);
 		this.WriteBlock(value);
@@ -111,14 +111,14 @@ public sealed class EncryptedStreamWriter
 	/// Sends the request and keeps the reply for the reads. An error status throws with the
 	/// engine's text as the detail.
 	/// </summary>
-	public void bcl()
+	public void Execute()
 	{
 		this.writer.Flush();
 		this.reader = new BinaryReader(new MemoryStream(this.native.Execute(this.request.ToArray())), Encoding.UTF8);
-		int status = this.bbu();
+		int status = this.ReadInt32();
 		if (status != 0)
 		{
-			throw new AppErrorException(ErrorCode.msg_NotSuccessSQLCommand, this.bby());
+			throw new AppErrorException(ErrorCode.msg_NotSuccessSQLCommand, this.ReadString());
 		}
 	}
 
@@ -126,28 +126,22 @@ public sealed class EncryptedStreamWriter
 
 	#region "Reply"
 
-	public bool akt() => this.reader.ReadBoolean();
-	public int bbu() => this.reader.ReadInt32();
-	public long bbw() => this.reader.ReadInt64();
-	public string bby() => this.ReadBlock() is byte[] data ? Encoding.UTF8.GetString(data) : null;
-	public DateTime aky() => new DateTime(this.reader.ReadInt64());
-	public byte bbs() => this.reader.ReadByte();
-	public uint bcc() => this.reader.ReadUInt32();
+	public bool ReadBoolean() => this.reader.ReadBoolean();
+	public int ReadInt32() => this.reader.ReadInt32();
+	public long ReadInt64() => this.reader.ReadInt64();
+	public string ReadString() => this.ReadBlock() is byte[] data ? Encoding.UTF8.GetString(data) : null;
+	public DateTime ReadDateTime() => new DateTime(this.reader.ReadInt64());
+	public byte ReadByte() => this.reader.ReadByte();
+	public uint ReadUInt32() => this.reader.ReadUInt32();
 
 	/// <summary>
 	/// The type tag of the next table cell, the one reply value whose type varies; the cell's
 	/// value follows.
 	/// </summary>
-	public byte bcf() => this.reader.ReadByte();
-	public long bcg() => this.bbw();
-	public string bci() => this.bby();
-	public bool bcj() => this.akt();
-	public int bcd() => this.bbu();
-	public DateTime akw() => this.aky();
-	public DateTime akx() => this.aky();
-	public byte[] bck() => this.ReadBlock();
+	public byte ReadCellType() => this.reader.ReadByte();
+	public byte[] ReadBytes() => this.ReadBlock();
 
-	public decimal bch()
+	public decimal ReadDecimal()
 	{
 		return new decimal(new int[] { this.reader.ReadInt32(), this.reader.ReadInt32(), this.reader.ReadInt32(), this.reader.ReadInt32() });
 	}

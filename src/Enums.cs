@@ -2,7 +2,7 @@
 /// A kind byte that the engine sends with entries, records and periods; the program passes it on
 /// without naming its values.
 /// </summary>
-public enum Category2 : byte
+public enum EngineKind : byte
 {
 }
 
@@ -31,7 +31,7 @@ public enum ColumnType : byte
 /// <summary>
 /// The comparison of a condition; the value crosses as one byte.
 /// </summary>
-public enum Edition : byte
+public enum ComparisonOperator : byte
 {
 	Equal,
 	NotEqual,
@@ -52,26 +52,24 @@ public enum Edition : byte
 }
 
 /// <summary>
-/// One item of a condition list; Condition, Entry and List name the same item, a comparison.
+/// One item of a condition list: a parenthesis, a connector or a comparison.
 /// </summary>
-public enum LicenseKind : byte
+public enum ConditionKind : byte
 {
 	OpenParen,
 	CloseParen,
 	And,
 	Or,
-	Condition,
-	Entry = Condition,
-	List = Condition
+	Condition
 }
 
-public enum QueryValue : byte
+public enum SortDirection : byte
 {
 	Ascending,
 	Descending
 }
 
-public enum LookupMode2
+public enum StatusMode
 {
 	Default
 }
@@ -173,7 +171,7 @@ public enum ErrorCode
 	ColumnNotFound
 }
 
-public enum Alignment
+public enum BevelStyle
 {
 	Default,
 	Sunken,

@@ -81,11 +81,11 @@ sealed class FieldReader
         // The condition and value lists are shared fields reused by every call, so one instance
         // must not be used by two callers at once.
         conditions.Clear();
-        conditions.AddCondition("xmlnode", Edition.Equal, VariantValue.FromText(xmlnode));
-        conditions.AddCondition("val", Edition.Equal, VariantValue.FromText(val));
+        conditions.AddCondition("xmlnode", ComparisonOperator.Equal, VariantValue.FromText(xmlnode));
+        conditions.AddCondition("val", ComparisonOperator.Equal, VariantValue.FromText(val));
         if (GetFilterValue() != 0)
         {
-            conditions.AddCondition("helloinformation", Edition.Equal, VariantValue.FromInt(GetFilterValue()));
+            conditions.AddCondition("helloinformation", ComparisonOperator.Equal, VariantValue.FromInt(GetFilterValue()));
         }
         TableReader reader = GetConnection().Query(GetTableName(), fields, conditions, null, 0, -1);
         // When several rows match, only the first one returned is used.
@@ -194,11 +194,11 @@ sealed class FieldReader
         try
         {
             conditions.Clear();
-            conditions.AddCondition("xmlnode", Edition.Equal, VariantValue.FromText(xmlnode));
-            conditions.AddCondition("val", Edition.Equal, VariantValue.FromText(val));
+            conditions.AddCondition("xmlnode", ComparisonOperator.Equal, VariantValue.FromText(xmlnode));
+            conditions.AddCondition("val", ComparisonOperator.Equal, VariantValue.FromText(val));
             if (GetFilterValue() != 0)
             {
-                conditions.AddCondition("helloinformation", Edition.Equal, VariantValue.FromInt(GetFilterValue()));
+                conditions.AddCondition("helloinformation", ComparisonOperator.Equal, VariantValue.FromInt(GetFilterValue()));
             }
             // If SendBool is true for the key, only t is updated on the matching rows. Otherwise a
             // full row is inserted.

@@ -37,11 +37,11 @@ internal sealed class ImportController
 	/// Returns false when PrepareImport fails. Otherwise it embeds MainForm inside the container
 	/// and returns true.
 	/// </summary>
-	public bool ShowProgress(Control container) 
+	public bool ShowMainForm(Control container) 
 	{
 		bool result = default;
 		// Clears the update-required flag first, so an earlier cancel does not stop this load.
-		GetHost().SetUpdateRequired(false);
+		GetHost().SetCancelRequested(false);
 
 		if (!PrepareImport())
 		{
@@ -76,7 +76,7 @@ internal sealed class ImportController
 	/// <summary>
 	/// Calling this again after a close does nothing, because the field is set to null.
 	/// </summary>
-	public void CloseProgress()
+	public void CloseMainForm()
 	{
 
 		if (mainForm != null)
@@ -116,7 +116,7 @@ internal sealed class ImportController
 		}
 
         // The usage counter is checked only when the progress value is 2, with a limit of 30.
-        if (GetHost().GetProgressValue() == 2 && !Validation.IncrementUsageCounter(GetHost().GetStatusText(), QueryContainer.RecordQueries.wc(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)) + "\\Melronix\\Lotofacil\\0085\\mene.r3", 30))
+        if (GetHost().GetProgressValue() == 2 && !Validation.IncrementUsageCounter(GetHost().GetStatusText(), QueryContainer.RecordQueries.AddTrailingSeparator(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)) + "\\Melronix\\Lotofacil\\0085\\mene.r3", 30))
 		{
 			clearData = true;
 		}
@@ -177,7 +177,7 @@ internal sealed class ImportController
         if (!LoadKeyFilters())
 			return result;
 
-		TableReader records = DataLoader.LoadRecord(GetHost().GetSettings().azg(), "", null, null, null, 0, -1);
+		TableReader records = DataLoader.LoadRecord(GetHost().GetSettings().GetConnection(), "", null, null, null, 0, -1);
 
 		if (records != null)
 		{
@@ -197,14 +197,14 @@ internal sealed class ImportController
 
 				// Checked for every record, and DoEvents lets a UI cancel set the flag between
 				// records.
-				if (GetHost().IsUpdateRequired())
+				if (GetHost().IsCancelRequested())
 					break;
 				GetHost().GetProgressBar().Value += 1;
 				Application.DoEvents();
 			} while (records.Read());
 		}
 
-		if (GetHost().IsUpdateRequired())
+		if (GetHost().IsCancelRequested())
 			return result;
 
 		result = true;
@@ -213,25 +213,25 @@ internal sealed class ImportController
 	}
 
 	/// <summary>
-	/// The owed value is val_guardaVolume, minus val_guardaGratis under AutoSave, plus
-	/// val_bonusPrevisao under ShowTooltips. For example, 50 - 10 + 5 = 45.
+	/// The owed value is val_guardaVolume, minus val_guardaGratis under SubtractGuardaGratis, plus
+	/// val_bonusPrevisao under AddBonusPrevisao. For example, 50 - 10 + 5 = 45.
 	/// </summary>
 	private void ImportRecord(TableReader record)
 	{
 
 		decimal value = record.GetValue("val_guardaVolume").GetDecimal();
 
-		if (GetSettings().AutoSave())
+		if (GetSettings().SubtractGuardaGratis())
 			value -= record.GetValue("val_guardaGratis").GetDecimal();
 
-		if (GetSettings().ShowTooltips())
+		if (GetSettings().AddBonusPrevisao())
 			value += record.GetValue("val_bonusPrevisao").GetDecimal();
 
 		decimal limiteVendaMinima = 0;
 
 		// In Insured and PreSale modes, records without the matching flag are dropped. In Standard
 		// mode the threshold is 0, so only a negative value goes on.
-		switch (GetSettings().ThemeChoice())
+		switch (GetSettings().CalculationMode())
 		{
 			case CalcMode.Standard:
                 limiteVendaMinima = 0;
@@ -260,7 +260,7 @@ internal sealed class ImportController
 		if (value >= limiteVendaMinima)
 			return;
 
-		SchemaReader userSource = GetHost().GetSettings().azg();
+		SchemaReader userSource = GetHost().GetSettings().GetConnection();
 
 		string[] userConditions = new string[2];
 		userConditions[0] = string.Format(StringResources.ani(2062128767), record.GetValue("val_prontuarioL").GetInt());
@@ -271,7 +271,7 @@ internal sealed class ImportController
 		// Any lookup that returns null abandons the record without adding a row.
 		if (userRecord == null)
 			return;
-			SchemaReader pdvSource = GetHost().GetSettings().azg();
+			SchemaReader pdvSource = GetHost().GetSettings().GetConnection();
 		string[] pdvConditions = new string[1];
 		pdvConditions[0] = string.Format("val_Concurso={0}", record.GetValue("val_prontuarioL").GetInt());
 		TableReader pdvRecord = DataLoader.LoadRecord(pdvSource, "Select IdPDV,val_Prontuario From PDV Where val_Situacao=1 And val_prontuarioL={0}", DataLoader.Conditions.Create(pdvConditions), null, null, 0, -1);
@@ -279,7 +279,7 @@ internal sealed class ImportController
 		if (pdvRecord == null)
 			return;
 
-		SchemaReader cardSource = GetHost().GetSettings().azg();
+		SchemaReader cardSource = GetHost().GetSettings().GetConnection();
 
 		string[] cardConditions = new string[1];
 		cardConditions[0] = string.Format("val_Concurso={0}", record.GetValue("val_Concurso").GetInt());
@@ -324,13 +324,13 @@ internal sealed class ImportController
 				dr["val_guardaGratis"] = record.GetValue("val_guardaGratis").GetDecimal();
 				dr["val_registrado"] = value;
 				dr["val_Seguro"] = limiteVendaMinima;
-				// Both thresholds start equal. The Verbose branch can only raise val_SeguroValor.
+				// Both thresholds start equal. The UseReducaoGravarMinimo branch can only raise val_SeguroValor.
 				dr["val_SeguroValor"] = limiteVendaMinima;
 
                 //PreVenda e Seguro
-                if (GetSettings().Verbose() && record.GetValue("val_preVenda").GetBoolean())
+                if (GetSettings().UseReducaoGravarMinimo() && record.GetValue("val_preVenda").GetBoolean())
                 {
-                    // With Verbose and pre-sale, the reduction minimum is used unless it is lower
+                    // With UseReducaoGravarMinimo and pre-sale, the reduction minimum is used unless it is lower
                     // than the threshold.
                     dr["val_SeguroValor"] = record.GetValue("val_ReducaoGravarMinimo").GetDecimal();
                     if ((decimal)dr["val_SeguroValor"] < limiteVendaMinima)
@@ -339,10 +339,10 @@ internal sealed class ImportController
                     }
                 }
 
-                if (GetSettings().Verbose())
+                if (GetSettings().UseReducaoGravarMinimo())
                 {
 					// With threshold 60, reduction 80 and value 45, the ticket is 80 - 45 = 35.
-					// Without Verbose it is 60 - 45 = 15.
+					// Without UseReducaoGravarMinimo it is 60 - 45 = 15.
 					dr["val_valorTicket"] = (decimal)dr["val_SeguroValor"] - value;
                 }
 				else
@@ -453,7 +453,7 @@ internal sealed class ImportController
 		TableReader drawRecord = null;
 
 		concurso = 0;
-		switch (GetSettings().ViewMode())
+		switch (GetSettings().DrawLookup())
 		{
 			case LookupMode.None:
                     concurso = 0;
@@ -465,7 +465,7 @@ internal sealed class ImportController
 				if (concurso != 0)
 				{
 
-					SchemaReader source = GetHost().GetSettings().azg();
+					SchemaReader source = GetHost().GetSettings().GetConnection();
 					string query = "Select * From Draw Where val_Concurso={0}";
 					string[] conditions = new string[] { string.Format("val_Concurso={0}", concurso) };
 					drawRecord = DataLoader.LoadRecord(source, query, DataLoader.Conditions.Create(conditions), null, null, 0, -1);
@@ -484,7 +484,7 @@ internal sealed class ImportController
 				else
 				{
 
-					SchemaReader source = GetHost().GetSettings().azg();
+					SchemaReader source = GetHost().GetSettings().GetConnection();
 					string query = "Select * From Draw Where val_Concurso={0}";
 					// Single quotes are doubled before the value is placed into the condition.
 					string[] conditions = new string[] { string.Format(StringResources.ani(2062127139), dateText.Replace("'", "''")) };
@@ -532,7 +532,7 @@ internal sealed class ImportController
 
 		string result = string.Empty;
 
-		switch (GetSettings().ExportFormat())
+		switch (GetSettings().DateField())
 		{
 			case ExportFormat.Address:
                 result = record.GetValue("val_Endereco").GetText();
@@ -595,10 +595,10 @@ internal sealed class ImportController
 
         pageKeys = new Dictionary<string, int>();
 
-		if (!string.IsNullOrEmpty(GetSettings().ServerName()))
+		if (!string.IsNullOrEmpty(GetSettings().PageIds()))
 		{
 
-			string pageList = GetSettings().ServerName();
+			string pageList = GetSettings().PageIds();
 
             string[] pageIds = pageList.Split(new string[] { StringResources.ani(2062127706) }, StringSplitOptions.None);
 
@@ -614,9 +614,9 @@ internal sealed class ImportController
 
         optionKeys = new Dictionary<string, int>();
 
-		if (!string.IsNullOrEmpty(GetSettings().UserName()))
+		if (!string.IsNullOrEmpty(GetSettings().OptionIds()))
 		{
-            string[] optionIds = GetSettings().UserName().Split(new string[] { StringResources.ani(2062127706) }, StringSplitOptions.None);
+            string[] optionIds = GetSettings().OptionIds().Split(new string[] { StringResources.ani(2062127706) }, StringSplitOptions.None);
 
 			foreach (string key in optionIds)
 			{
@@ -645,22 +645,22 @@ internal sealed class ImportController
 
 		bool exists = false;
 
-		if (GetSettings().ShowHeader())
+		if (GetSettings().UsePages())
 		{
 
 			exists = pageKeys.ContainsKey(record.GetValue("val_prontuarioL").GetInt().ToString());
 
-			if (GetSettings().UseSsl() == exists)
+			if (GetSettings().ExcludePages() == exists)
 				return result;
 		}
 
-		if (GetSettings().Compress())
+		if (GetSettings().UseOptions())
 		{
 
 			// The option key is P and val_prontuarioL in ItemSelector's path form, for example "12/345".
 			exists = optionKeys.ContainsKey(string.Format("{0}/{1}", record.GetValue("P").GetInt().ToString(), record.GetValue("val_prontuarioL").GetInt().ToString()));
 
-			if (GetSettings().RememberLogin() == exists)
+			if (GetSettings().ExcludeOptions() == exists)
 				return result;
 		}
 

@@ -15,89 +15,89 @@ sealed class ImportTask
     private DataTable table;
     private bool includeAll;
     private DataRow currentRow;
-    private int selectedIndex;
+    private int selectedId;
     public ImportTask(UpdateManager host, bool includeAll)
     {
-        Settings(host);
-        HasChanges(includeAll);
+        SetHost(host);
+        SetIncludeAll(includeAll);
         // The column schema must exist before LoadRows adds rows.
         CreateTable();
     }
     /// <summary>
     /// 设置
     /// </summary>
-    public UpdateManager Settings()
+    public UpdateManager GetHost()
     {
         return host;
     }
     /// <summary>
     /// 设置
     /// </summary>
-    public void Settings(UpdateManager value)
+    public void SetHost(UpdateManager value)
     {
         host = value;
     }
     /// <summary>
     /// 数据项列表
     /// </summary>
-    public DataTable Table()
+    public DataTable GetTable()
     {
         return table;
     }
     /// <summary>
     /// 数据项列表
     /// </summary>
-    public void Table(DataTable value)
+    public void SetTable(DataTable value)
     {
         table = value;
     }
     /// <summary>
     /// 是否包含所有记录
     /// </summary>
-    public bool HasChanges()
+    public bool GetIncludeAll()
     {
         return includeAll;
     }
     /// <summary>
     /// 是否包含所有记录
     /// </summary>
-    public void HasChanges(bool value)
+    public void SetIncludeAll(bool value)
     {
         includeAll = value;
     }
     /// <summary>
     /// 选中的行
     /// </summary>
-    public DataRow CurrentRow()
+    public DataRow GetCurrentRow()
     {
         return currentRow;
     }
     /// <summary>
     /// 选中的行
     /// </summary>
-    public void CurrentRow(DataRow value)
+    public void SetCurrentRow(DataRow value)
     {
         currentRow = value;
     }
     /// <summary>
     /// 选中的索引
     /// </summary>
-    public int SelectedIndex()
+    public int GetSelectedId()
     {
-        return selectedIndex;
+        return selectedId;
     }
     /// <summary>
     /// 选中的索引
     /// </summary>
-    public void SelectedIndex(int value)
+    public void SetSelectedId(int value)
     {
-        selectedIndex = value;
+        selectedId = value;
     }
     /// <summary>
     /// 显示选择对话框
     /// </summary>
     /// <param name="owner">Owner</param>
-    public bool ShowEditor(Form owner)
+    public bool ShowSelectionDialog(Form owner)
     {
         bool result = false;
         if (!LoadRows())
@@ -122,24 +122,24 @@ sealed class ImportTask
     {
         // Rows are appended to the existing table, which is not cleared first.
         DataRow dr;
-        TableReader dataBases = DataLoader.LoadRecord(Settings().GetSettings().azg(), StringResources.GetString(2062128641), null, null, null, 0, -1);
+        TableReader dataBases = DataLoader.LoadRecord(GetHost().GetSettings().GetConnection(), StringResources.GetString(2062128641), null, null, null, 0, -1);
         if (dataBases != null)
         {
             // The first row is read before Read is called. A null reader leaves the table
             // unchanged and the method still returns true.
             do
             {
-                // With HasChanges set, every source is listed. Otherwise only sources whose
+                // With IncludeAll set, every source is listed. Otherwise only sources whose
                 // resource-named flag column is false are listed.
-                if (HasChanges() || !dataBases.GetValue(StringResources.GetString(2062143565)).GetBoolean())
+                if (GetIncludeAll() || !dataBases.GetValue(StringResources.GetString(2062143565)).GetBoolean())
                 {
-                    dr = Table().NewRow();
+                    dr = GetTable().NewRow();
                     // Each load assigns a new Guid, so an id identifies a row of this table, not
                     // the source itself.
                     dr[StringResources.ani(2062135072)] = Guid.NewGuid();
                     dr[StringResources.ani(2062127114)] = dataBases.GetValue("name").GetText();
                     dr[StringResources.ani(2062128675)] = dataBases.GetValue("internal").GetInt();
-                    Table().Rows.Add(dr);
+                    GetTable().Rows.Add(dr);
                 }
             } while (dataBases.Read());
         }
@@ -150,9 +150,9 @@ sealed class ImportTask
     /// </summary>
     private void CreateTable()
     {
-        Table(new DataTable());
-        Table().Columns.Add(StringResources.ani(2062135072), typeof(Guid));
-        Table().Columns.Add(StringResources.ani(2062127114), typeof(string));
-        Table().Columns.Add(StringResources.ani(2062128675), typeof(int));
+        SetTable(new DataTable());
+        GetTable().Columns.Add(StringResources.ani(2062135072), typeof(Guid));
+        GetTable().Columns.Add(StringResources.ani(2062127114), typeof(string));
+        GetTable().Columns.Add(StringResources.ani(2062128675), typeof(int));
     }
 }

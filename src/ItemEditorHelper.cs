@@ -7,13 +7,13 @@ internal sealed class ItemEditorHelper
 {
 	public ItemEditorHelper(UpdateManager session) => this.session = session;
 
-	public UpdateManager GetCurrentItem() => session;
+	public UpdateManager GetSession() => session;
 
-	public void ShowEditDialog(Form owner)
+	public void ShowAboutDialog(Form owner)
 	{
 		using (AboutForm form = new AboutForm())
 		{
-			form.Info(this);
+			form.SetInfo(this);
 			form.ShowDialog(owner);
 		}
 	}

@@ -16,7 +16,7 @@ internal sealed class ItemSelector {
    public ItemSelector(UpdateManager context, int keyIndex, bool includeAll) {
       this.SetContext(context);
       this.SetKeyIndex(keyIndex);
-      this.SetForceInsert(includeAll);
+      this.SetIncludeAll(includeAll);
       this.InitializeTable();
    }
 
@@ -44,11 +44,11 @@ internal sealed class ItemSelector {
       this.path = path;
    }
 
-   public bool GetForceInsert() {
+   public bool GetIncludeAll() {
       return this.includeAll;
    }
 
-   public void SetForceInsert(bool includeAll) {
+   public void SetIncludeAll(bool includeAll) {
       this.includeAll = includeAll;
    }
 
@@ -121,7 +121,7 @@ internal sealed class ItemSelector {
    /// adds the same records again.
    /// </summary>
    public bool LoadData() {
-      SchemaReader schema = this.GetContext().GetSettings().azg();
+      SchemaReader schema = this.GetContext().GetSettings().GetConnection();
       string source = StringResources.ani(2062128716);
       string[] conditions = new string[]{StringResources.ani(2062143583)};
       TableReader reader = DataLoader.LoadRecord(schema, source, DataLoader.Conditions.Create(conditions), null, null, 0, -1);
@@ -131,7 +131,7 @@ internal sealed class ItemSelector {
          do {
             int id = reader.GetValue(StringResources.ani(2062128749)).GetInt();
             if(!this.HasKey() || id == this.GetKeyIndex()) {
-               SchemaReader detailSchema = this.GetContext().GetSettings().azg();
+               SchemaReader detailSchema = this.GetContext().GetSettings().GetConnection();
                string detailSource = StringResources.ani(2062128641);
                string[] detailConditions = new string[]{System.String.Format(StringResources.ani(2062128737), id)};
                // One detail record is fetched per accepted id. Ids with no detail record add no
@@ -139,7 +139,7 @@ internal sealed class ItemSelector {
                TableReader detail = DataLoader.LoadRecord(detailSchema, detailSource, DataLoader.Conditions.Create(detailConditions), null, null, 0, -1);
                if(detail != null) {
                   // When includeAll is false, a record whose detail flag is true is left out.
-                  if(this.GetForceInsert() || !detail.GetValue(StringResources.ani(2062143565)).GetBoolean()) {
+                  if(this.GetIncludeAll() || !detail.GetValue(StringResources.ani(2062143565)).GetBoolean()) {
                      DataRow row = this.GetTable().NewRow();
                      // Each row gets a fresh Guid, so rows stay distinct even when ids repeat.
                      row[StringResources.ani(2062135072)] = Guid.NewGuid();

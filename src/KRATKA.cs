@@ -4,7 +4,7 @@ internal sealed class DataImporter
 
 	private System.Data.DataTable table;
 
-	private LookupMode2 status;
+	private StatusMode status;
 
 	private System.Data.DataRow currentRow;
 
@@ -32,12 +32,12 @@ internal sealed class DataImporter
 		table = value;
 	}
 
-	public LookupMode2 GetStatus()
+	public StatusMode GetStatus()
 	{
 		return status;
 	}
 
-	public void SetStatus(LookupMode2 value)
+	public void SetStatus(StatusMode value)
 	{
 		status = value;
 	}
@@ -99,7 +99,7 @@ internal sealed class DataImporter
 
 	public bool LoadRows()
 	{
-		TableReader reader = DataLoader.LoadRecord(GetContext().GetSettings().azg(), StringResources.GetString(2062145221), DataLoader.Conditions.Create(new string[1]
+		TableReader reader = DataLoader.LoadRecord(GetContext().GetSettings().GetConnection(), StringResources.GetString(2062145221), DataLoader.Conditions.Create(new string[1]
 		{
 			string.Format(StringResources.GetString(2062145271), GetStatusCondition())
 		}), null, null, 0, -1);
@@ -141,7 +141,7 @@ internal sealed class DataImporter
 
 	private string GetStatusCondition()
 	{
-		if (GetStatus() == LookupMode2.Default)
+		if (GetStatus() == StatusMode.Default)
 		{
 			return StringResources.GetString(2062145167);
 		}
@@ -161,7 +161,7 @@ internal sealed class DataImporter
 		GetTable().Columns.Add(StringResources.GetString(2062145633), typeof(string));
 	}
 
-	public DataImporter(UpdateManager context, LookupMode2 status)
+	public DataImporter(UpdateManager context, StatusMode status)
 	{
 		SetContext(context);
 		SetStatus(status);
@@ -487,7 +487,7 @@ internal sealed class ConfigWriter
 			text = StringResources.GetString(2062102188);
 			text2 = StringResources.GetString(2062100829);
 		}
-		TableReader reader = DataLoader.LoadRecord(GetHost().GetSettings().azg(), StringResources.GetString(2062100821), DataLoader.Conditions.Create(new string[2]
+		TableReader reader = DataLoader.LoadRecord(GetHost().GetSettings().GetConnection(), StringResources.GetString(2062100821), DataLoader.Conditions.Create(new string[2]
 		{
 			string.Format(StringResources.GetString(2062100804), text2),
 			string.Format(StringResources.GetString(2062145253), text)
@@ -507,7 +507,7 @@ internal sealed class ConfigWriter
 			values.AddValue(StringResources.GetString(2062127430), VariantValue.FromText(text));
 			try
 			{
-				GetHost().GetSettings().azg().SendCount(StringResources.GetString(2062100821), values);
+				GetHost().GetSettings().GetConnection().SendCount(StringResources.GetString(2062100821), values);
 			}
 			catch
 			{
@@ -529,10 +529,10 @@ internal sealed class ConfigWriter
 	{
 		int result = 0;
 		PairList pairs = new PairList();
-		pairs.AddPair(StringResources.GetString(2062128675), QueryValue.Descending);
+		pairs.AddPair(StringResources.GetString(2062128675), SortDirection.Descending);
 		// Sorting descending and taking one row yields the highest id. No rows leaves the result
 		// at 0.
-		TableReader reader = DataLoader.LoadRecord(GetHost().GetSettings().azg(), StringResources.GetString(2062100821), null, null, pairs, 0, 1);
+		TableReader reader = DataLoader.LoadRecord(GetHost().GetSettings().GetConnection(), StringResources.GetString(2062100821), null, null, pairs, 0, 1);
 		if (reader != null)
 		{
 			result = reader.GetValue(StringResources.GetString(2062128675)).GetInt();
@@ -545,7 +545,7 @@ internal sealed class ConfigWriter
 		ValueList values = null;
 		bool result = false;
 		string sourcePath = GetHost().GetLocalConfigPath() + StringResources.GetString(2062100895);
-		string targetPath = GetHost().GetSettings().yj() + StringResources.GetString(2062100873);
+		string targetPath = GetHost().GetSettings().GetPath() + StringResources.GetString(2062100873);
 		// The file is copied first and may overwrite an existing one. If the copy fails, the
 		// record is left unchanged.
 		try
@@ -578,7 +578,7 @@ internal sealed class ConfigWriter
 		try
 		{
 			// The update is limited to the record with the given id.
-			GetHost().GetSettings().azg().SendCountWith(StringResources.GetString(2062100821), values, DataLoader.Conditions.Create(new string[1]
+			GetHost().GetSettings().GetConnection().SendCountWith(StringResources.GetString(2062100821), values, DataLoader.Conditions.Create(new string[1]
 			{
 				string.Format(StringResources.GetString(2062128737), id)
 			}));
@@ -600,11 +600,11 @@ public sealed class BookingInfo
 
 	public readonly System.DateTime EndDate;
 
-	public readonly Category2 Kind;
+	public readonly EngineKind Kind;
 
 	public readonly string Description;
 
-	public BookingInfo(int id, System.DateTime startDate, System.DateTime endDate, Category2 kind, string description)
+	public BookingInfo(int id, System.DateTime startDate, System.DateTime endDate, EngineKind kind, string description)
 	{
 		Id = id;
 		StartDate = startDate;
@@ -754,8 +754,8 @@ public sealed class NativeWrapper : RemoteClient
 	public NativeStatus ReadStatus()
 	{
 		EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062136327), false);
-		command.bcl();
-		return (NativeStatus)command.bbs();
+		command.Execute();
+		return (NativeStatus)command.ReadByte();
 	}
 
 	public string ReadStringFromPointer(System.IntPtr pointer)
@@ -764,57 +764,57 @@ public sealed class NativeWrapper : RemoteClient
 		// The pointer is sent as 8 bytes in a 64-bit process and as 4 bytes in a 32-bit one.
 		if (System.Environment.Is64BitProcess)
 		{
-			command.akt(pointer.ToInt64());
+			command.Write(pointer.ToInt64());
 		}
 		else
 		{
-			command.akt(pointer.ToInt32());
+			command.Write(pointer.ToInt32());
 		}
-		command.bcl();
-		return command.bby();
+		command.Execute();
+		return command.ReadString();
 	}
 
 	public string ReadStringByName(string name)
 	{
 		EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062136539), false);
-		command.akt(name);
-		command.bcl();
-		return command.bby();
+		command.Write(name);
+		command.Execute();
+		return command.ReadString();
 	}
 
 	public bool CheckExists(string name)
 	{
 		EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062136515), false);
-		command.akt(name);
-		command.bcl();
-		return command.akt();
+		command.Write(name);
+		command.Execute();
+		return command.ReadBoolean();
 	}
 
 	public void Reset2()
 	{
 		EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062136567), false);
-		command.bcl();
+		command.Execute();
 	}
 
 	public ColumnInfo ReadInfo()
 	{
 		EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062136552), false);
-		command.bcl();
+		command.Execute();
 		// The reply fields must be read in this exact order: string, Int32, then three strings.
-		string name = command.bby();
-		int size = command.bbu();
-		string caption = command.bby();
-		string format = command.bby();
-		string description = command.bby();
+		string name = command.ReadString();
+		int size = command.ReadInt32();
+		string caption = command.ReadString();
+		string format = command.ReadString();
+		string description = command.ReadString();
 		return new ColumnInfo(name, size, caption, format, description);
 	}
 
-	public EntryList3 ReadPairs()
+	public CaseKeyPairList ReadPairs()
 	{
 		EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062136470), false);
-		command.bcl();
-		uint count = command.bcc();
-		EntryList3 list = new EntryList3();
+		command.Execute();
+		uint count = command.ReadUInt32();
+		CaseKeyPairList list = new CaseKeyPairList();
 		// The count arrives unsigned. A value above int.MaxValue becomes negative here and makes
 		// the Capacity assignment throw.
 		list.Capacity = (int)count;
@@ -822,20 +822,20 @@ public sealed class NativeWrapper : RemoteClient
 		{
 			// Each pair is read as two strings in sequence, so the loop must consume exactly the
 			// announced count.
-			string name = command.bby();
-			string description = command.bby();
+			string name = command.ReadString();
+			string description = command.ReadString();
 			CaseKeyPair pair = new CaseKeyPair(name, description);
 			list.Add(pair);
 		}
 		return list;
 	}
 
-	public EntryList2 ReadItems()
+	public ColumnMetadataList ReadItems()
 	{
 		EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062136450), false);
-		command.bcl();
-		uint count = command.bcc();
-		EntryList2 list = new EntryList2();
+		command.Execute();
+		uint count = command.ReadUInt32();
+		ColumnMetadataList list = new ColumnMetadataList();
 		list.Capacity = (int)count;
 		for (int i = 0; i < count; i++)
 		{
@@ -848,8 +848,8 @@ public sealed class NativeWrapper : RemoteClient
 	public ColumnMetadata ReadItemByName(string name)
 	{
 		EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062136492), false);
-		command.akt(name);
-		command.bcl();
+		command.Write(name);
+		command.Execute();
 		return ReadRecord(command);
 	}
 }

@@ -212,7 +212,7 @@ internal sealed class MainForm : Form
         // The stored int is cast straight to ListSortDirection. 0 is Ascending, 1 is Descending,
         // and SaveSettings writes the same cast back.
         this.rightSortDirection = (ListSortDirection)config.GetInt(StringResources.ani(2062148049), StringResources.ani(2062148027), 0);
-        QueryContainer.RecordQueries.wc(this.rightGrid.dgwMain, config.GetText(StringResources.ani(2062148049), StringResources.ani(2062147679), string.Empty));
+        QueryContainer.RecordQueries.ApplyColumnLayout(this.rightGrid.dgwMain, config.GetText(StringResources.ani(2062148049), StringResources.ani(2062147679), string.Empty));
         config.Close();
         this.BindGrids();
         // The backup button is offered only when the items table has at least one row. Otherwise
@@ -446,13 +446,13 @@ internal sealed class MainForm : Form
 
     private void RunBackup()
     {
-        this.GetContext().GetHost().GetSettings().azj();
+        this.GetContext().GetHost().GetSettings().Begin();
         if (new BackupExporter(this.GetContext().GetHost(), this.GetContext()).RunBackup(this))
         {
-            this.GetContext().GetHost().GetSettings().azi();
-            this.GetContext().GetHost().GetLogger()();
+            this.GetContext().GetHost().GetSettings().Flush();
+            this.GetContext().GetHost().GetCloseCallback()();
         }
-        this.GetContext().GetHost().GetSettings().azi();
+        this.GetContext().GetHost().GetSettings().Flush();
     }
 
     private void MainFormShown(object sender, EventArgs e)
@@ -476,7 +476,7 @@ internal sealed class MainForm : Form
         config.SetBool(StringResources.ani(2062148049), StringResources.ani(2062148075), this.GetMiddlePanelVisible(), false);
         config.SetText(StringResources.ani(2062148049), StringResources.ani(2062147988), this.rightSortColumn, false);
         config.SetInt(StringResources.ani(2062148049), StringResources.ani(2062148027), (int)this.rightSortDirection, false);
-        config.SetText(StringResources.ani(2062148049), StringResources.ani(2062147679), QueryContainer.RecordQueries.wc(this.rightGrid.dgwMain), false);
+        config.SetText(StringResources.ani(2062148049), StringResources.ani(2062147679), QueryContainer.RecordQueries.GetColumnLayout(this.rightGrid.dgwMain), false);
         config.Save();
         config.Close();
     }
@@ -548,7 +548,7 @@ internal sealed class MainForm : Form
         dataSet.Relations.Add(new DataRelation(StringResources.ani(2062148424), leftTable.Columns[StringResources.ani(2062135072)], middleTable.Columns[StringResources.ani(2062129090)]));
         dataSet.Relations.Add(new DataRelation(StringResources.ani(2062148468), middleTable.Columns[StringResources.ani(2062135072)], rightTable.Columns[StringResources.ani(2062128855)]));
         // The owner ID is GridMode.Default, the enum's zero value, passed on as an int.
-        ReportRepository report = new ReportRepository((int)GridMode.Default, dataSet, this.GetContext().GetHost().GetAppDirectory(), this.GetContext().GetHost().GetDownloadUrl(), true);
+        ReportRepository report = new ReportRepository((int)GridMode.Default, dataSet, this.GetContext().GetHost().GetAppDirectory(), this.GetContext().GetHost().GetReportFilePath(), true);
         // One host flag switches between two modes: print, export and the save dialog are allowed
         // exactly when design is not.
         report.SetAllowPrint(!this.GetContext().GetHost().IsSilent());

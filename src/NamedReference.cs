@@ -4,8 +4,8 @@
 public sealed class NamedReference
 {
 	public readonly string key;
-	public readonly QueryValue value;
-	public NamedReference(string key, QueryValue value)
+	public readonly SortDirection value;
+	public NamedReference(string key, SortDirection value)
 	{
 		this.key = key;
 		this.value = value;

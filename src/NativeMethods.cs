@@ -59,7 +59,7 @@ public sealed class NativeMethods
 	/// Loads the engine and opens the environment file. The engine allocates each reply and frees
 	/// each request through the callbacks of the process's pointer size.
 	/// </summary>
-	public void alf(string envFile, string password, DatabaseMode mode)
+	public void Open(string envFile, string password, DatabaseMode mode)
 	{
 		this.libraryHandle = LoadLibrary(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, EngineLibrary));
 		if (this.libraryHandle == IntPtr.Zero)
@@ -91,7 +91,7 @@ public sealed class NativeMethods
 	/// <summary>
 	/// Attaches to the data folder; the engine's session token goes with every later command.
 	/// </summary>
-	public void bco(string folder)
+	public void Attach(string folder)
 	{
 		byte[] token = new byte[64];
 		int length = this.Export<AttachProc>("EngineAttach")(folder, token, token.Length);
@@ -103,16 +103,16 @@ public sealed class NativeMethods
 		Array.Copy(token, this.buffer, length);
 	}
 
-	public NativeWrapper bct() => new NativeWrapper(this, this.buffer);
+	public NativeWrapper CreateNativeWrapper() => new NativeWrapper(this, this.buffer);
 
-	public SchemaReader bcu() => new SchemaReader(this, this.buffer);
+	public SchemaReader CreateSchemaReader() => new SchemaReader(this, this.buffer);
 
-	public EncryptedStreamWriter alf(string name, byte[] token, bool flag) => new EncryptedStreamWriter(this, name, token, flag);
+	public EncryptedStreamWriter CreateCommand(string name, byte[] token, bool flag) => new EncryptedStreamWriter(this, name, token, flag);
 
 	/// <summary>
 	/// Closes the engine and unloads it; a second call does nothing.
 	/// </summary>
-	public void alf()
+	public void Close()
 	{
 		if (this.libraryHandle == IntPtr.Zero)
 		{

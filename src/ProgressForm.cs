@@ -56,7 +56,7 @@ internal sealed class ProgressForm : Form
     private void OnCancelClicked(object sender, LinkLabelLinkClickedEventArgs e)
     {
         // This only sets the flag on the context; nothing here stops the work.
-        GetProgressContext().SetUpdateRequired(true);
+        GetProgressContext().SetCancelRequested(true);
     }
 
     private void OnShown(object sender, EventArgs e)

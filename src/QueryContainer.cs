@@ -27,7 +27,7 @@ internal sealed class QueryContainer
         /// <summary>
         /// Adds a trailing path separator unless there is one; empty stays empty.
         /// </summary>
-        public static string wc(string path)
+        public static string AddTrailingSeparator(string path)
         {
             if (string.IsNullOrEmpty(path) || path.IndexOfAny(Separators, path.Length - 1) >= 0)
             {
@@ -39,7 +39,7 @@ internal sealed class QueryContainer
         /// <summary>
         /// Takes one trailing path separator off.
         /// </summary>
-        public static string wd(string path)
+        public static string RemoveTrailingSeparator(string path)
         {
             if (string.IsNullOrEmpty(path) || path.IndexOfAny(Separators, path.Length - 1) < 0)
             {
@@ -51,7 +51,7 @@ internal sealed class QueryContainer
         /// <summary>
         /// The last path segment: "a/b/c" gives "c".
         /// </summary>
-        public static string wg(string path)
+        public static string GetLastSegment(string path)
         {
             if (string.IsNullOrEmpty(path))
             {
@@ -61,10 +61,10 @@ internal sealed class QueryContainer
         }
 
         /// <summary>
-        /// Applies a layout made by wc(DataGridView): each column as name, display index, width
+        /// Applies a layout made by GetColumnLayout: each column as name, display index, width
         /// and visibility. Columns the layout does not name keep theirs.
         /// </summary>
-        public static void wc(DataGridView grid, string layout)
+        public static void ApplyColumnLayout(DataGridView grid, string layout)
         {
             foreach (string entry in (layout ?? string.Empty).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries))
             {
@@ -79,7 +79,7 @@ internal sealed class QueryContainer
             }
         }
 
-        public static string wc(DataGridView grid)
+        public static string GetColumnLayout(DataGridView grid)
         {
             return string.Join(";", grid.Columns.Cast<DataGridViewColumn>().Select(column => string.Join(",", column.Name, column.DisplayIndex, column.Width, column.Visible)));
         }
@@ -87,7 +87,7 @@ internal sealed class QueryContainer
         /// <summary>
         /// Moves Position to the first row whose column holds the value; false when none does.
         /// </summary>
-        public static bool wc(BindingSource source, string column, object value)
+        public static bool MoveToRow(BindingSource source, string column, object value)
         {
             int index = source.Find(column, value);
             if (index < 0)

@@ -36,9 +36,9 @@ internal sealed class RecordExporter
         dt.Columns.Add(StringResources.ani(2062143966), typeof(int));
         ds.Tables.Add(dt);
         DataRow dr = dt.NewRow();
-        dr[StringResources.ani(2062143744)] = GetSource().GetSettings().yu();
-        dr[StringResources.ani(2062143790)] = GetSource().GetSettings().yt();
-        dr[StringResources.ani(2062143966)] = GetSource().GetSettings().azh().Id;
+        dr[StringResources.ani(2062143744)] = GetSource().GetSettings().GetGenMod();
+        dr[StringResources.ani(2062143790)] = GetSource().GetSettings().GetQueryParm();
+        dr[StringResources.ani(2062143966)] = GetSource().GetSettings().GetBookingInfo().Id;
         dt.Rows.Add(dr);
         return ds;
     }

@@ -88,7 +88,7 @@ internal sealed class RecordPickerForm : Form
             return result;
         }
 
-        DataImporter importer = new DataImporter(Context.GetContext(), default(LookupMode2));
+        DataImporter importer = new DataImporter(Context.GetContext(), default(StatusMode));
         importer.LoadRows();
         importer.SetKey(recordInputBox.GetText());
         DataRow row = importer.FindRow();
@@ -137,7 +137,7 @@ internal sealed class RecordPickerForm : Form
     private void PickRecord()
     {
         this.Cursor = Cursors.WaitCursor;
-        DataImporter importer = new DataImporter(Context.GetContext(), default(LookupMode2));
+        DataImporter importer = new DataImporter(Context.GetContext(), default(StatusMode));
         importer.SetFilter(StringResources.Get(2062146478));
         importer.SetKey(recordInputBox.GetText());
         if (importer.ShowSelectionDialog(this))
@@ -237,7 +237,7 @@ internal sealed class RecordPickerForm : Form
         recordLabel.TabIndex = 6;
         recordLabel.Text = StringResources.Get(2062144999);
         optionsHeaderLabel.BackColor = Color.Transparent;
-        optionsHeaderLabel.SetLineColor(Color.SteelBlue);
+        optionsHeaderLabel.SetTextColor(Color.SteelBlue);
         optionsHeaderLabel.ForeColor = Color.SteelBlue;
         optionsHeaderLabel.Location = new Point(14, 134);
         optionsHeaderLabel.Margin = new Padding(3, 0, 3, 0);
@@ -253,7 +253,7 @@ internal sealed class RecordPickerForm : Form
         descriptionLabel.TabIndex = 4;
         descriptionLabel.Text = StringResources.Get(2062144582);
         headerLabel.BackColor = Color.Transparent;
-        headerLabel.SetLineColor(Color.SteelBlue);
+        headerLabel.SetTextColor(Color.SteelBlue);
         headerLabel.ForeColor = Color.SteelBlue;
         headerLabel.Location = new Point(14, 14);
         headerLabel.Margin = new Padding(3, 0, 3, 0);

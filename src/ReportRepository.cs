@@ -43,7 +43,7 @@ internal sealed class ReportRepository
 	/// <summary>
 	/// ロケールフォルダ
 	/// </summary>
-	private string kod_locale;
+	private string kod_localefolder;
 	
 	/// <summary>
 	/// ファイルパス（またはレポート一覧の文字列）
@@ -186,7 +186,7 @@ internal sealed class ReportRepository
 	{
 		this.SetOwnerId(owner_id);
 		this.SetDataSource(data_source);
-		this.SetLocale(locale);
+		this.SetLocaleFolder(locale);
 		this.SetFilePath(file_path);
 		this.SetStoreInFile(store_in_file);
 		// Installs FastReport designer restrictions that last until RestoreDesignerSettings.
@@ -250,17 +250,17 @@ internal sealed class ReportRepository
 	/// <summary>
 	/// ロケールフォルダ
 	/// </summary>
-	public string GetLocale()
+	public string GetLocaleFolder()
 	{
-		return this.kod_locale;
+		return this.kod_localefolder;
 	}
 	
 	/// <summary>
 	/// ロケールフォルダ
 	/// </summary>
-	public void SetLocale(string strval)
+	public void SetLocaleFolder(string strval)
 	{
-		this.kod_locale = strval;
+		this.kod_localefolder = strval;
 	}
 	
 	/// <summary>
@@ -689,9 +689,9 @@ internal sealed class ReportRepository
 			return result;
 		}
 
-		using (bj form = new bj())
+		using (ReportManagerForm form = new ReportManagerForm())
 		{
-			form.aay(this);
+			form.SetRepository(this);
 			if (form.ShowDialog() == DialogResult.OK)
 			{
 				result = true;
@@ -1364,7 +1364,7 @@ internal sealed class ReportRepository
 		
 		// Res.LocaleFolder is global to FastReport and is set only on the success path, after
 		// preparation.
-		Res.LocaleFolder = this.GetLocale();
+		Res.LocaleFolder = this.GetLocaleFolder();
 		bol_stat = true;
 		return bol_stat;
 	}

@@ -45,7 +45,7 @@ internal sealed class SearchResultForm : Form {
       this.bindingSource = new BindingSource();
       this.bindingSource.DataSource = this.GetModel().GetTable();
       this.grid.dgwMain.DataSource = this.bindingSource;
-      QueryContainer.RecordQueries.wc(this.bindingSource,StringResources.ani(2062127430),this.GetModel().GetKey());
+      QueryContainer.RecordQueries.MoveToRow(this.bindingSource,StringResources.ani(2062127430),this.GetModel().GetKey());
       this.UpdateButtons();
    }
 

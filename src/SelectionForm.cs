@@ -36,11 +36,11 @@ internal sealed class SelectionForm : Form
 
     private void LoadRows()
     {
-        bindingSource.DataSource = selectedSource.Table();
+        bindingSource.DataSource = selectedSource.GetTable();
         grid.DataSource = bindingSource;
-        // SelectedIndex holds the page number (not a row index) of the page picked last time;
+        // SelectedId holds the page number (not a row index) of the page picked last time;
         // when no row holds it the first row stays current.
-        QueryContainer.RecordQueries.wc(bindingSource, StringResources.ani(2062128675), selectedSource.SelectedIndex());
+        QueryContainer.RecordQueries.MoveToRow(bindingSource, StringResources.ani(2062128675), selectedSource.GetSelectedId());
         UpdateButtons();
     }
 
@@ -79,19 +79,19 @@ internal sealed class SelectionForm : Form
 
     /// <summary>
     /// Without a current row nothing is selected and the dialog closes as cancelled, since
-    /// ShowEditor's callers read CurrentRow whenever it returns true.
+    /// ShowSelectionDialog's callers read CurrentRow whenever it returns true.
     /// </summary>
     private void Accept()
     {
         DataRowView current = bindingSource.Current as DataRowView;
         if (current == null)
         {
-            selectedSource.CurrentRow(null);
+            selectedSource.SetCurrentRow(null);
             DialogResult = DialogResult.Cancel;
             return;
         }
 
-        selectedSource.CurrentRow(current.Row);
+        selectedSource.SetCurrentRow(current.Row);
         DialogResult = DialogResult.OK;
     }
 

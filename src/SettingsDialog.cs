@@ -70,24 +70,24 @@ internal sealed class SettingsDialog : System.Windows.Forms.Form
     }
     private void LoadSettings()
     {
-        this.usePagesCheckBox.Checked = this.GetSettings().ShowHeader();
-        this.pageAllCheckBox.Checked = this.GetSettings().UseSsl();
+        this.usePagesCheckBox.Checked = this.GetSettings().UsePages();
+        this.pageAllCheckBox.Checked = this.GetSettings().ExcludePages();
         this.pageListBox.DisplayMember = StringResources.ani(2062135257);
-        if (!System.String.IsNullOrEmpty(this.GetSettings().ServerName()))
+        if (!System.String.IsNullOrEmpty(this.GetSettings().PageIds()))
         {
             ImportTask task = new ImportTask(this.GetSettings().Context(), false);
             task.LoadRows();
             // Each entry must parse as an integer, or Convert.ToInt32 throws and the load stops.
             // IDs no longer found in the table are dropped silently, so the next save rewrites the
             // list without them.
-            string[] pageIds = this.GetSettings().ServerName().Split(new string[] { StringResources.ani(2062127706) }, System.StringSplitOptions.None);
+            string[] pageIds = this.GetSettings().PageIds().Split(new string[] { StringResources.ani(2062127706) }, System.StringSplitOptions.None);
             System.Windows.Forms.BindingSource source = new System.Windows.Forms.BindingSource();
-            source.DataSource = task.Table();
+            source.DataSource = task.GetTable();
             foreach (string pageId in pageIds)
             {
-                // wc moves source.Current to the matching row only when it returns true, so
+                // MoveToRow moves source.Current to the matching row only when it returns true, so
                 // Current is read only inside this branch.
-                if (QueryContainer.RecordQueries.wc(source, StringResources.ani(2062128675), (object)System.Convert.ToInt32(pageId)))
+                if (QueryContainer.RecordQueries.MoveToRow(source, StringResources.ani(2062128675), System.Convert.ToInt32(pageId)))
                 {
                     System.Data.DataRow row = ((System.Data.DataRowView)source.Current).Row;
                     PageItem item = new PageItem();
@@ -102,14 +102,14 @@ internal sealed class SettingsDialog : System.Windows.Forms.Form
         {
             this.pageListBox.SelectedIndex = 0;
         }
-        this.useOptionsCheckBox.Checked = this.GetSettings().Compress();
-        this.optionAllCheckBox.Checked = this.GetSettings().RememberLogin();
+        this.useOptionsCheckBox.Checked = this.GetSettings().UseOptions();
+        this.optionAllCheckBox.Checked = this.GetSettings().ExcludeOptions();
         this.optionListBox.DisplayMember = StringResources.ani(2062135257);
-        if (!System.String.IsNullOrEmpty(this.GetSettings().UserName()))
+        if (!System.String.IsNullOrEmpty(this.GetSettings().OptionIds()))
         {
             ItemSelector selector = new ItemSelector(this.GetSettings().Context(), 0, false);
             selector.LoadData();
-            string[] optionIds = this.GetSettings().UserName().Split(new string[] { StringResources.ani(2062127706) }, System.StringSplitOptions.None);
+            string[] optionIds = this.GetSettings().OptionIds().Split(new string[] { StringResources.ani(2062127706) }, System.StringSplitOptions.None);
             foreach (string optionId in optionIds)
             {
                 selector.SetPath(optionId);
@@ -127,82 +127,82 @@ internal sealed class SettingsDialog : System.Windows.Forms.Form
         {
             this.optionListBox.SelectedIndex = 0;
         }
-        this.beforeCheckBox.Checked = this.GetSettings().AutoSave();
-        this.afterCheckBox.Checked = this.GetSettings().ShowTooltips();
+        this.beforeCheckBox.Checked = this.GetSettings().SubtractGuardaGratis();
+        this.afterCheckBox.Checked = this.GetSettings().AddBonusPrevisao();
         // The dialog offers only two mode buttons, so a stored Combined value is shown as Account.
         // SaveSettings writes Combined back only when neither button is checked.
-        if (this.GetSettings().ThemeChoice() == CalcMode.Combined)
+        if (this.GetSettings().CalculationMode() == CalcMode.Combined)
         {
-            this.GetSettings().ThemeChoice(CalcMode.Account);
+            this.GetSettings().CalculationMode(CalcMode.Account);
         }
-        this.fixedModeRadioButton.Checked = this.GetSettings().ThemeChoice() == CalcMode.Fixed;
-        this.accountModeRadioButton.Checked = this.GetSettings().ThemeChoice() == CalcMode.Account;
-        this.alphaOrderRadioButton.Checked = this.GetSettings().ViewMode() == LookupMode.Alphabetical;
-        this.dateOrderRadioButton.Checked = this.GetSettings().ViewMode() == LookupMode.ByDate;
-        this.codeOnlyRadioButton.Checked = this.GetSettings().ViewMode() == LookupMode.CodeOnly;
+        this.fixedModeRadioButton.Checked = this.GetSettings().CalculationMode() == CalcMode.Fixed;
+        this.accountModeRadioButton.Checked = this.GetSettings().CalculationMode() == CalcMode.Account;
+        this.alphaOrderRadioButton.Checked = this.GetSettings().DrawLookup() == LookupMode.Alphabetical;
+        this.dateOrderRadioButton.Checked = this.GetSettings().DrawLookup() == LookupMode.ByDate;
+        this.codeOnlyRadioButton.Checked = this.GetSettings().DrawLookup() == LookupMode.CodeOnly;
         // The combo holds seven entries, so the stored value must be 0 to 6. Any other value makes
         // SelectedIndex throw ArgumentOutOfRangeException.
-        this.dateFieldComboBox.SelectedIndex = (int)this.GetSettings().ExportFormat();
-        this.dataIndexCheckBox.Checked = this.GetSettings().Verbose();
+        this.dateFieldComboBox.SelectedIndex = (int)this.GetSettings().DateField();
+        this.dataIndexCheckBox.Checked = this.GetSettings().UseReducaoGravarMinimo();
     }
     private bool SaveSettings()
     {
-        this.GetSettings().ShowHeader(this.usePagesCheckBox.Checked);
-        this.GetSettings().UseSsl(this.pageAllCheckBox.Checked);
+        this.GetSettings().UsePages(this.usePagesCheckBox.Checked);
+        this.GetSettings().ExcludePages(this.pageAllCheckBox.Checked);
         // Page IDs are rebuilt from scratch with a separator only between entries, never leading
         // or trailing. For example, items 3 and 7 give "3", the separator, then "7". LoadSettings
         // reads this back by splitting on the same separator.
-        this.GetSettings().ServerName(System.String.Empty);
+        this.GetSettings().PageIds(System.String.Empty);
         foreach (PageItem item in this.pageListBox.Items)
         {
-            if (!System.String.IsNullOrEmpty(this.GetSettings().ServerName()))
+            if (!System.String.IsNullOrEmpty(this.GetSettings().PageIds()))
             {
-                this.GetSettings().ServerName(this.GetSettings().ServerName() + StringResources.ani(2062127706));
+                this.GetSettings().PageIds(this.GetSettings().PageIds() + StringResources.ani(2062127706));
             }
-            this.GetSettings().ServerName(this.GetSettings().ServerName() + item.ID.ToString());
+            this.GetSettings().PageIds(this.GetSettings().PageIds() + item.ID.ToString());
         }
-        this.GetSettings().Compress(this.useOptionsCheckBox.Checked);
-        this.GetSettings().RememberLogin(this.optionAllCheckBox.Checked);
+        this.GetSettings().UseOptions(this.useOptionsCheckBox.Checked);
+        this.GetSettings().ExcludeOptions(this.optionAllCheckBox.Checked);
         // Same rebuild as the page list, using the string paths held by OptionItem.
-        this.GetSettings().UserName(System.String.Empty);
+        this.GetSettings().OptionIds(System.String.Empty);
         foreach (OptionItem item in this.optionListBox.Items)
         {
-            if (!System.String.IsNullOrEmpty(this.GetSettings().UserName()))
+            if (!System.String.IsNullOrEmpty(this.GetSettings().OptionIds()))
             {
-                this.GetSettings().UserName(this.GetSettings().UserName() + StringResources.ani(2062127706));
+                this.GetSettings().OptionIds(this.GetSettings().OptionIds() + StringResources.ani(2062127706));
             }
-            this.GetSettings().UserName(this.GetSettings().UserName() + item.ID.ToString());
+            this.GetSettings().OptionIds(this.GetSettings().OptionIds() + item.ID.ToString());
         }
-        this.GetSettings().AutoSave(this.beforeCheckBox.Checked);
-        this.GetSettings().ShowTooltips(this.afterCheckBox.Checked);
+        this.GetSettings().SubtractGuardaGratis(this.beforeCheckBox.Checked);
+        this.GetSettings().AddBonusPrevisao(this.afterCheckBox.Checked);
         if (this.fixedModeRadioButton.Checked)
         {
-            this.GetSettings().ThemeChoice(CalcMode.Fixed);
+            this.GetSettings().CalculationMode(CalcMode.Fixed);
         }
         else if (this.accountModeRadioButton.Checked)
         {
-            this.GetSettings().ThemeChoice(CalcMode.Account);
+            this.GetSettings().CalculationMode(CalcMode.Account);
         }
         else
         {
-            this.GetSettings().ThemeChoice(CalcMode.Combined);
+            this.GetSettings().CalculationMode(CalcMode.Combined);
         }
         if (this.alphaOrderRadioButton.Checked)
         {
-            this.GetSettings().ViewMode(LookupMode.Alphabetical);
+            this.GetSettings().DrawLookup(LookupMode.Alphabetical);
         }
         else if (this.dateOrderRadioButton.Checked)
         {
-            this.GetSettings().ViewMode(LookupMode.ByDate);
+            this.GetSettings().DrawLookup(LookupMode.ByDate);
         }
         else
         {
-            this.GetSettings().ViewMode(LookupMode.CodeOnly);
+            this.GetSettings().DrawLookup(LookupMode.CodeOnly);
         }
         // The combo index maps directly onto ExportFormat, so item order in the combo must match
         // the enum order.
-        this.GetSettings().ExportFormat((ExportFormat)this.dateFieldComboBox.SelectedIndex);
-        this.GetSettings().Verbose(this.dataIndexCheckBox.Checked);
+        this.GetSettings().DateField((ExportFormat)this.dateFieldComboBox.SelectedIndex);
+        this.GetSettings().UseReducaoGravarMinimo(this.dataIndexCheckBox.Checked);
         return true;
     }
     private void cancelButton_Click(object sender, System.EventArgs e)
@@ -243,7 +243,7 @@ internal sealed class SettingsDialog : System.Windows.Forms.Form
                 System.Windows.Forms.MessageBox.Show(error, StringResources.ani(2062134704), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                 return;
             }
-            if (this.GetSettings().Context().GetProgressValue() == 2 && !this.GetSettings().Context().IsCancelled() && !Validation.ValidateFileVersion(StringResources.ani(2062127698) + this.GetSettings().Context().GetProductVersion(), this.GetSettings().Context().GetSettings().yt(), out error))
+            if (this.GetSettings().Context().GetProgressValue() == 2 && !this.GetSettings().Context().IsCancelled() && !Validation.ValidateFileVersion(StringResources.ani(2062127698) + this.GetSettings().Context().GetProductVersion(), this.GetSettings().Context().GetSettings().GetQueryParm(), out error))
             {
                 System.Windows.Forms.MessageBox.Show(error, StringResources.ani(2062134704), System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Hand);
                 return;
@@ -327,12 +327,12 @@ internal sealed class SettingsDialog : System.Windows.Forms.Form
         this.Cursor = System.Windows.Forms.Cursors.WaitCursor;
         ImportTask task = new ImportTask(this.GetSettings().Context(), false);
         // Preselects the page picked last time so that repeated adds start from the same place.
-        task.SelectedIndex(this.lastPageId);
-        if (task.ShowEditor(this))
+        task.SetSelectedId(this.lastPageId);
+        if (task.ShowSelectionDialog(this))
         {
             PageItem item = new PageItem();
-            item.ID = (int)task.CurrentRow()[StringResources.ani(2062128675)];
-            item.Name = System.String.Format(StringResources.ani(2062128060), task.CurrentRow()[StringResources.ani(2062127114)].ToString(), item.ID.ToString());
+            item.ID = (int)task.GetCurrentRow()[StringResources.ani(2062128675)];
+            item.Name = System.String.Format(StringResources.ani(2062128060), task.GetCurrentRow()[StringResources.ani(2062127114)].ToString(), item.ID.ToString());
             // lastPageId is updated even when the page is already listed and is not added again.
             this.lastPageId = item.ID;
             bool exists = false;
@@ -455,7 +455,7 @@ internal sealed class SettingsDialog : System.Windows.Forms.Form
     }
     private void ShowHelpTopic()
     {
-        System.Windows.Forms.Help.ShowHelp(this, this.GetSettings().Context().GetUpdateFilePath(), StringResources.ani(2062127689));
+        System.Windows.Forms.Help.ShowHelp(this, this.GetSettings().Context().GetHelpFilePath(), StringResources.ani(2062127689));
     }
     private void previewButton_Click(object sender, System.EventArgs e)
     {
@@ -788,7 +788,7 @@ internal sealed class SettingsDialog : System.Windows.Forms.Form
         this.reportAlertLabel.TabIndex = 3;
         this.reportAlertLabel.Text = resources.GetString(StringResources.ani(2062148810));
         this.dataIndexTitleLabel.BackColor = System.Drawing.Color.Transparent;
-        this.dataIndexTitleLabel.SetLineColor(System.Drawing.Color.SteelBlue);
+        this.dataIndexTitleLabel.SetTextColor(System.Drawing.Color.SteelBlue);
         this.dataIndexTitleLabel.ForeColor = System.Drawing.Color.SteelBlue;
         this.dataIndexTitleLabel.Location = new System.Drawing.Point(406, 306);
         this.dataIndexTitleLabel.Margin = new System.Windows.Forms.Padding(3, 0, 3, 0);
@@ -799,7 +799,7 @@ internal sealed class SettingsDialog : System.Windows.Forms.Form
         this.dataIndexTitleLabel.Text = StringResources.ani(2062128451);
         this.dataIndexTitleLabel.SetUnderlined(false);
         this.orderTitleLabel.BackColor = System.Drawing.Color.Transparent;
-        this.orderTitleLabel.SetLineColor(System.Drawing.Color.SteelBlue);
+        this.orderTitleLabel.SetTextColor(System.Drawing.Color.SteelBlue);
         this.orderTitleLabel.ForeColor = System.Drawing.Color.SteelBlue;
         this.orderTitleLabel.Location = new System.Drawing.Point(406, 201);
         this.orderTitleLabel.Margin = new System.Windows.Forms.Padding(3, 0, 3, 0);
@@ -810,7 +810,7 @@ internal sealed class SettingsDialog : System.Windows.Forms.Form
         this.orderTitleLabel.Text = StringResources.ani(2062148750);
         this.orderTitleLabel.SetUnderlined(false);
         this.filterTitleLabel.BackColor = System.Drawing.Color.Transparent;
-        this.filterTitleLabel.SetLineColor(System.Drawing.Color.SteelBlue);
+        this.filterTitleLabel.SetTextColor(System.Drawing.Color.SteelBlue);
         this.filterTitleLabel.ForeColor = System.Drawing.Color.SteelBlue;
         this.filterTitleLabel.Location = new System.Drawing.Point(406, 95);
         this.filterTitleLabel.Margin = new System.Windows.Forms.Padding(3, 0, 3, 0);
@@ -821,7 +821,7 @@ internal sealed class SettingsDialog : System.Windows.Forms.Form
         this.filterTitleLabel.Text = StringResources.ani(2062149488);
         this.filterTitleLabel.SetUnderlined(false);
         this.timingTitleLabel.BackColor = System.Drawing.Color.Transparent;
-        this.timingTitleLabel.SetLineColor(System.Drawing.Color.SteelBlue);
+        this.timingTitleLabel.SetTextColor(System.Drawing.Color.SteelBlue);
         this.timingTitleLabel.ForeColor = System.Drawing.Color.SteelBlue;
         this.timingTitleLabel.Location = new System.Drawing.Point(406, 12);
         this.timingTitleLabel.Margin = new System.Windows.Forms.Padding(3, 0, 3, 0);
@@ -832,7 +832,7 @@ internal sealed class SettingsDialog : System.Windows.Forms.Form
         this.timingTitleLabel.Text = StringResources.ani(2062149592);
         this.timingTitleLabel.SetUnderlined(false);
         this.pageTitleLabel.BackColor = System.Drawing.Color.Transparent;
-        this.pageTitleLabel.SetLineColor(System.Drawing.Color.SteelBlue);
+        this.pageTitleLabel.SetTextColor(System.Drawing.Color.SteelBlue);
         this.pageTitleLabel.ForeColor = System.Drawing.Color.SteelBlue;
         this.pageTitleLabel.Location = new System.Drawing.Point(12, 12);
         this.pageTitleLabel.Margin = new System.Windows.Forms.Padding(3, 0, 3, 0);
@@ -876,7 +876,7 @@ internal sealed class SettingsDialog : System.Windows.Forms.Form
         this.PerformLayout();
     }
     /// <summary>
-    /// List entry for a page. ID is the integer key saved in ServerName, and Name is the display
+    /// List entry for a page. ID is the integer key saved in PageIds, and Name is the display
     /// text.
     /// </summary>
     internal sealed class PageItem
@@ -907,7 +907,7 @@ internal sealed class SettingsDialog : System.Windows.Forms.Form
         }
     }
     /// <summary>
-    /// List entry for an option. ID is the path string from ItemSelector, saved in UserName.
+    /// List entry for an option. ID is the path string from ItemSelector, saved in OptionIds.
     /// </summary>
     internal sealed class OptionItem
     {

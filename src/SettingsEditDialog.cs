@@ -230,7 +230,7 @@ internal sealed class SettingsEditDialog : System.Windows.Forms.Form
         // LINEA
         // 
         this.LINEA.BackColor = System.Drawing.Color.Transparent;
-        this.LINEA.SetLineColor(System.Drawing.Color.SteelBlue);
+        this.LINEA.SetTextColor(System.Drawing.Color.SteelBlue);
         this.LINEA.ForeColor = System.Drawing.Color.SteelBlue;
         this.LINEA.Location = new System.Drawing.Point(15, 88);
         this.LINEA.Margin = new System.Windows.Forms.Padding(3, 0, 3, 0);
@@ -244,7 +244,7 @@ internal sealed class SettingsEditDialog : System.Windows.Forms.Form
         // LINEA_DETTAGLIO
         // 
         this.LINEA_DETTAGLIO.BackColor = System.Drawing.Color.Transparent;
-        this.LINEA_DETTAGLIO.SetLineColor(System.Drawing.Color.SteelBlue);
+        this.LINEA_DETTAGLIO.SetTextColor(System.Drawing.Color.SteelBlue);
         this.LINEA_DETTAGLIO.ForeColor = System.Drawing.Color.SteelBlue;
         this.LINEA_DETTAGLIO.Location = new System.Drawing.Point(14, 14);
         this.LINEA_DETTAGLIO.Margin = new System.Windows.Forms.Padding(3, 0, 3, 0);

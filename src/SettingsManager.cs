@@ -20,137 +20,137 @@ internal sealed class SettingsManager
     }
     #endregion
 
-    #region ShowHeader
-    private bool showHeader;
-    public bool ShowHeader()
+    #region UsePages
+    private bool usePages;
+    public bool UsePages()
     {
-        return showHeader;
+        return usePages;
     }
-    public void ShowHeader(bool showHeader)
+    public void UsePages(bool usePages)
     {
-        this.showHeader = showHeader;
-    }
-    #endregion
-    #region ServerName
-    private string serverName;
-    public string ServerName()
-    {
-        return serverName;
-    }
-    public void ServerName(string serverName)
-    {
-        this.serverName = serverName;
+        this.usePages = usePages;
     }
     #endregion
-    #region UseSsl
-    private bool useSsl;
-    public bool UseSsl()
+    #region PageIds
+    private string pageIds;
+    public string PageIds()
     {
-        return useSsl;
+        return pageIds;
     }
-    public void UseSsl(bool useSsl)
+    public void PageIds(string pageIds)
     {
-        this.useSsl = useSsl;
-    }
-    #endregion
-    #region Compress
-    private bool compress;
-    public bool Compress()
-    {
-        return compress;
-    }
-    public void Compress(bool compress)
-    {
-        this.compress = compress;
+        this.pageIds = pageIds;
     }
     #endregion
-    #region UserName
-    private string userName;
-    public string UserName()
+    #region ExcludePages
+    private bool excludePages;
+    public bool ExcludePages()
     {
-        return userName;
+        return excludePages;
     }
-    public void UserName(string userName)
+    public void ExcludePages(bool excludePages)
     {
-        this.userName = userName;
-    }
-    #endregion
-    #region RememberLogin
-    private bool rememberLogin;
-    public bool RememberLogin()
-    {
-        return rememberLogin;
-    }
-    public void RememberLogin(bool rememberLogin)
-    {
-        this.rememberLogin = rememberLogin;
+        this.excludePages = excludePages;
     }
     #endregion
-    #region AutoSave
-    private bool autoSave;
-    public bool AutoSave()
+    #region UseOptions
+    private bool useOptions;
+    public bool UseOptions()
     {
-        return autoSave;
+        return useOptions;
     }
-    public void AutoSave(bool autoSave)
+    public void UseOptions(bool useOptions)
     {
-        this.autoSave = autoSave;
-    }
-    #endregion
-    #region ShowTooltips
-    private bool showTooltips;
-    public bool ShowTooltips()
-    {
-        return showTooltips;
-    }
-    public void ShowTooltips(bool showTooltips)
-    {
-        this.showTooltips = showTooltips;
+        this.useOptions = useOptions;
     }
     #endregion
-    #region ThemeChoice
-    private CalcMode themeChoice;
-    public CalcMode ThemeChoice()
+    #region OptionIds
+    private string optionIds;
+    public string OptionIds()
     {
-        return themeChoice;
+        return optionIds;
     }
-    public void ThemeChoice(CalcMode themeChoice)
+    public void OptionIds(string optionIds)
     {
-        this.themeChoice = themeChoice;
-    }
-    #endregion
-    #region ViewMode
-    private LookupMode viewMode;
-    public LookupMode ViewMode()
-    {
-        return viewMode;
-    }
-    public void ViewMode(LookupMode viewMode)
-    {
-        this.viewMode = viewMode;
+        this.optionIds = optionIds;
     }
     #endregion
-    #region ExportFormat
-    private ExportFormat exportFormat;
-    public ExportFormat ExportFormat()
+    #region ExcludeOptions
+    private bool excludeOptions;
+    public bool ExcludeOptions()
     {
-        return exportFormat;
+        return excludeOptions;
     }
-    public void ExportFormat(ExportFormat exportFormat)
+    public void ExcludeOptions(bool excludeOptions)
     {
-        this.exportFormat = exportFormat;
+        this.excludeOptions = excludeOptions;
+    }
+    #endregion
+    #region SubtractGuardaGratis
+    private bool subtractGuardaGratis;
+    public bool SubtractGuardaGratis()
+    {
+        return subtractGuardaGratis;
+    }
+    public void SubtractGuardaGratis(bool subtractGuardaGratis)
+    {
+        this.subtractGuardaGratis = subtractGuardaGratis;
+    }
+    #endregion
+    #region AddBonusPrevisao
+    private bool addBonusPrevisao;
+    public bool AddBonusPrevisao()
+    {
+        return addBonusPrevisao;
+    }
+    public void AddBonusPrevisao(bool addBonusPrevisao)
+    {
+        this.addBonusPrevisao = addBonusPrevisao;
+    }
+    #endregion
+    #region CalculationMode
+    private CalcMode calculationMode;
+    public CalcMode CalculationMode()
+    {
+        return calculationMode;
+    }
+    public void CalculationMode(CalcMode calculationMode)
+    {
+        this.calculationMode = calculationMode;
+    }
+    #endregion
+    #region DrawLookup
+    private LookupMode drawLookup;
+    public LookupMode DrawLookup()
+    {
+        return drawLookup;
+    }
+    public void DrawLookup(LookupMode drawLookup)
+    {
+        this.drawLookup = drawLookup;
+    }
+    #endregion
+    #region DateField
+    private ExportFormat dateField;
+    public ExportFormat DateField()
+    {
+        return dateField;
+    }
+    public void DateField(ExportFormat dateField)
+    {
+        this.dateField = dateField;
     }
     #endregion
 
-    #region Verbose
-    private bool verbose;
-    public bool Verbose()
+    #region UseReducaoGravarMinimo
+    private bool useReducaoGravarMinimo;
+    public bool UseReducaoGravarMinimo()
     {
-        return verbose;
+        return useReducaoGravarMinimo;
     }
-    public void Verbose(bool verbose)
+    public void UseReducaoGravarMinimo(bool useReducaoGravarMinimo)
     {
-        this.verbose = verbose;
+        this.useReducaoGravarMinimo = useReducaoGravarMinimo;
     }
     #endregion
     #endregion
@@ -160,7 +160,7 @@ internal sealed class SettingsManager
         Context(context);
         // The section name is fixed once here. LoadSettings and SaveSettings both rely on it, so a
         // later change in the settings of the context does not move the section.
-        section = StringResources.ani(2062127282) + Context().GetSettings().yp();
+        section = StringResources.ani(2062127282) + Context().GetSettings().GetEncodedName();
     }
     /// <summary>
     /// Returns true only after OK is pressed and the save reports success. Cancel writes nothing to
@@ -185,25 +185,25 @@ internal sealed class SettingsManager
         return retcode;
     }
     /// <summary>
-    /// Defaults for missing keys: AutoSave and ShowTooltips true, ThemeChoice 1, and every other
+    /// Defaults for missing keys: SubtractGuardaGratis and AddBonusPrevisao true, CalculationMode 1, and every other
     /// option false, empty or 0. Stored integers are cast straight to their enums. C# accepts a
     /// value that names no member.
     /// </summary>
     public bool LoadSettings()
     {
         XmlConfig config = new XmlConfig(Context().GetSettingsPath(), true);
-        ShowHeader(config.GetBool(section, StringResources.ani(2062127960), false));
-        UseSsl(config.GetBool(section, StringResources.ani(2062127944), false));
-        ServerName(config.GetText(section, StringResources.ani(2062127991), string.Empty));
-        Compress(config.GetBool(section, StringResources.ani(2062127975), false));
-        RememberLogin(config.GetBool(section, StringResources.ani(2062127892), false));
-        UserName(config.GetText(section, StringResources.ani(2062127872), string.Empty));
-        AutoSave(config.GetBool(section, StringResources.ani(2062127921), true));
-        ShowTooltips(config.GetBool(section, StringResources.ani(2062128090), true));
-        ThemeChoice((CalcMode)config.GetInt(section, StringResources.ani(2062128073), 1));
-        ViewMode((LookupMode)config.GetInt(section, StringResources.ani(2062129973), 0));
-        ExportFormat((ExportFormat)config.GetInt(section, StringResources.ani(2062128118), 0));
-        Verbose(config.GetBool(section, StringResources.ani(2062128025), false));
+        UsePages(config.GetBool(section, StringResources.ani(2062127960), false));
+        ExcludePages(config.GetBool(section, StringResources.ani(2062127944), false));
+        PageIds(config.GetText(section, StringResources.ani(2062127991), string.Empty));
+        UseOptions(config.GetBool(section, StringResources.ani(2062127975), false));
+        ExcludeOptions(config.GetBool(section, StringResources.ani(2062127892), false));
+        OptionIds(config.GetText(section, StringResources.ani(2062127872), string.Empty));
+        SubtractGuardaGratis(config.GetBool(section, StringResources.ani(2062127921), true));
+        AddBonusPrevisao(config.GetBool(section, StringResources.ani(2062128090), true));
+        CalculationMode((CalcMode)config.GetInt(section, StringResources.ani(2062128073), 1));
+        DrawLookup((LookupMode)config.GetInt(section, StringResources.ani(2062129973), 0));
+        DateField((ExportFormat)config.GetInt(section, StringResources.ani(2062128118), 0));
+        UseReducaoGravarMinimo(config.GetBool(section, StringResources.ani(2062128025), false));
         // Load never calls Save, so reading leaves the file as it was.
         config.Close();
         return true;
@@ -215,20 +215,20 @@ internal sealed class SettingsManager
     public bool SaveSettings()
     {
         XmlConfig config = new XmlConfig(Context().GetSettingsPath(), true);
-        config.SetBool(section, StringResources.ani(2062127960), ShowHeader(), false);
-        config.SetBool(section, StringResources.ani(2062127944), UseSsl(), false);
-        config.SetText(section, StringResources.ani(2062127991), ServerName(), false);
-        config.SetBool(section, StringResources.ani(2062127975), Compress(), false);
-        config.SetBool(section, StringResources.ani(2062127892), RememberLogin(), false);
-        config.SetText(section, StringResources.ani(2062127872), UserName(), false);
-        config.SetBool(section, StringResources.ani(2062127921), AutoSave(), false);
-        config.SetBool(section, StringResources.ani(2062128090), ShowTooltips(), false);
+        config.SetBool(section, StringResources.ani(2062127960), UsePages(), false);
+        config.SetBool(section, StringResources.ani(2062127944), ExcludePages(), false);
+        config.SetText(section, StringResources.ani(2062127991), PageIds(), false);
+        config.SetBool(section, StringResources.ani(2062127975), UseOptions(), false);
+        config.SetBool(section, StringResources.ani(2062127892), ExcludeOptions(), false);
+        config.SetText(section, StringResources.ani(2062127872), OptionIds(), false);
+        config.SetBool(section, StringResources.ani(2062127921), SubtractGuardaGratis(), false);
+        config.SetBool(section, StringResources.ani(2062128090), AddBonusPrevisao(), false);
         // Enums are stored as their integer value, so renumbering a member changes the meaning of
         // files already saved.
-        config.SetInt(section, StringResources.ani(2062128073), (int)ThemeChoice(), false);
-        config.SetInt(section, StringResources.ani(2062129973), (int)ViewMode(), false);
-        config.SetInt(section, StringResources.ani(2062128118), (int)ExportFormat(), false);
-        config.SetBool(section, StringResources.ani(2062128025), Verbose(), false);
+        config.SetInt(section, StringResources.ani(2062128073), (int)CalculationMode(), false);
+        config.SetInt(section, StringResources.ani(2062129973), (int)DrawLookup(), false);
+        config.SetInt(section, StringResources.ani(2062128118), (int)DateField(), false);
+        config.SetBool(section, StringResources.ani(2062128025), UseReducaoGravarMinimo(), false);
         config.Save();
         config.Close();
         return true;

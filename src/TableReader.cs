@@ -15,14 +15,14 @@ using System.Collections.Generic;
    this.reader = reader;
    this.ColumnCount = 0;
    this.rowIndex = -1;
-   this.RowCount = (int)reader.bcc();
+   this.RowCount = (int)reader.ReadUInt32();
    if (this.RowCount != 0)
    {
-    this.ColumnCount = (int)reader.bcc();
+    this.ColumnCount = (int)reader.ReadUInt32();
     this.columns.Capacity = this.ColumnCount;
     for (int i = 0; i < this.ColumnCount; i++)
     {
-     this.columns.Add(reader.bby());
+     this.columns.Add(reader.ReadString());
     }
    }
   }
@@ -45,34 +45,34 @@ using System.Collections.Generic;
    for (int i = 0; i < this.columns.Count; i++)
    {
     VariantValue value = new VariantValue();
-    switch ((EncryptedStreamWriter.FieldType)this.reader.bcf())
+    switch ((EncryptedStreamWriter.FieldType)this.reader.ReadCellType())
     {
     case EncryptedStreamWriter.FieldType.Int64:
-     value.SetLong(this.reader.bcg());
+     value.SetLong(this.reader.ReadInt64());
      break;
     case EncryptedStreamWriter.FieldType.Decimal:
-     value.SetDecimal(this.reader.bch());
+     value.SetDecimal(this.reader.ReadDecimal());
      break;
     case EncryptedStreamWriter.FieldType.String:
-     value.SetText(this.reader.bci());
+     value.SetText(this.reader.ReadString());
      break;
     case EncryptedStreamWriter.FieldType.Boolean:
-     value.SetBoolean(this.reader.bcj());
+     value.SetBoolean(this.reader.ReadBoolean());
      break;
     case EncryptedStreamWriter.FieldType.Integer:
-     value.SetInt(this.reader.bcd());
+     value.SetInt(this.reader.ReadInt32());
      break;
     case EncryptedStreamWriter.FieldType.Date:
-     value.SetDate(this.reader.akw());
+     value.SetDate(this.reader.ReadDateTime());
      break;
     case EncryptedStreamWriter.FieldType.Time:
-     value.SetTime(this.reader.akx().TimeOfDay);
+     value.SetTime(this.reader.ReadDateTime().TimeOfDay);
      break;
     case EncryptedStreamWriter.FieldType.DateTime:
-     value.SetDateTime(this.reader.aky());
+     value.SetDateTime(this.reader.ReadDateTime());
      break;
     case EncryptedStreamWriter.FieldType.Blob:
-     value.SetBytes(this.reader.bck());
+     value.SetBytes(this.reader.ReadBytes());
      break;
     }
     this.values.Add(value);

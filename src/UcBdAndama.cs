@@ -818,31 +818,31 @@ internal sealed class LicenseManager
 		return activatedState;
 	}
 }
-public sealed class LicenseEntry
+public sealed class ConditionEntry
 {
-	public readonly LicenseKind category;
-	public readonly string title;
-	public readonly Edition tier;
+	public readonly ConditionKind kind;
+	public readonly string column;
+	public readonly ComparisonOperator comparison;
 	public readonly EntryList entries;
-	public LicenseEntry(LicenseKind kind)
+	public ConditionEntry(ConditionKind kind)
 	{
-		category = kind;
+		this.kind = kind;
 	}
 
-	public LicenseEntry(string title, Edition tier, VariantValue value)
+	public ConditionEntry(string column, ComparisonOperator comparison, VariantValue value)
 	{
-		category = LicenseKind.Entry;
-		this.title = title;
-		this.tier = tier;
+		kind = ConditionKind.Condition;
+		this.column = column;
+		this.comparison = comparison;
 		entries = new EntryList();
 		entries.Add(value);
 	}
 
-	public LicenseEntry(string title, Edition tier, EntryList entries)
+	public ConditionEntry(string column, ComparisonOperator comparison, EntryList entries)
 	{
-		category = LicenseKind.Entry;
-		this.title = title;
-		this.tier = tier;
+		kind = ConditionKind.Condition;
+		this.column = column;
+		this.comparison = comparison;
 		this.entries = entries;
 	}
 }

@@ -7,7 +7,7 @@ using System.Windows.Forms;
 public sealed class UnderlinedLabel : Control
 {
 	private bool underlined;
-	private Color lineColor = Color.SteelBlue;
+	private Color textColor = Color.SteelBlue;
 	public UnderlinedLabel()
 	{
 		SetStyle(ControlStyles.SupportsTransparentBackColor, true);
@@ -37,7 +37,7 @@ public sealed class UnderlinedLabel : Control
 		}
 		else
 		{
-			using (SolidBrush brush = new SolidBrush(GetLineColor()))
+			using (SolidBrush brush = new SolidBrush(GetTextColor()))
 			{
 				graphics.DrawString(Text, boldFont, brush, 0f, top);
 			}
@@ -49,8 +49,8 @@ public sealed class UnderlinedLabel : Control
 		boldFont.Dispose();
 	}
 	protected override Size DefaultSize { get { return new Size(75, 21); } }
-	public Color GetLineColor() { return lineColor; }
-	public void SetLineColor(Color value) { lineColor = value; }
+	public Color GetTextColor() { return textColor; }
+	public void SetTextColor(Color value) { textColor = value; }
 	[Localizable(true)]
 	public override string Text { get { return base.Text; } set { string oldText = base.Text; base.Text = value; if (Visible) { if (oldText != value) Invalidate(); } } }
 	public bool IsUnderlined()

@@ -44,29 +44,29 @@ internal sealed partial class UpdateManager
 
     #region "ToolStripItems functions"
 
-    public ActionCallback GetLogger() => closeCallback;
-    public void SetLogger(ActionCallback value) => closeCallback = value;
+    public ActionCallback GetCloseCallback() => closeCallback;
+    public void SetCloseCallback(ActionCallback value) => closeCallback = value;
 
-    public string GetAppDirectory() => QueryContainer.RecordQueries.wc(AppDomain.CurrentDomain.BaseDirectory);
-    public string GetTempFilePath() => QueryContainer.RecordQueries.wc(Path.GetTempPath()) + StringResources.ani(2062144361);
+    public string GetAppDirectory() => QueryContainer.RecordQueries.AddTrailingSeparator(AppDomain.CurrentDomain.BaseDirectory);
+    public string GetTempDirectory() => QueryContainer.RecordQueries.AddTrailingSeparator(Path.GetTempPath()) + StringResources.ani(2062144361);
 
-    public string GetSettingsPath() => GetSettings().yi() + StringResources.ani(2062144315);
-    public string GetDownloadUrl() => string.Format(StringResources.ani(2062144292), GetSettings().yo());
+    public string GetSettingsPath() => GetSettings().GetFolder() + StringResources.ani(2062144315);
+    public string GetReportFilePath() => string.Format(StringResources.ani(2062144292), GetSettings().GetRootFolder());
     public string BuildTitle()
     {
-        return string.Format(StringResources.ani(2062144461), GetSettings().yi(), GetSettings().yq());
+        return string.Format(StringResources.ani(2062144461), GetSettings().GetFolder(), GetSettings().GetSafeName());
     }
 
-    public string GetCommonDataPath() => QueryContainer.RecordQueries.wc(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)) + StringResources.ani(2062144497);
+    public string GetCommonDataPath() => QueryContainer.RecordQueries.AddTrailingSeparator(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)) + StringResources.ani(2062144497);
 
     public string GetInstalledExePath() => string.Format(StringResources.ani(2062144394), GetAppDirectory());
-    public string GetUpdateFilePath() => GetAppDirectory() + StringResources.ani(2062144430);
+    public string GetHelpFilePath() => GetAppDirectory() + StringResources.ani(2062144430);
     public string GetLocalConfigPath() => GetAppDirectory() + StringResources.ani(2062144093);
 
     public bool IsSilent() => this.silent;
     public void SetSilent(bool value) => this.silent = value;
-    public bool IsUpdateRequired() => this.cancelRequested;
-    public void SetUpdateRequired(bool value) => this.cancelRequested = value;
+    public bool IsCancelRequested() => this.cancelRequested;
+    public void SetCancelRequested(bool value) => this.cancelRequested = value;
 
     public string GetProductVersion() => Application.ProductVersion;
 
@@ -132,8 +132,8 @@ internal sealed partial class UpdateManager
         this.toolbar = value;
     }
 
-    public ConfigLoader GetUpdateChecker() => this.configLoader;
-    public void SetUpdateChecker(ConfigLoader value) => this.configLoader = value;
+    public ConfigLoader GetConfigLoader() => this.configLoader;
+    public void SetConfigLoader(ConfigLoader value) => this.configLoader = value;
 
     public string GetStatusText() => this.statusText;
     public void SetStatusText(string value) => this.statusText = value;
@@ -250,7 +250,7 @@ internal sealed partial class UpdateManager
                                         , 30
                                         , this.GetProductName(), this.GetVersionShort()
                                         , StringResources.ani(2062144192), StringResources.ani(2062144238)
-                                        , QueryContainer.RecordQueries.wc(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData))
+                                        , QueryContainer.RecordQueries.AddTrailingSeparator(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData))
                                         + StringResources.ani(2062144134));
         if (isTrial)
         {
@@ -293,11 +293,11 @@ internal sealed partial class UpdateManager
         var paramValue = string.Empty;
         if (this.TryGetCommandLineValue(StringResources.ani(2062101880), Environment.CommandLine, out paramValue))
         {
-            this.GetSettings().yj(QueryContainer.RecordQueries.wc(paramValue));
+            this.GetSettings().SetPath(QueryContainer.RecordQueries.AddTrailingSeparator(paramValue));
         }
         // The base path is the only required parameter; the parent folders below are derived from
         // it.
-        if (string.IsNullOrEmpty(this.GetSettings().yj()))
+        if (string.IsNullOrEmpty(this.GetSettings().GetPath()))
         {
             this.ShowError(StringResources.ani(2062101869));
             return result;
@@ -306,32 +306,32 @@ internal sealed partial class UpdateManager
         {
             // Either derived folder may be empty when the path does not have the expected shape;
             // see GetParentFolder.
-            this.GetSettings().yi(this.GetParentFolder(this.GetSettings().yj(), true));
-            this.GetSettings().yo(this.GetParentFolder(this.GetSettings().yj(), false));
+            this.GetSettings().SetFolder(this.GetParentFolder(this.GetSettings().GetPath(), true));
+            this.GetSettings().SetRootFolder(this.GetParentFolder(this.GetSettings().GetPath(), false));
         }
         if (this.TryGetCommandLineValue(StringResources.ani(2062101968), Environment.CommandLine, out paramValue))
         {
-            this.GetSettings().yk(paramValue);
+            this.GetSettings().SetUser(paramValue);
         }
         if (this.TryGetCommandLineValue(StringResources.ani(2062101955), Environment.CommandLine, out paramValue))
         {
-            this.GetSettings().yl(paramValue);
+            this.GetSettings().SetName(paramValue);
         }
         if (this.TryGetCommandLineValue(StringResources.ani(2062102000), Environment.CommandLine, out paramValue))
         {
-            this.GetSettings().yn(QueryContainer.RecordQueries.wc(paramValue));
+            this.GetSettings().SetOutputPath(QueryContainer.RecordQueries.AddTrailingSeparator(paramValue));
         }
         if (this.TryGetCommandLineValue(StringResources.ani(2062101991), Environment.CommandLine, out paramValue))
         {
-            this.GetSettings().ym(paramValue);
+            this.GetSettings().SetLossText(paramValue);
         }
         decimal outValue;
         // The fixed separator is swapped for the current culture's number decimal separator
-        // before parsing with the current culture. ToDisplayString writes decimals with the same
+        // before parsing with the current culture. ToSqlLiteral writes decimals with the same
         // fixed separator.
-        if (decimal.TryParse(this.GetSettings().ym().Replace(StringResources.ani(2062125494), CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator), out outValue))
+        if (decimal.TryParse(this.GetSettings().GetLossText().Replace(StringResources.ani(2062125494), CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator), out outValue))
         {
-            this.GetSettings().yi(outValue);
+            this.GetSettings().SetLoss(outValue);
         }
         else
         {
@@ -339,42 +339,42 @@ internal sealed partial class UpdateManager
             return result;
         }
         // The same fixed separator is stripped from both derived keys.
-        this.GetSettings().yr(QueryContainer.RecordQueries.wg(QueryContainer.RecordQueries.wd(this.GetSettings().yi())).Replace(StringResources.ani(2062125494), string.Empty));
-        this.GetSettings().ys(QueryContainer.RecordQueries.wg(QueryContainer.RecordQueries.wd(this.GetSettings().yj())).Replace(StringResources.ani(2062125494), string.Empty));
+        this.GetSettings().SetFolderKey(QueryContainer.RecordQueries.GetLastSegment(QueryContainer.RecordQueries.RemoveTrailingSeparator(this.GetSettings().GetFolder())).Replace(StringResources.ani(2062125494), string.Empty));
+        this.GetSettings().SetPathKey(QueryContainer.RecordQueries.GetLastSegment(QueryContainer.RecordQueries.RemoveTrailingSeparator(this.GetSettings().GetPath())).Replace(StringResources.ani(2062125494), string.Empty));
 
         // A blank or whitespace-only name falls back to a default before the encoded and escaped
         // forms are derived from it.
-        if (string.IsNullOrEmpty(this.GetSettings().yl().Trim()))
+        if (string.IsNullOrEmpty(this.GetSettings().GetName().Trim()))
         {
-            this.GetSettings().yl(StringResources.ani(2062101569));
+            this.GetSettings().SetName(StringResources.ani(2062101569));
         }
         // One form is encoded as an XML name, the other has reserved characters replaced with '_'.
-        this.GetSettings().yp(XmlConvert.EncodeName(this.GetSettings().yl()));
-        this.GetSettings().yq(this.EscapeChars(this.GetSettings().yl(), '_'));
+        this.GetSettings().SetEncodedName(XmlConvert.EncodeName(this.GetSettings().GetName()));
+        this.GetSettings().SetSafeName(this.EscapeChars(this.GetSettings().GetName(), '_'));
 
-        this.GetSettings().yi(new NativeMethods());
+        this.GetSettings().SetNativeMethods(new NativeMethods());
         var envFile = string.Format(StringResources.ani(2062101619), GetAppDirectory());
         var envPassword = StringResources.ani(2062101528);
-        this.GetSettings().aze().alf(envFile, envPassword, NativeMethods.DatabaseMode.Decrypt);
-        this.GetSettings().aze().bco(this.GetSettings().yo());
-        this.GetSettings().yi(this.GetSettings().aze().bct());
-        this.GetSettings().azf().isOpen = true;
-        this.GetSettings().azf().Reset();
+        this.GetSettings().GetNativeMethods().Open(envFile, envPassword, NativeMethods.DatabaseMode.Decrypt);
+        this.GetSettings().GetNativeMethods().Attach(this.GetSettings().GetRootFolder());
+        this.GetSettings().SetNativeWrapper(this.GetSettings().GetNativeMethods().CreateNativeWrapper());
+        this.GetSettings().GetNativeWrapper().isOpen = true;
+        this.GetSettings().GetNativeWrapper().Reset();
         // Start-up stops unless the value given by parameter is found.
-        if (!this.GetSettings().azf().CheckExists(this.GetSettings().yk()))
+        if (!this.GetSettings().GetNativeWrapper().CheckExists(this.GetSettings().GetUser()))
         {
             this.ShowError(StringResources.ani(2062101515));
             return result;
         }
 
-        this.GetSettings().yi(this.GetSettings().aze().bcu());
-        this.GetSettings().azg().SendText(this.GetSettings().yr());
-        this.GetSettings().azg().isOpen = true;
-        this.GetSettings().azg().Reset();
-        this.GetSettings().yi(DataLoader.FindByName(this.GetSettings().azg(), this.GetSettings().ys()));
-        var fieldReader = new FieldReader(this.GetSettings().azg(), StringResources.ani(2062101682), 0);
-        this.GetSettings().yu(fieldReader.ReadText(StringResources.ani(2062101671), StringResources.ani(2062102340), string.Empty));
-        this.GetSettings().yt(fieldReader.ReadText(StringResources.ani(2062101671), StringResources.ani(2062102385), string.Empty));
+        this.GetSettings().SetConnection(this.GetSettings().GetNativeMethods().CreateSchemaReader());
+        this.GetSettings().GetConnection().SendText(this.GetSettings().GetFolderKey());
+        this.GetSettings().GetConnection().isOpen = true;
+        this.GetSettings().GetConnection().Reset();
+        this.GetSettings().SetBookingInfo(DataLoader.FindByName(this.GetSettings().GetConnection(), this.GetSettings().GetPathKey()));
+        var fieldReader = new FieldReader(this.GetSettings().GetConnection(), StringResources.ani(2062101682), 0);
+        this.GetSettings().SetGenMod(fieldReader.ReadText(StringResources.ani(2062101671), StringResources.ani(2062102340), string.Empty));
+        this.GetSettings().SetQueryParm(fieldReader.ReadText(StringResources.ani(2062101671), StringResources.ani(2062102385), string.Empty));
 
         #endregion
 
@@ -434,7 +434,7 @@ internal sealed partial class UpdateManager
 
         #region "Create MnCurrentQuery"
 
-        var mnCurrentQuery = new ReportRepository(0, null, this.GetAppDirectory(), this.GetDownloadUrl(), true);
+        var mnCurrentQuery = new ReportRepository(0, null, this.GetAppDirectory(), this.GetReportFilePath(), true);
         mnCurrentQuery.SetAllowDesign(this.IsSilent());
         // Designer settings are restored on both the failure and the success path.
         if (!mnCurrentQuery.MergeReportRows(mnCurrentQueryData))
@@ -458,14 +458,14 @@ internal sealed partial class UpdateManager
     /// <summary>
     /// Each call replaces the previous checker. On failure the error names the checker's title.
     /// </summary>
-    public bool CheckForUpdates()
+    public bool LoadConfig()
     {
         var result = false;
-        this.SetUpdateChecker(new ConfigLoader(this.GetSettings().azf()));
-        result = this.GetUpdateChecker().LoadSettings();
+        this.SetConfigLoader(new ConfigLoader(this.GetSettings().GetNativeWrapper()));
+        result = this.GetConfigLoader().LoadSettings();
         if (result == false)
         {
-            this.ShowError(string.Format(StringResources.ani(2062102016), this.GetUpdateChecker().Title()));
+            this.ShowError(string.Format(StringResources.ani(2062102016), this.GetConfigLoader().Title()));
         }
         return result;
     }
@@ -575,13 +575,13 @@ internal sealed partial class UpdateManager
     /// The last path segment must start with the first marker; the path up to and including the
     /// separator before it is returned. With firstLevelOnly false the same is done once more with
     /// the second marker. Any mismatch gives an empty string. With "/" as separator, "a/b/c" is cut
-    /// to "a/b/" at the first level before wc is applied.
+    /// to "a/b/" at the first level before AddTrailingSeparator is applied.
     /// </summary>
     private string GetParentFolder(string sSource, bool firstLevelOnly)
     {
         var result = string.Empty;
         if (string.IsNullOrEmpty(sSource)) return result;
-        sSource = QueryContainer.RecordQueries.wd(sSource.Trim());
+        sSource = QueryContainer.RecordQueries.RemoveTrailingSeparator(sSource.Trim());
         var iPos = GetOffsetFromEnd(sSource, StringResources.ani(2062102255));
         if (iPos == -1)
         {
@@ -591,13 +591,13 @@ internal sealed partial class UpdateManager
         {
             return result;
         }
-        var sValue1 = QueryContainer.RecordQueries.wc(sSource.Substring(0, sSource.Length - iPos));
+        var sValue1 = QueryContainer.RecordQueries.AddTrailingSeparator(sSource.Substring(0, sSource.Length - iPos));
         if (firstLevelOnly)
         {
             result = sValue1;
             return result;
         }
-        sValue1 = QueryContainer.RecordQueries.wd(sValue1.Trim());
+        sValue1 = QueryContainer.RecordQueries.RemoveTrailingSeparator(sValue1.Trim());
         iPos = GetOffsetFromEnd(sValue1, StringResources.ani(2062102255));
         if (iPos == -1)
         {
@@ -607,7 +607,7 @@ internal sealed partial class UpdateManager
         {
             return result;
         }
-        var sValue2 = QueryContainer.RecordQueries.wc(sValue1.Substring(0, sValue1.Length - iPos));
+        var sValue2 = QueryContainer.RecordQueries.AddTrailingSeparator(sValue1.Substring(0, sValue1.Length - iPos));
         result = sValue2;
         return result;
     }
@@ -636,8 +636,8 @@ internal sealed partial class UpdateManager
     {
         private string _mnFolder;
         private string _mnPath;
-        private string _mnCx;
-        private string _mnMn;
+        private string _mnUser;
+        private string _mnName;
         private string _mnLossText;
         private decimal _mnLoss;
         private string _mnOutputPath;
@@ -648,55 +648,55 @@ internal sealed partial class UpdateManager
         private string _mnPathKey;
         private string _queryParm;
         private string _mnGenMod;
-        private NativeMethods _currentCipher;
-        private NativeWrapper _currentMnUser;
-        private SchemaReader _currentMnEnv;
-        private BookingInfo _runtimeSettings;
+        private NativeMethods _nativeMethods;
+        private NativeWrapper _nativeWrapper;
+        private SchemaReader _connection;
+        private BookingInfo _bookingInfo;
 
-        public string yi() => this._mnFolder;
-        public void yi(string value) => this._mnFolder = value;
-        public string yj() => this._mnPath;
-        public void yj(string value) => this._mnPath = value;
-        public string yk() => this._mnCx;
-        public void yk(string value) => this._mnCx = value;
-        public string yl() => this._mnMn;
-        public void yl(string value) => this._mnMn = value;
-        public string ym() => this._mnLossText;
-        public void ym(string value) => this._mnLossText = value;
-        public string yn() => this._mnOutputPath;
-        public void yn(string value) => this._mnOutputPath = value;
-        public string yo() => this._mnRootFolder;
-        public void yo(string value) => this._mnRootFolder = value;
-        public string yp() => this._mnEncodedName;
-        public void yp(string value) => this._mnEncodedName = value;
-        public string yq() => this._mnSafeName;
-        public void yq(string value) => this._mnSafeName = value;
-        public string yr() => this._mnFolderKey;
-        public void yr(string value) => this._mnFolderKey = value;
-        public string ys() => this._mnPathKey;
-        public void ys(string value) => this._mnPathKey = value;
-        public string yt() => this._queryParm;
-        public void yt(string value) => this._queryParm = value;
-        public string yu() => this._mnGenMod;
-        public void yu(string value) => this._mnGenMod = value;
-        public void yi(decimal value) => this._mnLoss = value;
-        public void yi(NativeMethods value) => this._currentCipher = value;
-        public void yi(NativeWrapper value) => this._currentMnUser = value;
-        public void yi(SchemaReader value) => this._currentMnEnv = value;
-        public void yi(BookingInfo value) => this._runtimeSettings = value;
-        public NativeMethods aze() => this._currentCipher;
-        public NativeWrapper azf() => this._currentMnUser;
-        public SchemaReader azg() => this._currentMnEnv;
-        public BookingInfo azh() => this._runtimeSettings;
+        public string GetFolder() => this._mnFolder;
+        public void SetFolder(string value) => this._mnFolder = value;
+        public string GetPath() => this._mnPath;
+        public void SetPath(string value) => this._mnPath = value;
+        public string GetUser() => this._mnUser;
+        public void SetUser(string value) => this._mnUser = value;
+        public string GetName() => this._mnName;
+        public void SetName(string value) => this._mnName = value;
+        public string GetLossText() => this._mnLossText;
+        public void SetLossText(string value) => this._mnLossText = value;
+        public string GetOutputPath() => this._mnOutputPath;
+        public void SetOutputPath(string value) => this._mnOutputPath = value;
+        public string GetRootFolder() => this._mnRootFolder;
+        public void SetRootFolder(string value) => this._mnRootFolder = value;
+        public string GetEncodedName() => this._mnEncodedName;
+        public void SetEncodedName(string value) => this._mnEncodedName = value;
+        public string GetSafeName() => this._mnSafeName;
+        public void SetSafeName(string value) => this._mnSafeName = value;
+        public string GetFolderKey() => this._mnFolderKey;
+        public void SetFolderKey(string value) => this._mnFolderKey = value;
+        public string GetPathKey() => this._mnPathKey;
+        public void SetPathKey(string value) => this._mnPathKey = value;
+        public string GetQueryParm() => this._queryParm;
+        public void SetQueryParm(string value) => this._queryParm = value;
+        public string GetGenMod() => this._mnGenMod;
+        public void SetGenMod(string value) => this._mnGenMod = value;
+        public void SetLoss(decimal value) => this._mnLoss = value;
+        public void SetNativeMethods(NativeMethods value) => this._nativeMethods = value;
+        public void SetNativeWrapper(NativeWrapper value) => this._nativeWrapper = value;
+        public void SetConnection(SchemaReader value) => this._connection = value;
+        public void SetBookingInfo(BookingInfo value) => this._bookingInfo = value;
+        public NativeMethods GetNativeMethods() => this._nativeMethods;
+        public NativeWrapper GetNativeWrapper() => this._nativeWrapper;
+        public SchemaReader GetConnection() => this._connection;
+        public BookingInfo GetBookingInfo() => this._bookingInfo;
 
         /// <summary>
-        /// Opens a unit of work on the engine before modal work; azi commits it after.
+        /// Opens a unit of work on the engine before modal work; Flush commits it after.
         /// </summary>
-        public void azj() => this.azg().Begin();
+        public void Begin() => this.GetConnection().Begin();
 
         /// <summary>
         /// Commits the open unit of work; without one it does nothing.
         /// </summary>
-        public void azi() => this.azg().Flush();
+        public void Flush() => this.GetConnection().Flush();
     }
 }

@@ -18,8 +18,8 @@ public sealed class ValueSetter : RemoteClient
     public void SetText(string value)
     {
         EncryptedStreamWriter command = CreateCommand("settinginternalerrors", false);
-        command.akt(value);
-        command.bcl();
+        command.Write(value);
+        command.Execute();
     }
     /// <summary>
     /// 发送GUID值。
@@ -29,7 +29,7 @@ public sealed class ValueSetter : RemoteClient
         EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062137834), false);
         // The D format gives 36 characters with hyphens and no braces, such as
         // xxxxxxxx-xxxx-xxxx-xxxx-xxxxxxxxxxxx.
-        command.akt(id.ToString("D"));
-        command.bcl();
+        command.Write(id.ToString("D"));
+        command.Execute();
     }
 }

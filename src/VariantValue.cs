@@ -285,7 +285,7 @@ public sealed class VariantValue
     /// Decimals are written with a culture built from the invariant one, using the fixed separator
     /// and no group separator, so the text does not depend on the machine's locale.
     /// </summary>
-    public string ToDisplayString()
+    public string ToSqlLiteral()
     {
         switch (this._fieldType)
         {

@@ -48,7 +48,7 @@ INSERT INTO _2062101682 VALUES
     ('_2062101671', '_2062102385', '1', 0);
 
 -- Import (ImportController.LoadRecords): the records, queried under the empty name the code
--- gives (ImportController.cs:180), with the card flags that GetSyncStatus reads from each.
+-- gives (ImportController's record query), with the card flags that GetSyncStatus reads from each.
 -- val_prontuarioL is a page of the options dialog (_2062128641) and P with it an option pair
 -- (_2062128716). Under the options' defaults (Insured mode, no page or option filter) rows 1, 2
 -- and 5 are imported (5 shares the Draw and P rows of 1), 3 has no insurance, 4 is P = -1 and 6
@@ -91,7 +91,7 @@ INSERT INTO Draw VALUES
     ('7c9e6679-7425-40de-944b-e07fc1f90a01', 2501, '2024-03-02', 'D-2501'),
     ('7c9e6679-7425-40de-944b-e07fc1f90a02', 2502, '2024-03-09', 'D-2502');
 
--- The caller's SQL (ImportController.cs:286) only asks whether an enabled card with a draw exists.
+-- The caller's SQL (ImportController's card query) only asks whether an enabled card with a draw exists.
 CREATE TABLE UserCartaoAssinante (IdUserCartaoAssinante GUID PRIMARY KEY,
     IdDesabilitarUserCartaoAssinante GUID, IdDraw GUID, val_numerocartao INTEGER);
 INSERT INTO UserCartaoAssinante VALUES
@@ -111,7 +111,7 @@ INSERT INTO _2062128641 VALUES
     (2, 'Base 2025', 2, 0, 'Base 2025', 0),
     (3, 'Old base', 3, 1, 'Old base', 0);
 
--- Search list of DataImporter.LoadRows (KRATKA.cs:102).
+-- Search list of DataImporter.LoadRows.
 CREATE TABLE _2062145221 (_2062127430 TEXT, _2062127442 TEXT, _2062145633 TEXT, _2062145271 BOOLEAN);
 INSERT INTO _2062145221 VALUES
     ('Lotofacil', 'LF-0085', 'Main', 1),
@@ -123,7 +123,7 @@ CREATE TABLE _2062146996 (_2062146579 TEXT, _2062146983 BOOLEAN, _2062146644 BOO
     _2062146625 BOOLEAN);
 INSERT INTO _2062146996 VALUES ('export-2024-03-02.xml', 1, 1, 1), ('export-2024-03-09.xml', 1, 0, 0);
 
--- Targets looked up, inserted and updated by ConfigWriter (KRATKA.cs:492-590).
+-- Targets looked up, inserted and updated by ConfigWriter (EnsureRecord, GetMaxId and UpdateRecord).
 CREATE TABLE _2062100821 (_2062128675 INTEGER PRIMARY KEY, _2062100850 TEXT DEFAULT '',
     _2062127430 TEXT DEFAULT '', _2062127442 TEXT DEFAULT '', _2062100673 BOOLEAN DEFAULT 0,
     _2062100727 TEXT DEFAULT '', _2062100710 TEXT DEFAULT '', _2062100637 TEXT DEFAULT '',

@@ -89,7 +89,7 @@ public class BackupTests
 			stored.SaveSettings();
 			BackupExporter exporter = new BackupExporter(manager, database);
 			string shown = null;
-			// The picker's own OK stops on its hidden key filter (KRATKA.cs:133), so it is closed
+			// The picker's own OK stops on its hidden key filter (DataImporter.FindRow), so it is closed
 			// with OK here, as after a valid key.
 			using (new DialogAnswer(form =>
 			{
@@ -98,14 +98,14 @@ public class BackupTests
 			}))
 			{
 				// The export stops at its first line: the XML declaration gets the hidden version
-				// string (BackupExporter.cs:256).
+				// string (BackupExporter's XML declaration).
 				ArgumentException stop = Assert.Throws<ArgumentException>(() => exporter.RunBackup(null));
 				Assert.Contains("CreateXmlDeclaration", stop.StackTrace);
 			}
 			Assert.Equal("QN-0010", shown);
 			Assert.True(exporter.GetExportAll());
 			Assert.Null(exporter.GetOutputPath());
-			manager.GetSettings().aze().alf();
+			manager.GetSettings().GetNativeMethods().Close();
 		}
 	}
 
@@ -144,13 +144,13 @@ public class BackupTests
 				Assert.NotEqual(DialogResult.OK, picker.DialogResult);
 				Assert.Equal("stored", exporter.GetAnnotation());
 			}
-			manager.GetSettings().aze().alf();
+			manager.GetSettings().GetNativeMethods().Close();
 		}
 	}
 
 	private static string Cell(UpdateManager manager, int id, int column)
 	{
-		TableReader reader = DataLoader.LoadRecord(manager.GetSettings().azg(), StringResources.Get(2062100821), DataLoader.Conditions.Create(new[] { StringResources.Get(2062128675) + "=" + id }), null, null, 0, -1);
+		TableReader reader = DataLoader.LoadRecord(manager.GetSettings().GetConnection(), StringResources.Get(2062100821), DataLoader.Conditions.Create(new[] { StringResources.Get(2062128675) + "=" + id }), null, null, 0, -1);
 		return reader.GetValue(StringResources.Get(column)).GetText();
 	}
 
@@ -162,20 +162,20 @@ public class BackupTests
 			UpdateManager manager = Start();
 			string shipped = manager.GetLocalConfigPath() + StringResources.Get(2062100895);
 			File.WriteAllText(shipped, "target");
-			Directory.CreateDirectory(manager.GetSettings().yj());
+			Directory.CreateDirectory(manager.GetSettings().GetPath());
 			try
 			{
 				Assert.True(new ConfigWriter(manager).SaveTarget(AccessMode.Default));
 				Assert.Equal(StringResources.Get(2062100518), Cell(manager, 1, 2062127442));
 				Assert.Equal(StringResources.Get(2062100873), Cell(manager, 1, 2062100642));
 				Assert.Equal("Quina", Cell(manager, 2, 2062127442));
-				Assert.Equal("target", File.ReadAllText(manager.GetSettings().yj() + StringResources.Get(2062100873)));
-				Assert.Equal(2, DataLoader.LoadRecord(manager.GetSettings().azg(), StringResources.Get(2062100821), null, null, null, 0, -1).RowCount);
+				Assert.Equal("target", File.ReadAllText(manager.GetSettings().GetPath() + StringResources.Get(2062100873)));
+				Assert.Equal(2, DataLoader.LoadRecord(manager.GetSettings().GetConnection(), StringResources.Get(2062100821), null, null, null, 0, -1).RowCount);
 
 				// Once no record matches the lookup, a new one gets the highest id plus one.
 				ValueList clear = new ValueList();
 				clear.AddValue(StringResources.Get(2062100804), VariantValue.FromBoolean(false));
-				manager.GetSettings().azg().SendCountWith(StringResources.Get(2062100821), clear, null);
+				manager.GetSettings().GetConnection().SendCountWith(StringResources.Get(2062100821), clear, null);
 				Assert.True(new ConfigWriter(manager).SaveTarget(AccessMode.Default));
 				Assert.Equal(StringResources.Get(2062100829), Cell(manager, 3, 2062100850));
 				Assert.Equal(StringResources.Get(2062102188), Cell(manager, 3, 2062127430));
@@ -184,7 +184,7 @@ public class BackupTests
 			{
 				File.Delete(shipped);
 			}
-			manager.GetSettings().aze().alf();
+			manager.GetSettings().GetNativeMethods().Close();
 		}
 	}
 
@@ -194,14 +194,14 @@ public class BackupTests
 		using (new RunFolder())
 		{
 			UpdateManager manager = new UpdateManager();
-			manager.GetSettings().yn(Createtable);
-			manager.GetSettings().yr(string.Empty);
-			manager.GetSettings().ys("p\"q");
-			manager.GetSettings().yk("1");
+			manager.GetSettings().SetOutputPath(Createtable);
+			manager.GetSettings().SetFolderKey(string.Empty);
+			manager.GetSettings().SetPathKey("p\"q");
+			manager.GetSettings().SetUser("1");
 			BatchRunner runner = new BatchRunner(manager, new List<string> { "g1", "a b\"c\\" });
 			Assert.True(runner.RunAll());
-			Assert.Equal(new[] { "MNg1BaseTableCreate", "MNa b\"c\\BaseTableCreate" }, runner.Results());
-			Assert.Equal(runner.Results(), manager.GetLogMessages());
+			Assert.Equal(new[] { "MNg1BaseTableCreate", "MNa b\"c\\BaseTableCreate" }, runner.GetTableNames());
+			Assert.Equal(runner.GetTableNames(), manager.GetLogMessages());
 			Assert.Equal(new[]
 			{
 				"MNg1BaseTableCreate\t\tp\"q\t1\t[g1]",
@@ -215,7 +215,7 @@ public class BackupTests
 	{
 		UpdateManager manager = new UpdateManager();
 		DataTable table = new BackupExporter(manager, null).GetTable();
-		// The rows the dialog's Open button looks for are picked by a hidden filter (KRATKA.cs:228),
+		// The rows the dialog's Open button looks for are picked by a hidden filter (ResultsForm.InitializeGrid),
 		// which reads this column.
 		table.Columns.Add(StringResources.Get(2062129155), typeof(bool));
 		table.Rows.Add(Guid.NewGuid(), "record 1", "file 1", "result 1", true, false);
@@ -230,7 +230,7 @@ public class BackupTests
 			form.DialogResult = DialogResult.Cancel;
 		}))
 		{
-			new ColumnEditorModel(manager, table, "out", "MNoutBaseTableCreate").ShowEditDialog(null);
+			new ColumnEditorModel(manager, table, "out", "MNoutBaseTableCreate").ShowResultsDialog(null);
 		}
 		Assert.Equal(new[] { "record 1|result 1", "record 2|" }, listed);
 	}

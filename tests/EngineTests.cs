@@ -22,10 +22,10 @@ public class EngineTests
 		using (new RunFolder())
 		{
 			UpdateManager manager = Start();
-			Assert.Equal("1", manager.GetSettings().yk());
-			Assert.Equal("1", manager.GetSettings().azh().Description);
-			Assert.True(manager.CheckForUpdates());
-			manager.GetSettings().aze().alf();
+			Assert.Equal("1", manager.GetSettings().GetUser());
+			Assert.Equal("1", manager.GetSettings().GetBookingInfo().Description);
+			Assert.True(manager.LoadConfig());
+			manager.GetSettings().GetNativeMethods().Close();
 		}
 	}
 
@@ -36,15 +36,15 @@ public class EngineTests
 		{
 			UpdateManager manager = Start();
 			PairList order = new PairList();
-			order.AddPair("val_Concurso", QueryValue.Descending);
-			TableReader reader = DataLoader.LoadRecord(manager.GetSettings().azg(), "Draw", DataLoader.Conditions.Create(new[] { "val_Concurso>=2501" }), null, order, 0, 1);
+			order.AddPair("val_Concurso", SortDirection.Descending);
+			TableReader reader = DataLoader.LoadRecord(manager.GetSettings().GetConnection(), "Draw", DataLoader.Conditions.Create(new[] { "val_Concurso>=2501" }), null, order, 0, 1);
 			Assert.Equal(1, reader.RowCount);
 			Assert.Equal(2502, reader.GetValue("val_Concurso").GetInt());
 			Assert.Equal("D-2502", reader.GetValue("val_Prontuario").GetText());
-			Assert.Null(DataLoader.LoadRecord(manager.GetSettings().azg(), "Draw", DataLoader.Conditions.Create(new[] { "val_Concurso=1" }), null, null, 0, -1));
-			DataTable shares = DataLoader.LoadDataTable(manager.GetSettings().azg(), "Rateio", null, null, null, 0, -1, false);
+			Assert.Null(DataLoader.LoadRecord(manager.GetSettings().GetConnection(), "Draw", DataLoader.Conditions.Create(new[] { "val_Concurso=1" }), null, null, 0, -1));
+			DataTable shares = DataLoader.LoadDataTable(manager.GetSettings().GetConnection(), "Rateio", null, null, null, 0, -1, false);
 			Assert.Equal(1234.56m, shares.Rows[0]["val_Valor"]);
-			manager.GetSettings().aze().alf();
+			manager.GetSettings().GetNativeMethods().Close();
 		}
 	}
 
@@ -54,9 +54,9 @@ public class EngineTests
 		using (new RunFolder())
 		{
 			UpdateManager manager = Start();
-			AppErrorException error = Assert.Throws<AppErrorException>(() => DataLoader.LoadRecord(manager.GetSettings().azg(), "no_such_table", null, null, null, 0, -1));
+			AppErrorException error = Assert.Throws<AppErrorException>(() => DataLoader.LoadRecord(manager.GetSettings().GetConnection(), "no_such_table", null, null, null, 0, -1));
 			Assert.Equal(ErrorCode.msg_NotSuccessSQLCommand, error.Code);
-			manager.GetSettings().aze().alf();
+			manager.GetSettings().GetNativeMethods().Close();
 		}
 	}
 }

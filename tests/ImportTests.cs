@@ -9,7 +9,7 @@ using Xunit;
 
 /// <summary>
 /// The import of ImportController over the engine stand-in's records (stubs/engine.sql, table ""),
-/// and the main screen that ShowProgress embeds over the imported tables.
+/// and the main screen that ShowMainForm embeds over the imported tables.
 /// </summary>
 [Collection("engine")]
 public class ImportTests
@@ -37,9 +37,9 @@ public class ImportTests
 	private static ImportController Import(Action<SettingsManager> options, bool cancel)
 	{
 		ImportController import = Join(options);
-		import.GetHost().SetUpdateRequired(cancel);
+		import.GetHost().SetCancelRequested(cancel);
 		Assert.Equal(!cancel, import.PrepareImport());
-		import.GetHost().GetSettings().aze().alf();
+		import.GetHost().GetSettings().GetNativeMethods().Close();
 		return import;
 	}
 
@@ -105,13 +105,13 @@ public class ImportTests
 		{
 			ImportController import = Import(settings =>
 			{
-				settings.ShowHeader(usePages);
-				settings.ServerName(pages);
-				settings.UseSsl(leavePagesOut);
-				settings.Compress(useOptions);
-				settings.UserName(options);
-				settings.RememberLogin(leaveOptionsOut);
-				settings.ThemeChoice(mode);
+				settings.UsePages(usePages);
+				settings.PageIds(pages);
+				settings.ExcludePages(leavePagesOut);
+				settings.UseOptions(useOptions);
+				settings.OptionIds(options);
+				settings.ExcludeOptions(leaveOptionsOut);
+				settings.CalculationMode(mode);
 			}, false);
 			Assert.Equal(imported, Names(import));
 		}
@@ -122,7 +122,7 @@ public class ImportTests
 	{
 		using (new RunFolder())
 		{
-			ImportController import = Import(settings => settings.ViewMode(LookupMode.ByContest), false);
+			ImportController import = Import(settings => settings.DrawLookup(LookupMode.ByContest), false);
 			DataSet data = import.GetDataSet();
 			DataRow draw = data.Tables[Draws].Select("val_Concurso=2501").Single();
 			Assert.Equal("2024-03-02", draw[Text]);
@@ -149,7 +149,7 @@ public class ImportTests
 	}
 
 	/// <summary>
-	/// ShowProgress imports and embeds MainForm, whose lists are chained through the imported
+	/// ShowMainForm imports and embeds MainForm, whose lists are chained through the imported
 	/// tables' keys; the toggles' state is saved on close (of a shown form, as in MainForm2's
 	/// panel) and read by the next main screen.
 	/// </summary>
@@ -160,8 +160,8 @@ public class ImportTests
 		using (Form container = new Form())
 		{
 			container.Show();
-			ImportController import = Join(settings => settings.ViewMode(LookupMode.ByContest));
-			Assert.True(import.ShowProgress(container));
+			ImportController import = Join(settings => settings.DrawLookup(LookupMode.ByContest));
+			Assert.True(import.ShowMainForm(container));
 			MainForm form = container.Controls.OfType<MainForm>().Single();
 			BindingSource draws = List(form, "leftGrid");
 			Assert.Equal("2024-03-02,2024-03-09", string.Join(",", draws.Cast<DataRowView>().Select(row => row[Text])));
@@ -175,15 +175,15 @@ public class ImportTests
 			Field<ToolStripButton>(form, "toggleMiddleButton").PerformClick();
 			Assert.Null(List(form, "middleGrid"));
 			Assert.Equal("Ana Souza,Davi Rocha", Names(List(form, "rightGrid")));
-			import.CloseProgress();
+			import.CloseMainForm();
 
 			ImportController next = new ImportController(import.GetHost(), import.GetSettings());
-			Assert.True(next.ShowProgress(container));
+			Assert.True(next.ShowMainForm(container));
 			form = container.Controls.OfType<MainForm>().Single();
 			Assert.Null(List(form, "middleGrid"));
 			Assert.Equal(2, List(form, "leftGrid").Count);
-			next.CloseProgress();
-			import.GetHost().GetSettings().aze().alf();
+			next.CloseMainForm();
+			import.GetHost().GetSettings().GetNativeMethods().Close();
 		}
 	}
 

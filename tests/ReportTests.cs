@@ -19,7 +19,7 @@ public class ReportTests
 			UpdateManager manager = new UpdateManager();
 			Assert.True(manager.Initialize());
 			DataSet data = new RecordExporter(manager).BuildDataSet();
-			ReportRepository repository = new ReportRepository(0, data, manager.GetAppDirectory(), manager.GetDownloadUrl(), true);
+			ReportRepository repository = new ReportRepository(0, data, manager.GetAppDirectory(), manager.GetReportFilePath(), true);
 			Assert.True(repository.LoadReports());
 			Guid id = repository.CreateReport("Run report");
 			Assert.NotEqual(Guid.Empty, id);
@@ -27,7 +27,7 @@ public class ReportTests
 			Assert.Equal(Guid.Empty, repository.ImportReportXml(store, "Import"));
 			repository.RestoreDesignerSettings();
 
-			ReportRepository next = new ReportRepository(0, data, manager.GetAppDirectory(), manager.GetDownloadUrl(), true);
+			ReportRepository next = new ReportRepository(0, data, manager.GetAppDirectory(), manager.GetReportFilePath(), true);
 			Assert.True(next.LoadReports());
 			Assert.True(next.LoadReports());
 			next.RestoreDesignerSettings();
@@ -35,7 +35,7 @@ public class ReportTests
 			Assert.Equal(id, row[StringResources.ani(2062135072)]);
 			Assert.Contains("Run report", (string) row[StringResources.ani(2062135188)]);
 			Assert.Equal(0, row[StringResources.ani(2062135035)]);
-			manager.GetSettings().aze().alf();
+			manager.GetSettings().GetNativeMethods().Close();
 		}
 	}
 }

@@ -33,7 +33,7 @@ public class SettingsTests
 			Assert.True(host.Initialize());
 			SettingsManager settings = new SettingsManager(host);
 			Assert.True(settings.LoadSettings());
-			Assert.Equal(CalcMode.Account, settings.ThemeChoice());
+			Assert.Equal(CalcMode.Account, settings.CalculationMode());
 			using (SettingsDialog dialog = new SettingsDialog())
 			{
 				dialog.SetSettings(settings);
@@ -54,12 +54,12 @@ public class SettingsTests
 
 			SettingsManager reopened = new SettingsManager(host);
 			Assert.True(reopened.LoadSettings());
-			Assert.True(reopened.ShowHeader() && reopened.UseSsl() && reopened.Compress() && reopened.Verbose());
-			Assert.False(reopened.RememberLogin() || reopened.AutoSave());
-			Assert.Equal(string.Empty, reopened.ServerName());
-			Assert.Equal(CalcMode.Fixed, reopened.ThemeChoice());
-			Assert.Equal(LookupMode.ByDate, reopened.ViewMode());
-			Assert.Equal(ExportFormat.UserName, reopened.ExportFormat());
+			Assert.True(reopened.UsePages() && reopened.ExcludePages() && reopened.UseOptions() && reopened.UseReducaoGravarMinimo());
+			Assert.False(reopened.ExcludeOptions() || reopened.SubtractGuardaGratis());
+			Assert.Equal(string.Empty, reopened.PageIds());
+			Assert.Equal(CalcMode.Fixed, reopened.CalculationMode());
+			Assert.Equal(LookupMode.ByDate, reopened.DrawLookup());
+			Assert.Equal(ExportFormat.UserName, reopened.DateField());
 			using (SettingsDialog dialog = new SettingsDialog())
 			{
 				dialog.SetSettings(reopened);
@@ -69,7 +69,7 @@ public class SettingsTests
 				Assert.True(Field<RadioButton>(dialog, "dateOrderRadioButton").Checked);
 				Assert.Equal(6, Field<ComboBox>(dialog, "dateFieldComboBox").SelectedIndex);
 			}
-			host.GetSettings().aze().alf();
+			host.GetSettings().GetNativeMethods().Close();
 		}
 	}
 
@@ -108,14 +108,14 @@ public class SettingsTests
 				Assert.Equal(2, Field<ListBox>(dialog, "pageListBox").Items.Count);
 				Assert.True((bool)Call(dialog, "SaveSettings"));
 			}
-			Assert.Equal("2" + StringResources.ani(2062127706) + "1", settings.ServerName());
+			Assert.Equal("2" + StringResources.ani(2062127706) + "1", settings.PageIds());
 			using (SettingsDialog dialog = new SettingsDialog())
 			{
 				dialog.SetSettings(settings);
 				dialog.Show();
 				Assert.Equal(2, Field<ListBox>(dialog, "pageListBox").Items.Count);
 			}
-			host.GetSettings().aze().alf();
+			host.GetSettings().GetNativeMethods().Close();
 		}
 	}
 
@@ -188,7 +188,7 @@ public class SettingsTests
 			Call(form, "Accept");
 			Assert.Equal(DialogResult.Cancel, form.DialogResult);
 		}
-		Assert.Null(task.CurrentRow());
+		Assert.Null(task.GetCurrentRow());
 		ItemSelector selector = new ItemSelector(null, 0, false);
 		selector.SetPath(string.Empty);
 		Assert.Null(selector.FindRow());

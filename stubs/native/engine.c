@@ -19,7 +19,7 @@ typedef void (*free_fn)(uintptr_t address);
 enum { T_NULL, T_BOOL, T_INT, T_LONG, T_DEC, T_TEXT, T_DATE, T_TIME, T_DATETIME, T_BYTES, T_BYTE, T_UINT };
 /* ColumnType, as ReadText describes a field. */
 enum { K_BOOL = 1, K_DATETIME, K_DATE, K_TIME, K_MONEY, K_GUID, K_BIGINT, K_REAL, K_INT, K_STRING };
-/* LicenseKind and Edition values that matter here. */
+/* ConditionKind and ComparisonOperator values that matter here. */
 enum { C_OPEN, C_CLOSE, C_AND, C_OR, C_COND };
 
 #define TICKS_PER_SECOND 10000000LL

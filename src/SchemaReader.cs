@@ -8,11 +8,11 @@ public sealed class ColumnKey
 {
     public readonly string Name;
     public readonly string LowerName;
-    public readonly Category2 PrimaryKind;
-    public readonly Category2 SecondaryKind;
-    public readonly Category2 TertiaryKind;
+    public readonly EngineKind PrimaryKind;
+    public readonly EngineKind SecondaryKind;
+    public readonly EngineKind TertiaryKind;
 
-    public ColumnKey(string name, Category2 primaryKind, Category2 secondaryKind, Category2 tertiaryKind)
+    public ColumnKey(string name, EngineKind primaryKind, EngineKind secondaryKind, EngineKind tertiaryKind)
     {
         Name = name;
         LowerName = name.ToLower();
@@ -31,15 +31,15 @@ public sealed class SchemaReader : RemoteClient
     public void SendText(string key) 
     {
         EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062137850), false);
-        command.akt(key);
-        command.bcl();
+        command.Write(key);
+        command.Execute();
     }
 
     public void SendGuid(Guid key) 
     {
         EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062137834), false);
-        command.akt(key.ToString(StringResources.GetString(2062137748)));
-        command.bcl();
+        command.Write(key.ToString(StringResources.GetString(2062137748)));
+        command.Execute();
     }
 
     /// <summary>
@@ -48,28 +48,28 @@ public sealed class SchemaReader : RemoteClient
     public ColumnMetadata Execute()
     {
         EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062137740), false);
-        command.bcl();
+        command.Execute();
         return ReadRecord(command);
     }
 
-    public DateRangeList ReadColumns()
+    public DateRangeList ReadDateRanges()
     {
         EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062137777), false);
-        command.bcl();
+        command.Execute();
 
         // The reply is an unsigned count, then for each entry its id, start, end, kind and
         // description. The reads must follow that order.
-        uint count = command.bcc();
+        uint count = command.ReadUInt32();
         DateRangeList result = new DateRangeList();
         result.Capacity = (int)count;
 
         for (int i = 0; i < count; i++)
         {
-            int id = command.bbu();
-            DateTime startDate = command.aky();
-            DateTime endDate = command.aky();
-            Category2 category = (Category2)command.bbs();
-            string description = command.bby();
+            int id = command.ReadInt32();
+            DateTime startDate = command.ReadDateTime();
+            DateTime endDate = command.ReadDateTime();
+            EngineKind category = (EngineKind)command.ReadByte();
+            string description = command.ReadString();
 
             BookingInfo info = new BookingInfo(id, startDate, endDate, category, description);
             result.Add(info);

@@ -9,7 +9,7 @@ using FastReport.Export.Pdf;
 /// <summary>
 /// レポート管理画面
 /// </summary>
-internal sealed class bj : Form
+internal sealed class ReportManagerForm : Form
 {
 	
 	#region メンバ
@@ -44,7 +44,7 @@ internal sealed class bj : Form
 	/// <summary>
 	/// コンストラクタ
 	/// </summary>
-	public bj()
+	public ReportManagerForm()
 	{
 		this.InitializeComponent();
 	}
@@ -53,7 +53,7 @@ internal sealed class bj : Form
 	/// レポート管理を設定（表示前に呼ぶ）
 	/// </summary>
 	/// <param name="repository">レポート管理</param>
-	public void aay(ReportRepository repository)
+	public void SetRepository(ReportRepository repository)
 	{
 		this.kod_repository = repository;
 	}
@@ -62,7 +62,7 @@ internal sealed class bj : Form
 
 	#region 一覧
 	
-	private void bj_Load(object sender, EventArgs e)
+	private void ReportManagerForm_Load(object sender, EventArgs e)
 	{
 		if (!string.IsNullOrEmpty(this.kod_repository.GetCaption()))
 			this.Text = this.kod_repository.GetCaption();
@@ -93,7 +93,7 @@ internal sealed class bj : Form
 	private void RefreshList(Guid reportid)
 	{
 		this.bindingSource.DataSource = this.kod_repository.GetReportList();
-		QueryContainer.RecordQueries.wc(this.bindingSource, StringResources.ani(2062135072), reportid);
+		QueryContainer.RecordQueries.MoveToRow(this.bindingSource, StringResources.ani(2062135072), reportid);
 		this.UpdateButtons();
 	}
 	
@@ -144,7 +144,7 @@ internal sealed class bj : Form
 	private void createButton_Click(object sender, EventArgs e)
 	{
 		string reportname;
-		if (!bj.AskName(this, this.createButton.Text, out reportname))
+		if (!ReportManagerForm.AskName(this, this.createButton.Text, out reportname))
 			return;
 		
 		// An empty name is passed on as is; CreateReport decides what it accepts.
@@ -158,7 +158,7 @@ internal sealed class bj : Form
 	{
 		Guid source_id = this.GetCurrentReportId();
 		string reportname;
-		if (!bj.AskName(this, this.copyButton.Text, out reportname))
+		if (!ReportManagerForm.AskName(this, this.copyButton.Text, out reportname))
 			return;
 		
 		// No printer name and one copy, as the repository's own exports load reports.
@@ -204,7 +204,7 @@ internal sealed class bj : Form
 	{
 		Guid reportid = this.GetCurrentReportId();
 		string filename;
-		if (!bj.AskSavePath(this, "pdf", "PDF (*.pdf)|*.pdf", out filename))
+		if (!ReportManagerForm.AskSavePath(this, "pdf", "PDF (*.pdf)|*.pdf", out filename))
 			return;
 		
 		bool result;
@@ -222,7 +222,7 @@ internal sealed class bj : Form
 	{
 		Guid reportid = this.GetCurrentReportId();
 		string filename;
-		if (!bj.AskSavePath(this, "xlsx", "Excel (*.xlsx)|*.xlsx", out filename))
+		if (!ReportManagerForm.AskSavePath(this, "xlsx", "Excel (*.xlsx)|*.xlsx", out filename))
 			return;
 		
 		if (!this.kod_repository.ExportToExcel(reportid, filename))
@@ -242,7 +242,7 @@ internal sealed class bj : Form
 		}
 		
 		string reportname;
-		if (!bj.AskName(this, this.importButton.Text, out reportname))
+		if (!ReportManagerForm.AskName(this, this.importButton.Text, out reportname))
 			return;
 		
 		Guid reportid = this.kod_repository.ImportReportXml(sourcepath, reportname);
@@ -255,7 +255,7 @@ internal sealed class bj : Form
 	{
 		Guid reportid = this.GetCurrentReportId();
 		string targetpath;
-		if (!bj.AskSavePath(this, "xml", "XML (*.xml)|*.xml", out targetpath))
+		if (!ReportManagerForm.AskSavePath(this, "xml", "XML (*.xml)|*.xml", out targetpath))
 			return;
 		
 		// The file holds the report's row and can be read back by the import.
@@ -442,11 +442,11 @@ internal sealed class bj : Form
 		this.Controls.Add(this.grid);
 		this.Controls.Add(this.toolStrip);
 		this.MinimizeBox = false;
-		this.Name = "bj";
+		this.Name = "ReportManagerForm";
 		this.ShowInTaskbar = false;
 		this.StartPosition = FormStartPosition.CenterParent;
 		this.Text = "Reports";
-		this.Load += new EventHandler(this.bj_Load);
+		this.Load += new EventHandler(this.ReportManagerForm_Load);
 		this.toolStrip.ResumeLayout(false);
 		this.toolStrip.PerformLayout();
 		((ISupportInitialize) this.grid).EndInit();

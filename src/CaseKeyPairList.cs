@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-public sealed class EntryList3 : List<CaseKeyPair>
+public sealed class CaseKeyPairList : List<CaseKeyPair>
 {
 	/// <summary>
 	/// Entries must already hold a lower-cased lowerName. Returns the first match, or null.

@@ -67,7 +67,7 @@ internal sealed class MainForm2 : Form
   {
     bool result = false;
     Session.ShowProgress("Инициализация...", false);
-    Session.SetLogger(new ActionCallback(CloseApplication));
+    Session.SetCloseCallback(new ActionCallback(CloseApplication));
     SetToolbarEnabled(false);
     Session.SetToolbar(tsMenu);
     Session.SetProgressBar(tssProgress);
@@ -80,7 +80,7 @@ internal sealed class MainForm2 : Form
     {
       return result;
     }
-    if (!Session.EnsureDirectory(Session.GetTempFilePath()))
+    if (!Session.EnsureDirectory(Session.GetTempDirectory()))
     {
       return result;
     }
@@ -93,19 +93,19 @@ internal sealed class MainForm2 : Form
       return result;
     }
     Session.ShowProgress("Проверка обновлений...", false);
-    UpdateChecker checker = new UpdateChecker("<product-id>", Session.GetProductVersion(), Session.GetLastCheckTime(), Session.GetCommonDataPath(), Session.GetSettings().ym(), Session.GetProgressValue() != 2, this, false);
+    UpdateChecker checker = new UpdateChecker("<product-id>", Session.GetProductVersion(), Session.GetLastCheckTime(), Session.GetCommonDataPath(), Session.GetSettings().GetLossText(), Session.GetProgressValue() != 2, this, false);
     if (!checker.CheckForUpdate())
     {
       return result;
     }
     Session.ShowProgress("Загрузка данных...", false);
-    if (!Session.CheckForUpdates())
+    if (!Session.LoadConfig())
     {
       return result;
     }
     UpdateStatusBar();
     Session.HideProgress();
-    Session.GetSettings().azi();
+    Session.GetSettings().Flush();
     result = true;
     return result;
   }
@@ -151,12 +151,12 @@ internal sealed class MainForm2 : Form
   {
     if (importController != null)
     {
-      importController.CloseProgress();
+      importController.CloseMainForm();
       importController = null;
     }
     try
     {
-      Session.GetSettings().aze().alf();
+      Session.GetSettings().GetNativeMethods().Close();
     }
     catch
     {
@@ -185,15 +185,15 @@ internal sealed class MainForm2 : Form
 
   private void ShowHelp()
   {
-    Help.ShowHelp(this, Session.GetUpdateFilePath(), "index.htm");
+    Help.ShowHelp(this, Session.GetHelpFilePath(), "index.htm");
   }
 
   private void OpenSettings()
   {
-    Session.GetSettings().azj();
+    Session.GetSettings().Begin();
     if (importController != null)
     {
-      importController.CloseProgress();
+      importController.CloseMainForm();
       importController = null;
     }
     SettingsManager settings = new SettingsManager(Session);
@@ -203,14 +203,14 @@ internal sealed class MainForm2 : Form
       return;
     }
     importController = new ImportController(Session, settings);
-    if (!importController.ShowProgress(pnlForm))
+    if (!importController.ShowMainForm(pnlForm))
     {
       CloseApplication();
       return;
     }
     SetToolbarEnabled(true);
     UpdateStatusBar();
-    Session.GetSettings().azi();
+    Session.GetSettings().Flush();
   }
 
   private void SetToolbarEnabled(bool enabled)
@@ -227,7 +227,7 @@ internal sealed class MainForm2 : Form
 
   private void tssMessageToClient_Click(object sender, EventArgs e)
   {
-    Session.SetUpdateRequired(true);
+    Session.SetCancelRequested(true);
   }
 
   private void tsmiAbout_Click(object sender, EventArgs e)
@@ -238,7 +238,7 @@ internal sealed class MainForm2 : Form
   private void ShowAbout()
   {
     ItemEditorHelper editor = new ItemEditorHelper(Session);
-    editor.ShowEditDialog(this);
+    editor.ShowAboutDialog(this);
   }
 
   private void tsmiExit_Click(object sender, EventArgs e)

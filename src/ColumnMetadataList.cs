@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-public sealed class EntryList2 : List<ColumnMetadata>
+public sealed class ColumnMetadataList : List<ColumnMetadata>
 {
 	public ColumnMetadata FindByName(string name)
 	{
@@ -13,7 +13,7 @@ public sealed class EntryList2 : List<ColumnMetadata>
 	/// <summary>
 	/// Returns the first non-hidden entry in list order, or null.
 	/// </summary>
-	public ColumnMetadata FindLastSelectable()
+	public ColumnMetadata FindFirstSelectable()
 	{
 		foreach (ColumnMetadata item in this)
 		{

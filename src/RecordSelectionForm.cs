@@ -53,7 +53,7 @@ internal sealed class RecordSelectionForm : Form
     System.Data.DataRow current = Presenter.FindRow();
     if (current != null)
     {
-      QueryContainer.RecordQueries.wc(BindingSourceMain, "Rep_CultureId", (Guid)current["Rep_CultureId"]);
+      QueryContainer.RecordQueries.MoveToRow(BindingSourceMain, "Rep_CultureId", (Guid)current["Rep_CultureId"]);
     }
 
     grd_ScrollDataChanged();

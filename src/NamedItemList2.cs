@@ -1,5 +1,0 @@
-using System.Collections.Generic;
-
-public sealed class NamedItemList2 : List<ColumnKey>
-{
-}
