@@ -86,7 +86,7 @@ sealed class AboutForm : global::System.Windows.Forms.Form
             btnClose.PerformClick();
         }
     }
-    private void LinkLabel1_LinkClicked_1(object sender, LinkLabelLinkClickedEventArgs e)
+    private void LinkLabel1_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
     {
         OpenHomePage();
     }
@@ -276,7 +276,7 @@ sealed class AboutForm : global::System.Windows.Forms.Form
         this.LinkLabel1.TabIndex = 15;
         this.LinkLabel1.TabStop = true;
         this.LinkLabel1.Text = "www.vendor.example";
-        this.LinkLabel1.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.LinkLabel1_LinkClicked_1);
+        this.LinkLabel1.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.LinkLabel1_LinkClicked);
         //
         //LinkLabel2
         //

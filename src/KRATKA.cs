@@ -241,11 +241,11 @@ internal sealed class ResultsForm : System.Windows.Forms.Form
 		grid.UseClasicDataGridViewMouseWheel = true;
 		grid.AddColumn(StringResources.GetString(2062129924), StringResources.GetString(2062129973), true, 300);
 		grid.AddColumn(StringResources.GetString(2062129957), StringResources.GetString(2062130131), true, 200);
-		((System.Windows.Forms.DataGridView)grid.dgwMain).Columns[1].AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
-		((System.Windows.Forms.DataGridView)grid.dgwMain).CellFormatting += Grid_CellFormatting;
+		grid.dgwMain.Columns[1].AutoSizeMode = System.Windows.Forms.DataGridViewAutoSizeColumnMode.Fill;
+		grid.dgwMain.CellFormatting += Grid_CellFormatting;
 		System.Windows.Forms.BindingSource bindingSource = new System.Windows.Forms.BindingSource();
 		bindingSource.DataSource = GetDataSource().GetTable();
-		((System.Windows.Forms.DataGridView)grid.dgwMain).DataSource = bindingSource;
+		grid.dgwMain.DataSource = bindingSource;
 	}
 
 	private void Grid_CellFormatting(object sender, System.Windows.Forms.DataGridViewCellFormattingEventArgs e)
@@ -269,13 +269,13 @@ internal sealed class ResultsForm : System.Windows.Forms.Form
 
 	private void ResultsForm_KeyDown(object sender, System.Windows.Forms.KeyEventArgs e)
 	{
-		// Both Enter (13) and Escape (27) close the form with Cancel. KeyPreview lets the form see
+		// Both Enter and Escape close the form with Cancel. KeyPreview lets the form see
 		// these keys before the grid does.
-		if (e.KeyValue == 13)
+		if (e.KeyValue == (int)System.Windows.Forms.Keys.Enter)
 		{
 			closeButton.PerformClick();
 		}
-		if (e.KeyValue == 27)
+		if (e.KeyValue == (int)System.Windows.Forms.Keys.Escape)
 		{
 			closeButton.PerformClick();
 		}

@@ -118,12 +118,12 @@ internal sealed class RecordPickerForm : Form
 
     private void FormKeyDown(object sender, KeyEventArgs e)
     {
-        if (e.KeyValue == 13)
+        if (e.KeyValue == (int)Keys.Enter)
         {
             acceptButton.PerformClick();
         }
 
-        if (e.KeyValue == 27)
+        if (e.KeyValue == (int)Keys.Escape)
         {
             cancelButton.PerformClick();
         }

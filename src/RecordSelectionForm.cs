@@ -103,11 +103,11 @@ internal sealed class RecordSelectionForm : Form
 
   private void RecordSelectionForm_KeyDown(object sender, KeyEventArgs e)
   {
-    if (e.KeyValue == 13) // Enter
+    if (e.KeyValue == (int)Keys.Enter)
     {
       this.tsbApply.PerformClick();
     }
-    if (e.KeyValue == 27) // Esc
+    if (e.KeyValue == (int)Keys.Escape)
     {
       this.tsbCancel.PerformClick();
     }

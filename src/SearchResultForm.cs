@@ -90,10 +90,10 @@ internal sealed class SearchResultForm : Form {
    /// nothing while the button is disabled.
    /// </summary>
    private void SearchResultForm_KeyDown(object sender, KeyEventArgs e) {
-      if(e.KeyValue == 13) {
+      if(e.KeyValue == (int)Keys.Enter) {
          this.okButton.PerformClick();
       }
-      if(e.KeyValue == 27) {
+      if(e.KeyValue == (int)Keys.Escape) {
          this.cancelButton.PerformClick();
       }
    }
