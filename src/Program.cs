@@ -16,6 +16,6 @@ static class Program
         UpdateManager application = new UpdateManager();
         application.ShowProgress(StringResources.GetString(2062140814), false);
 
-        Application.Run(new MainForm2(application));
+        Application.Run(new MainWindow(application));
     }
 }

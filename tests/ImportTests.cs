@@ -18,7 +18,7 @@ public class ImportTests
 	private static readonly string Key = StringResources.ani(2062135072), DrawKey = StringResources.ani(2062129090), PageKey = StringResources.ani(2062128855), Text = StringResources.ani(2062127114);
 
 	/// <summary>
-	/// Joins the host as MainForm2.StartApplication does and the options as the dialog leaves them.
+	/// Joins the host as MainWindow.StartApplication does and the options as the dialog leaves them.
 	/// </summary>
 	private static ImportController Join(Action<SettingsManager> options)
 	{
@@ -150,7 +150,7 @@ public class ImportTests
 
 	/// <summary>
 	/// ShowMainForm imports and embeds MainForm, whose lists are chained through the imported
-	/// tables' keys; the toggles' state is saved on close (of a shown form, as in MainForm2's
+	/// tables' keys; the toggles' state is saved on close (of a shown form, as in MainWindow's
 	/// panel) and read by the next main screen.
 	/// </summary>
 	[Fact]
@@ -257,7 +257,7 @@ public class ImportTests
 	[Fact]
 	public void TheExitButtonClosesTheMainWindow()
 	{
-		using (MainForm2 form = new MainForm2(new UpdateManager()))
+		using (MainWindow form = new MainWindow(new UpdateManager()))
 		{
 			ToolStrip menu = form.Controls.OfType<GradientPanel>().Single().Controls.OfType<ToolStrip>().Single();
 			menu.Items.Cast<ToolStripItem>().Single(item => item.Text == "Выход").PerformClick();

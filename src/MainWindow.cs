@@ -5,7 +5,7 @@ using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
 
-internal sealed class MainForm2 : Form
+internal sealed class MainWindow : Form
 {
   private ImportController importController;
 
@@ -47,7 +47,7 @@ internal sealed class MainForm2 : Form
 
   private UpdateManager session;
 
-  public MainForm2(UpdateManager session)
+  public MainWindow(UpdateManager session)
   {
     SetSession(session);
     InitializeComponent();
@@ -290,7 +290,7 @@ internal sealed class MainForm2 : Form
 
   private void InitializeComponent()
   {
-    System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainForm2));
+    System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(MainWindow));
     this.statLer = new System.Windows.Forms.StatusStrip();
     this.tssMessageToProgrammer = new System.Windows.Forms.ToolStripStatusLabel();
     this.tssProgress = new System.Windows.Forms.ToolStripProgressBar();
