@@ -1,16 +1,16 @@
  public sealed class ColumnInfo
  {
-  public readonly string Name;
+  public readonly string Title;
   public readonly int Size;
-  public readonly string Caption;
-  public readonly string Format;
-  public readonly string Description;
+  public readonly string Label;
+  public readonly string Path;
+  public readonly string Mode;
   public ColumnInfo(string title, int size, string label, string path, string mode)
   {
-   this.Name = title;
+   this.Title = title;
    this.Size = size;
-   this.Caption = label;
-   this.Format = path;
-   this.Description = mode;
+   this.Label = label;
+   this.Path = path;
+   this.Mode = mode;
   }
  }

@@ -520,10 +520,10 @@ internal sealed class ConfigLoader
 		}
 		// The four text fields are copied straight from ReadInfo, which is called once for each
 		// field.
-		this.SetPath(this.Source().ReadInfo().Format);
-		this.SetLabel(this.Source().ReadInfo().Caption);
-		this.SetTitle(this.Source().ReadInfo().Name);
-		this.SetMode(this.Source().ReadInfo().Description);
+		this.SetPath(this.Source().ReadInfo().Path);
+		this.SetLabel(this.Source().ReadInfo().Label);
+		this.SetTitle(this.Source().ReadInfo().Title);
+		this.SetMode(this.Source().ReadInfo().Mode);
 		// Each setting below reads only the table, so their order does not matter. With an empty
 		// table every kind resolves to Full and every flag to true.
 		this.SetPrimary(this.ResolveKind(StringResources.ani(2062123279)));

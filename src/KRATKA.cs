@@ -801,12 +801,12 @@ public sealed class NativeWrapper : RemoteClient
 		EncryptedStreamWriter command = CreateCommand(StringResources.GetString(2062136552), false);
 		command.Execute();
 		// The reply fields must be read in this exact order: string, Int32, then three strings.
-		string name = command.ReadString();
+		string title = command.ReadString();
 		int size = command.ReadInt32();
-		string caption = command.ReadString();
-		string format = command.ReadString();
-		string description = command.ReadString();
-		return new ColumnInfo(name, size, caption, format, description);
+		string label = command.ReadString();
+		string path = command.ReadString();
+		string mode = command.ReadString();
+		return new ColumnInfo(title, size, label, path, mode);
 	}
 
 	public CaseKeyPairList ReadPairs()
