@@ -301,12 +301,12 @@ internal sealed class ImportController
 				DataRow dr = GetDataSet().Tables[StringResources.ani(2062128930)].NewRow();
 
 				dr[StringResources.ani(2062135072)] = Guid.NewGuid();
-				// The draw row is resolved first, because the page row is keyed by the draw id.
+				// The draw row is resolved first, because the P row is keyed by the draw id.
 				Guid id = (Guid)GetOrAddDrawRow(record, userRecord)[StringResources.ani(2062135072)];
 
 				dr[StringResources.ani(2062129090)] = id;
 
-				dr[StringResources.ani(2062128855)] = (Guid)GetOrAddPageRow(id, record, userRecord)[StringResources.ani(2062135072)];
+				dr[StringResources.ani(2062128855)] = (Guid)GetOrAddParentRow(id, record, userRecord)[StringResources.ani(2062135072)];
 
 				dr["val_pdvvendedor"] = record.GetValue("val_prontuarioL").GetInt();
 				dr["val_prontuarioPDV"] = pdvRecord.GetValue("val_Prontuario").GetText();
@@ -412,9 +412,9 @@ internal sealed class ImportController
 	}
 
 	/// <summary>
-	/// Returns a matching page row, or adds one with a new id that stores the draw id in IdUserJogo.
+	/// Returns a matching P row, or adds one with a new id that stores the draw id in IdUserJogo.
 	/// </summary>
-	private DataRow GetOrAddPageRow(Guid id, TableReader record, TableReader userRecord)
+	private DataRow GetOrAddParentRow(Guid id, TableReader record, TableReader userRecord)
 	{
 
 		DataTable table = GetDataSet().Tables[StringResources.ani(2062128655)];
